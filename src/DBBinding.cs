@@ -313,7 +313,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			if (grid._filterColumnForDataAck == null)
 			{
-				rowsRange = grid.DisplayLayout.getRowsRange();
+				rowsRange = grid.DisplayLayout.RowsRange;
 			}
 
 			string rowFilter = "";
@@ -1699,7 +1699,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					if (rows.Count == rowsRange ||
 						(grid.DisplayLayout.Pager.AllowPaging && 
-						!grid.DisplayLayout.pager.AllowCustomPaging && 
+						!grid.DisplayLayout.Pager.AllowCustomPaging && 
 						grid.DisplayLayout.Pager.PageSize <= rows.Count))
 					{
 						// A DataView has already been counted through dataView.Count, so it can

@@ -235,7 +235,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// field seen by the client.
 			return String.Concat("igtbl_", lo.Name, "_XmlGridProps = [",
 				lo.Grid.serverRowsLength,COMMA,
-				lo.getRowsRange(),COMMA,													//get the rows range (maxrows instead of pagesize)
+				lo.RowsRange,COMMA,													//get the rows range (maxrows instead of pagesize)
 				(lo.Grid.rowToStart + lo.RowsRange) ,COMMA,									// number of rows rendered
 
 				"[", expandedRowsInfo == null ? "" : expandedRowsInfo.ToString(), "]", COMMA,

@@ -15,9 +15,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// Asynchronous requests skip the style block; it is written only on a full page
 			// render.
-			if (grid.Grid.IsXmlHttpRequest) return;
+			if (lo.Grid.IsXmlHttpRequest) return;
 
-			BandsCollection bands = grid.Grid.Bands;
+			BandsCollection bands = lo.Grid.Bands;
 			UltraGridBand band1 = bands[0];
 			// A grid whose first band has no columns gets no style block at all.
 			if (bands.Count == 0 || band1.Columns == null || band1.Columns.Count == 0)
@@ -30,9 +30,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			iwl("<style type=\"text/css\"><!--");
 
 			// Style the AddNew box image and button.
-			if (this.grid.HasAddNewBox && this.addNewIncl)
+			if (this.lo.HasAddNewBox && this.addNewIncl)
 			{
-				RenderCSSClass(this.grid.AddNewBox.ButtonStyleMerged, addNewBoxButtonClassStr);
+				RenderCSSClass(this.lo.AddNewBox.ButtonStyleMerged, addNewBoxButtonClassStr);
 			}
 
 			RenderFilterOptionClass();
@@ -40,18 +40,18 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// These flags start from the grid defaults and are raised inside the loop by any band
 			// or column lacking its own style, so the grid-level fallback class is written after
 			// the loop.
-			bool hasCell = grid.AllowUpdateDefault == AllowUpdate.Yes;
-			bool hasHeader = grid.ColHeadersVisibleDefault != ShowMarginInfo.No;
-			bool hasFooter = grid.ColFootersVisibleDefault == ShowMarginInfo.Yes;
-			bool hasRowLabel = grid.RowSelectorsDefault != RowSelectors.No;
+			bool hasCell = lo.AllowUpdateDefault == AllowUpdate.Yes;
+			bool hasHeader = lo.ColHeadersVisibleDefault != ShowMarginInfo.No;
+			bool hasFooter = lo.ColFootersVisibleDefault == ShowMarginInfo.Yes;
+			bool hasRowLabel = lo.RowSelectorsDefault != RowSelectors.No;
 			bool hasFixedCellStyle = false;
-			bool hasCalcReference = grid.HasCalcReference;
+			bool hasCalcReference = lo.HasCalcReference;
 
 			int barIndex = 0;
 			// Flat view renders classes for band 0 only.
-			for (; barIndex < ((grid.ViewType == ViewType.Flat)?1:grid.Bands.Count); barIndex++)
+			for (; barIndex < ((lo.ViewType == ViewType.Flat)?1:lo.Bands.Count); barIndex++)
 			{
-				UltraGridBand band = grid.Bands[barIndex];
+				UltraGridBand band = lo.Bands[barIndex];
 				// The band index prefixes every per-band class name, for example band 2 gives "2"
 				// + DASH + itemClassStr.
 				String bend = barIndex.ToString();
@@ -72,33 +72,33 @@ namespace Infragistics.WebUI.UltraWebGrid
 					{
 						case UltraGridLines.None: 
 							commonProp.Append(" border-left-width:0px;");
-							commonProp.Append(grid.CompactRendering ? "" : "\n ");
+							commonProp.Append(lo.CompactRendering ? "" : "\n ");
 							commonProp.Append("border-top-width:0px;");
-							commonProp.Append(grid.CompactRendering ? "" : "\n ");
+							commonProp.Append(lo.CompactRendering ? "" : "\n ");
 							commonProp.Append("border-right-width:0px;");
-							commonProp.Append(grid.CompactRendering ? "" : "\n ");
+							commonProp.Append(lo.CompactRendering ? "" : "\n ");
 							commonProp.Append("border-bottom-width:0px;");
-							commonProp.Append(grid.CompactRendering ? "" : "\n");
+							commonProp.Append(lo.CompactRendering ? "" : "\n");
 							break;
 
 						case UltraGridLines.Horizontal:
 
 							commonProp.Append(" border-left-width:0px;");
-							commonProp.Append(grid.CompactRendering ? "" : "\n ");
+							commonProp.Append(lo.CompactRendering ? "" : "\n ");
 							commonProp.Append("border-right-width:0px;");
-							commonProp.Append(grid.CompactRendering ? "" : "\n");
+							commonProp.Append(lo.CompactRendering ? "" : "\n");
 							break;
 
 						case UltraGridLines.Vertical:
 
 							commonProp.Append(" border-top-width:0px;");
-							commonProp.Append(grid.CompactRendering ? "" : "\n ");
+							commonProp.Append(lo.CompactRendering ? "" : "\n ");
 							commonProp.Append("border-bottom-width:0px;");
-							commonProp.Append(grid.CompactRendering ? "" : "\n");
+							commonProp.Append(lo.CompactRendering ? "" : "\n");
 							break;
 
 						case UltraGridLines.Both:
-							commonProp.Append(grid.CompactRendering ? " " : "\n");
+							commonProp.Append(lo.CompactRendering ? " " : "\n");
 							break;
 					}
 				}
@@ -111,9 +111,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					RenderCSSClass(band.RowStyleMerged, bend + DASH + itemClassStr, commonProp.ToString(), band.OptSelectRow?"TR.{0} TD":null);
 				}
-				else if (!grid.RowStyleMerged.IsEmpty(true) && commonProp.Length > 0)
+				else if (!lo.RowStyleMerged.IsEmpty(true) && commonProp.Length > 0)
 				{
-					RenderCSSClass(grid.RowStyleMerged, bend + DASH + itemClassStr, commonProp.ToString(), grid.OptSelectRow?"TR.{0} TD":null);
+					RenderCSSClass(lo.RowStyleMerged, bend + DASH + itemClassStr, commonProp.ToString(), lo.OptSelectRow?"TR.{0} TD":null);
 				}
 
 				// Render alternate row style
@@ -123,20 +123,20 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					RenderCSSClass(band.RowAlternateStyleMerged, bend + DASH + altItemClassStr, commonProp.ToString(), band.OptSelectRow?"TR.{0} TD":null);
 				}
-				else if (grid.HasRowAlternateStyleDefault && commonProp.Length > 0)
+				else if (lo.HasRowAlternateStyleDefault && commonProp.Length > 0)
 				{
-					RenderCSSClass(grid.RowAlternateStyleMerged, bend + DASH + altItemClassStr, commonProp.ToString(), grid.OptSelectRow?"TR.{0} TD":null);
+					RenderCSSClass(lo.RowAlternateStyleMerged, bend + DASH + altItemClassStr, commonProp.ToString(), lo.OptSelectRow?"TR.{0} TD":null);
 				}
 
 				// Render selected row style
 				if (barIndex == 0)
 					RenderSelectedItemCSSClass();
 
-				if (grid.HasRowAlternateStyleDefault || grid.HasRowStyleDefault)
+				if (lo.HasRowAlternateStyleDefault || lo.HasRowStyleDefault)
 				{
-					String rnString = band.HasRowStyle ? grid.Name + DASH + bend + DASH + itemClassStr : grid.Name + DASH + itemClassStr;
-					String raString = band.HasRowAlternateStyle ? grid.Name + DASH + bend + DASH + altItemClassStr : grid.Name + DASH + altItemClassStr;
-					String sString = band.HasSelectedRowStyle ? grid.Name + DASH + bend + DASH + selectedItemClassStr : grid.Name + DASH + selectedItemClassStr;
+					String rnString = band.HasRowStyle ? lo.Name + DASH + bend + DASH + itemClassStr : lo.Name + DASH + itemClassStr;
+					String raString = band.HasRowAlternateStyle ? lo.Name + DASH + bend + DASH + altItemClassStr : lo.Name + DASH + altItemClassStr;
+					String sString = band.HasSelectedRowStyle ? lo.Name + DASH + bend + DASH + selectedItemClassStr : lo.Name + DASH + selectedItemClassStr;
 					// Each part of the selector uses the band-prefixed class when the band has
 					// that style, else the grid-level class. The resulting class name has no band
 					// prefix.
@@ -145,9 +145,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				if (band.HasRowSelectorStyle || band.HasHeaderStyle)
 				{
-					String rnString = band.HasRowStyle ? grid.Name + DASH + bend + DASH + itemClassStr : grid.Name + DASH + itemClassStr;
-					String raString = band.HasRowAlternateStyle ? grid.Name + DASH + bend + DASH + altItemClassStr : grid.Name + DASH + altItemClassStr;
-					String sString = band.HasSelectedRowStyle ? grid.Name + DASH + bend + DASH + selectedItemClassStr : grid.Name + DASH + selectedItemClassStr;
+					String rnString = band.HasRowStyle ? lo.Name + DASH + bend + DASH + itemClassStr : lo.Name + DASH + itemClassStr;
+					String raString = band.HasRowAlternateStyle ? lo.Name + DASH + bend + DASH + altItemClassStr : lo.Name + DASH + altItemClassStr;
+					String sString = band.HasSelectedRowStyle ? lo.Name + DASH + bend + DASH + selectedItemClassStr : lo.Name + DASH + selectedItemClassStr;
 
 					// Render row selector style
 					RenderCSSClass(band.RowSelectorStyleMerged, bend + DASH + rowLabelClassStr, "text-align:center;", (!band.OptSelectRow?null:"TR." + rnString + " TD.{0}, TR." + raString + " TD.{0}, TR."+sString+" TD.{0}, .{0}"));
@@ -202,14 +202,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				// The GroupByRow styles are not inherited. 
 				// We need to render the same styles below for the Outlook band.
-				if (barIndex == 0 && grid.ViewType == ViewType.OutlookGroupBy)
+				if (barIndex == 0 && lo.ViewType == ViewType.OutlookGroupBy)
 				{
-					RenderCSSClass(grid.GroupByRowStyleMerged, groupByRowClassStr);
-					RenderCSSClass(grid.GroupByBox.BandLabelStyleMerged, groupByBoxBandLabelClassStr);
-					RenderCSSClass(grid.SelectedGroupByRowStyleMerged, selectedGroupByRowClassStr);
+					RenderCSSClass(lo.GroupByRowStyleMerged, groupByRowClassStr);
+					RenderCSSClass(lo.GroupByBox.BandLabelStyleMerged, groupByBoxBandLabelClassStr);
+					RenderCSSClass(lo.SelectedGroupByRowStyleMerged, selectedGroupByRowClassStr);
 				}
 
-				if (grid.ViewType == ViewType.OutlookGroupBy)
+				if (lo.ViewType == ViewType.OutlookGroupBy)
 				{
 					if (band.HasGroupByRowStyle)
 					{
@@ -280,20 +280,20 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					// The row-based selector here depends on the grid's OptSelectRow, not the
 					// band's.
-					if (grid.Bands[barIndex].HasFixedCellStyle)
-						RenderCSSClass(grid.Bands[barIndex].FixedCellStyleMerged, barIndex.ToString() + DASH + fixedCellClassStr, commonProp.ToString(), (!grid.OptSelectRow?null:"TR." + grid.Name + DASH + barIndex.ToString() + DASH + itemClassStr + " TD.{0}, TR." + grid.Name + DASH + barIndex.ToString() + DASH + altItemClassStr + " TD.{0}, TR." + grid.Name + DASH + barIndex.ToString() + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
-					else if (grid.HasFixedCellStyleDefault && commonProp.Length > 0)
-						RenderCSSClass(grid.FixedCellStyleMerged, barIndex.ToString() + DASH + fixedCellClassStr, commonProp.ToString(), (!grid.OptSelectRow?null:"TR." + grid.Name + DASH + barIndex.ToString() + DASH + itemClassStr + " TD.{0}, TR." + grid.Name + DASH + barIndex.ToString() + DASH + altItemClassStr + " TD.{0}, TR." + grid.Name + DASH + barIndex.ToString() + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
+					if (lo.Bands[barIndex].HasFixedCellStyle)
+						RenderCSSClass(lo.Bands[barIndex].FixedCellStyleMerged, barIndex.ToString() + DASH + fixedCellClassStr, commonProp.ToString(), (!lo.OptSelectRow?null:"TR." + lo.Name + DASH + barIndex.ToString() + DASH + itemClassStr + " TD.{0}, TR." + lo.Name + DASH + barIndex.ToString() + DASH + altItemClassStr + " TD.{0}, TR." + lo.Name + DASH + barIndex.ToString() + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
+					else if (lo.HasFixedCellStyleDefault && commonProp.Length > 0)
+						RenderCSSClass(lo.FixedCellStyleMerged, barIndex.ToString() + DASH + fixedCellClassStr, commonProp.ToString(), (!lo.OptSelectRow?null:"TR." + lo.Name + DASH + barIndex.ToString() + DASH + itemClassStr + " TD.{0}, TR." + lo.Name + DASH + barIndex.ToString() + DASH + altItemClassStr + " TD.{0}, TR." + lo.Name + DASH + barIndex.ToString() + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
 
-					if (grid.Bands[barIndex].HasFixedHeaderStyle)
-						RenderCSSClass(grid.Bands[barIndex].FixedHeaderStyleMerged, barIndex.ToString()+ DASH + fixedHeaderClassStr, commonProp.ToString());
-					else if (grid.HasFixedHeaderStyleDefault && commonProp.Length > 0)
-						RenderCSSClass(grid.FixedHeaderStyleMerged, barIndex.ToString()+ DASH + fixedHeaderClassStr, commonProp.ToString());
+					if (lo.Bands[barIndex].HasFixedHeaderStyle)
+						RenderCSSClass(lo.Bands[barIndex].FixedHeaderStyleMerged, barIndex.ToString()+ DASH + fixedHeaderClassStr, commonProp.ToString());
+					else if (lo.HasFixedHeaderStyleDefault && commonProp.Length > 0)
+						RenderCSSClass(lo.FixedHeaderStyleMerged, barIndex.ToString()+ DASH + fixedHeaderClassStr, commonProp.ToString());
 
-					if (grid.Bands[barIndex].HasFixedFooterStyle)
-						RenderCSSClass(grid.Bands[barIndex].FixedFooterStyleMerged, barIndex.ToString() + DASH + fixedFooterClassStr, commonProp.ToString());
-					else if (grid.HasFixedFooterStyleDefault && commonProp.Length > 0)
-						RenderCSSClass(grid.FixedFooterStyleMerged, barIndex.ToString() + DASH + fixedFooterClassStr, commonProp.ToString());
+					if (lo.Bands[barIndex].HasFixedFooterStyle)
+						RenderCSSClass(lo.Bands[barIndex].FixedFooterStyleMerged, barIndex.ToString() + DASH + fixedFooterClassStr, commonProp.ToString());
+					else if (lo.HasFixedFooterStyleDefault && commonProp.Length > 0)
+						RenderCSSClass(lo.FixedFooterStyleMerged, barIndex.ToString() + DASH + fixedFooterClassStr, commonProp.ToString());
 				}
 
 				// Accumulated across bands so the grid-level fixed classes after the loop are
@@ -303,70 +303,70 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			if (hasFixedCellStyle)
 			{
-				if (grid.HasFixedCellStyleDefault)
-					RenderCSSClass(grid.FixedCellStyleMerged, fixedCellClassStr, string.Empty, (!grid.OptSelectRow?null:"TR." + grid.Name + DASH + itemClassStr + " TD.{0}, TR." + grid.Name + DASH + altItemClassStr + " TD.{0}, TR." + grid.Name + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
+				if (lo.HasFixedCellStyleDefault)
+					RenderCSSClass(lo.FixedCellStyleMerged, fixedCellClassStr, string.Empty, (!lo.OptSelectRow?null:"TR." + lo.Name + DASH + itemClassStr + " TD.{0}, TR." + lo.Name + DASH + altItemClassStr + " TD.{0}, TR." + lo.Name + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
 
-				if (grid.HasFixedHeaderStyleDefault)
-					RenderCSSClass(grid.FixedHeaderStyleMerged, fixedHeaderClassStr);
+				if (lo.HasFixedHeaderStyleDefault)
+					RenderCSSClass(lo.FixedHeaderStyleMerged, fixedHeaderClassStr);
 
-				if (grid.HasFixedFooterStyleDefault)
-					RenderCSSClass(grid.FixedFooterStyleMerged, fixedFooterClassStr);
+				if (lo.HasFixedFooterStyleDefault)
+					RenderCSSClass(lo.FixedFooterStyleMerged, fixedFooterClassStr);
 			}
 
 			if (hasCell)
 			{
-				if (grid.HasEditCellStyleDefault)
-					RenderCSSClass(grid.EditCellStyleDefault, editCellClassStr);
+				if (lo.HasEditCellStyleDefault)
+					RenderCSSClass(lo.EditCellStyleDefault, editCellClassStr);
 			}
 
 			if( hasRowLabel)
 			{
-				RenderCSSClass(grid.RowSelectorStyleMerged, rowLabelClassStr, "text-align:center;padding:0px;margin:0px;" , (!grid.OptSelectRow? null:"TR." + grid.Name + DASH + itemClassStr + " TD.{0}, TR." + grid.Name + DASH + altItemClassStr + " TD.{0}, TR." + grid.Name + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
+				RenderCSSClass(lo.RowSelectorStyleMerged, rowLabelClassStr, "text-align:center;padding:0px;margin:0px;" , (!lo.OptSelectRow? null:"TR." + lo.Name + DASH + itemClassStr + " TD.{0}, TR." + lo.Name + DASH + altItemClassStr + " TD.{0}, TR." + lo.Name + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
 			}
 
 			if (hasHeader)
 			{
-				RenderCSSClass(grid.HeaderStyleMerged, headerClassStr);
-				RenderCSSClass(grid.SelectedHeaderStyleMerged, selectedHeaderClassStr);
+				RenderCSSClass(lo.HeaderStyleMerged, headerClassStr);
+				RenderCSSClass(lo.SelectedHeaderStyleMerged, selectedHeaderClassStr);
 			}
 
 			if (hasFooter)
 			{
-				RenderCSSClass(grid.FooterStyleMerged, footerClassStr);
+				RenderCSSClass(lo.FooterStyleMerged, footerClassStr);
 			}
 
 			// Per side, a style, width or color set in BorderDetails wins over the general border
 			// value; only the top and bottom edges are written.
-			if (grid.ActivationObject.AllowActivation && grid.OptSelectRow)
+			if (lo.ActivationObject.AllowActivation && lo.OptSelectRow)
 			{
-				siwl( "TR." + this.grid.Name + DASH + "ao TD");
+				siwl( "TR." + this.lo.Name + DASH + "ao TD");
 				siwl("{");
-				if (grid.ActivationObject.HasBorderDetails && grid.ActivationObject.BorderDetails.StyleTop != BorderStyle.NotSet)
-					siwl("border-top-style:" + grid.ActivationObject.BorderDetails.StyleTop.ToString() + ";");
-				else if (grid.ActivationObject.BorderStyle != BorderStyle.NotSet)
-					siwl("border-top-style:" + grid.ActivationObject.BorderStyle.ToString() + ";");
-				if (grid.ActivationObject.HasBorderDetails && grid.ActivationObject.BorderDetails.StyleBottom != BorderStyle.NotSet)
-					siwl("border-bottom-style:" + grid.ActivationObject.BorderDetails.StyleBottom.ToString() + ";");
-				else if (grid.ActivationObject.BorderStyle != BorderStyle.NotSet)
-					siwl("border-bottom-style:" + grid.ActivationObject.BorderStyle.ToString() + ";");
+				if (lo.ActivationObject.HasBorderDetails && lo.ActivationObject.BorderDetails.StyleTop != BorderStyle.NotSet)
+					siwl("border-top-style:" + lo.ActivationObject.BorderDetails.StyleTop.ToString() + ";");
+				else if (lo.ActivationObject.BorderStyle != BorderStyle.NotSet)
+					siwl("border-top-style:" + lo.ActivationObject.BorderStyle.ToString() + ";");
+				if (lo.ActivationObject.HasBorderDetails && lo.ActivationObject.BorderDetails.StyleBottom != BorderStyle.NotSet)
+					siwl("border-bottom-style:" + lo.ActivationObject.BorderDetails.StyleBottom.ToString() + ";");
+				else if (lo.ActivationObject.BorderStyle != BorderStyle.NotSet)
+					siwl("border-bottom-style:" + lo.ActivationObject.BorderStyle.ToString() + ";");
 
-				if (grid.ActivationObject.HasBorderDetails && grid.ActivationObject.BorderDetails.WidthTop != Unit.Empty)
-					siwl("border-top-width:" + grid.ActivationObject.BorderDetails.WidthTop.ToString() + ";");
-				else if (grid.ActivationObject.BorderWidth != Unit.Empty)
-					siwl("border-top-width:" + grid.ActivationObject.BorderWidth.ToString() + ";");
-				if (grid.ActivationObject.HasBorderDetails && grid.ActivationObject.BorderDetails.WidthBottom != Unit.Empty)
-					siwl("border-bottom-width:" + grid.ActivationObject.BorderDetails.WidthBottom.ToString() + ";");
-				else if (grid.ActivationObject.BorderWidth != Unit.Empty)
-					siwl("border-bottom-width:" + grid.ActivationObject.BorderWidth.ToString() + ";");
+				if (lo.ActivationObject.HasBorderDetails && lo.ActivationObject.BorderDetails.WidthTop != Unit.Empty)
+					siwl("border-top-width:" + lo.ActivationObject.BorderDetails.WidthTop.ToString() + ";");
+				else if (lo.ActivationObject.BorderWidth != Unit.Empty)
+					siwl("border-top-width:" + lo.ActivationObject.BorderWidth.ToString() + ";");
+				if (lo.ActivationObject.HasBorderDetails && lo.ActivationObject.BorderDetails.WidthBottom != Unit.Empty)
+					siwl("border-bottom-width:" + lo.ActivationObject.BorderDetails.WidthBottom.ToString() + ";");
+				else if (lo.ActivationObject.BorderWidth != Unit.Empty)
+					siwl("border-bottom-width:" + lo.ActivationObject.BorderWidth.ToString() + ";");
   								
-				if (grid.ActivationObject.HasBorderDetails && !grid.ActivationObject.BorderDetails.ColorTop.IsEmpty)
-					siwl("border-top-color:" + writeColor(grid.ActivationObject.BorderDetails.ColorTop) + ";");
-				else if (!grid.ActivationObject.BorderColor.IsEmpty)
-					siwl("border-top-color:" + writeColor(grid.ActivationObject.BorderColor) + ";");
-				if (grid.ActivationObject.HasBorderDetails && !grid.ActivationObject.BorderDetails.ColorBottom.IsEmpty)
-					siwl("border-bottom-color:" + writeColor(grid.ActivationObject.BorderDetails.ColorBottom) + ";");
-				else if (!grid.ActivationObject.BorderColor.IsEmpty)
-					siwl("border-bottom-color:" + writeColor(grid.ActivationObject.BorderColor) + ";");
+				if (lo.ActivationObject.HasBorderDetails && !lo.ActivationObject.BorderDetails.ColorTop.IsEmpty)
+					siwl("border-top-color:" + writeColor(lo.ActivationObject.BorderDetails.ColorTop) + ";");
+				else if (!lo.ActivationObject.BorderColor.IsEmpty)
+					siwl("border-top-color:" + writeColor(lo.ActivationObject.BorderColor) + ";");
+				if (lo.ActivationObject.HasBorderDetails && !lo.ActivationObject.BorderDetails.ColorBottom.IsEmpty)
+					siwl("border-bottom-color:" + writeColor(lo.ActivationObject.BorderDetails.ColorBottom) + ";");
+				else if (!lo.ActivationObject.BorderColor.IsEmpty)
+					siwl("border-bottom-color:" + writeColor(lo.ActivationObject.BorderColor) + ";");
 				siwl("}");
 			}
 
@@ -375,11 +375,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// right when there are border and padding on it. Setting the padding
 			// to 0 is really not needed.
 			//
-			if ( grid.UseFixedHeaders && grid.OptSelectRow )
+			if ( lo.UseFixedHeaders && lo.OptSelectRow )
 			{
 				// The "no" cell class inside normal, alternate and selected rows, used with fixed
 				// headers and row-based selection.
-				siwl("TR." + grid.Name + DASH + itemClassStr + " TD." + grid.Name + DASH + "no, TR." + this.grid.Name + DASH + altItemClassStr + " TD." + grid.Name + DASH + "no, TR." + this.grid.Name + DASH + selectedItemClassStr + " TD." + grid.Name + DASH + "no");
+				siwl("TR." + lo.Name + DASH + itemClassStr + " TD." + lo.Name + DASH + "no, TR." + this.lo.Name + DASH + altItemClassStr + " TD." + lo.Name + DASH + "no, TR." + this.lo.Name + DASH + selectedItemClassStr + " TD." + lo.Name + DASH + "no");
 				siwl( "{" );
 				siwl( "border-width:0px;" );
 				siwl( "padding:0px;" );
@@ -392,7 +392,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				siwl( "background-color:transparent;" );
 
 				// IE 7 doesn't like width="100%" on the table element.
-				if ( grid.Grid.DocumentType != Infragistics.WebUI.UltraWebGrid.RenderDtdType.Xhtml10Transitional )
+				if ( lo.Grid.DocumentType != Infragistics.WebUI.UltraWebGrid.RenderDtdType.Xhtml10Transitional )
 					siwl("width:100%;");
 
 				siwl( "}" );
@@ -447,9 +447,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// TD" styles the cells of rows carrying that class; without one, a plain class
 			// selector is written.
 			if ( frmt!=null && frmt.Length>0 )
-				swl(String.Format(frmt, grid.Name + DASH+ name));
+				swl(String.Format(frmt, lo.Name + DASH+ name));
 			else 
-				swl("." + grid.Name + DASH + name);
+				swl("." + lo.Name + DASH + name);
 			swl("{");
 
 			// Compact rendering writes the declarations without newlines between them.

@@ -15,7 +15,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// Summary description for RenderDHTMLGrid.
 	/// </summary>
-	internal class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid : GridRendererBase
 	{
 		/// <summary>
 		/// Renders the Table Style.

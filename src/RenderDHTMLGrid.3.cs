@@ -9,16 +9,8 @@ namespace Infragistics.WebUI.UltraWebGrid
     using System.Web.UI;
     using System.Web.UI.WebControls;
 
-	internal class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid : GridRendererBase
 	{
-		internal bool				useXmlLoadOnDemandType = false;
-        internal System.Text.StringBuilder          expandedRowsInfo = null;
-        internal System.Text.StringBuilder          selectedRowsInfo = null;
-        internal System.Text.StringBuilder FilteredRowsInfo { get; set; }
-
-        protected string            litPrefix = "";
-        protected internal bool     allowClientSort;
-        internal System.Text.StringBuilder sbRender = new System.Text.StringBuilder();
 
 		internal override void RenderGroupByBoxItemBand(UltraGridBand band)
         {

@@ -13,10 +13,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// Writes the client-side script arrays for a grid's bands; column arrays are delegated to
 	/// RenderColumnArray per band.
 	/// </summary>
-	internal class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid : GridRendererBase
 	{
-		protected internal bool allowClientSort = false;
-		internal StringBuilder sbRender;
 
 		internal override void RenderBandsArray()
 		{
@@ -25,16 +23,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 			string headerStr,footerStr;
 
 			//bands
-            this.iwl("igtbl_" + this.layout.Name + "_Bands = [");
+            this.iwl("igtbl_" + this.lo.Name + "_Bands = [");
 			// The indent is balanced by outdent() after the loop, so band entries are nested
 			// inside the array literal.
 			this.indent();
 
             // Flat view renders only the first band even when the layout defines more; other views
             // render every band.
-            for (i = 0; i < (this.layout.ViewType == ViewType.Flat ? 1:this.layout.Bands.Count); i++)
+            for (i = 0; i < (this.lo.ViewType == ViewType.Flat ? 1:this.lo.Bands.Count); i++)
 			{
-				band = this.layout.Bands[i];
+				band = this.lo.Bands[i];
 
 				headerStr = string.Empty;
 				footerStr = string.Empty;
@@ -43,7 +41,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// that allow add-new, or whenever the browser level is Xml. In every other case
 				// both strings stay empty.
 				if ((band.Index > 0 || band.IsGrouped()) &&
-					(band.AllowAddResolved == AllowAddNew.Yes || this.layout.Grid.Browser == BrowserLevel.Xml))
+					(band.AllowAddResolved == AllowAddNew.Yes || this.lo.Grid.Browser == BrowserLevel.Xml))
 				{
 					if (band.HasHeaderLayout || band.HasFooterLayout)
 					{
@@ -56,7 +54,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							this.RenderColumnsHeaders(this.sbRender, band, string.Empty);
 							// The markup is URL-encoded so it fits inside a quoted script string.
 							// Spaces come out as "+", so they are turned back into spaces.
-							headerStr = this.UrlEncode(this.sbRender.ToString ()).Replace("+", " ");
+							headerStr = UrlEncode(this.sbRender.ToString ()).Replace("+", " ");
 						}
 
 						// A footer layout alone is not enough; footers must also resolve to
@@ -65,7 +63,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						{
 							this.sbRender.Remove(0, sbRender.Length);
 							this.RenderColumnsFooters(this.sbRender, band, string.Empty);
-							footerStr = this.UrlEncode(this.sbRender.ToString ()).Replace("+", " ");
+							footerStr = UrlEncode(this.sbRender.ToString ()).Replace("+", " ");
 						}
 					}
 				}
@@ -73,7 +71,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 // Group-by columns are counted only in OutlookGroupBy view; in any other view the
                 // band reports zero.
                 int countGroupByColumns = 0;
-                if( this.layout.ViewType == ViewType.OutlookGroupBy )
+                if( this.lo.ViewType == ViewType.OutlookGroupBy )
                 {
                     for( int j = 0; j < band.Columns.Count; j++ )
                     {
@@ -97,13 +95,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ COMMA + QUOTE + band.CollapseImageResolved + QUOTE
 					+ COMMA + QUOTE + band.CurrentRowImageResolved + QUOTE
 					+ COMMA + QUOTE + band.CurrentEditRowImageResolved + QUOTE
-					+ COMMA + QUOTE + (band.DefaultRowHeight == Unit.Empty ? this.layout.RowHeightDefault : band.DefaultRowHeight)
+					+ COMMA + QUOTE + (band.DefaultRowHeight == Unit.Empty ? this.lo.RowHeightDefault : band.DefaultRowHeight)
 					+ QUOTE + COMMA + QUOTE
 					+ ((!band.HasEditCellStyle) 
 					? "" 
 					: ((((Style)band.EditCellStyle).CssClass != null && ((Style)band.EditCellStyle).CssClass.Length!=0)
 					? ((Style)band.EditCellStyle).CssClass + " " 
-					: "") + this.layout.Name + DASH + band.Index + DASH + this.editCellClassStr)
+					: "") + this.lo.Name + DASH + band.Index + DASH + this.editCellClassStr)
 					+ QUOTE
 					+ COMMA + (int) band.Expandable
 					+ COMMA + QUOTE + band.ExpandImageResolved + QUOTE
@@ -111,7 +109,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					? "" 
 					: (((Style)band.FooterStyleMerged).CssClass != null && ((Style)band.FooterStyleMerged).CssClass.Length != 0
 					? ((Style)band.FooterStyleMerged).CssClass + " " 
-					: "") + this.layout.Name + DASH + band.Index + DASH + this.footerClassStr)
+					: "") + this.lo.Name + DASH + band.Index + DASH + this.footerClassStr)
 					+ QUOTE 
 					+ COMMA + QUOTE + GetBandGroupClassName(band) + QUOTE 
 					+ COMMA + countGroupByColumns
@@ -120,7 +118,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					? "" 
 					: ((((Style)band.HeaderStyleMerged).CssClass != null && ((Style)band.HeaderStyleMerged).CssClass.Length != 0)
 					? ((Style)band.HeaderStyleMerged).CssClass + " " 
-					: "") + this.layout.Name + DASH + band.Index + DASH 
+					: "") + this.lo.Name + DASH + band.Index + DASH 
 					+ this.headerClassStr)
 					+ QUOTE
 					+ COMMA + (int) band.HeaderClickAction
@@ -128,10 +126,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ COMMA + (band.IsGrouped()).ToString().ToLower(CultureInfo.CurrentCulture)
 					+ COMMA + QUOTE + GetBandRowExpAreaClassName(band) + QUOTE
 					+ COMMA + QUOTE + ((!band.HasHeaderStyle
-					? ((((Style)this.layout.HeaderStyleMerged).CssClass.Length != 0) ? ((Style)this.layout.HeaderStyleMerged).CssClass + " " : "" ) + this.layout.Name + DASH + this.headerClassStr
+					? ((((Style)this.lo.HeaderStyleMerged).CssClass.Length != 0) ? ((Style)this.lo.HeaderStyleMerged).CssClass + " " : "" ) + this.lo.Name + DASH + this.headerClassStr
 					: ((((Style)band.HeaderStyleMerged).CssClass != null && ((Style)band.HeaderStyleMerged).CssClass.Length != 0)
 					? ((Style)band.HeaderStyleMerged).CssClass + " " 
-					: "") + this.layout.Name + DASH + band.Index + DASH 
+					: "") + this.lo.Name + DASH + band.Index + DASH 
 					+ this.headerClassStr))
 					+ QUOTE
 					+ COMMA + QUOTE + GetBandRowLabelClassName(band) + QUOTE 
@@ -139,21 +137,21 @@ namespace Infragistics.WebUI.UltraWebGrid
 					? "" 
 					: ((((Style)band.SelectedGroupByRowStyleMerged).CssClass != null && ((Style)band.SelectedGroupByRowStyleMerged).CssClass.Length != 0)
 					? ((Style)band.SelectedGroupByRowStyleMerged).CssClass + " " 
-					: "") + this.layout.Name + DASH + band.Index + DASH 
+					: "") + this.lo.Name + DASH + band.Index + DASH 
 					+ this.selectedGroupByRowClassStr)
 					+ QUOTE 
 					+ COMMA + QUOTE + ((!band.HasSelectedHeaderStyle) 
 					? "" 
 					: ((((Style)band.SelectedHeaderStyleMerged).CssClass != null && ((Style)band.SelectedHeaderStyleMerged).CssClass.Length != 0)
 					? ((Style)band.SelectedHeaderStyleMerged).CssClass + " " 
-					: "") + this.layout.Name + DASH + band.Index + DASH 
+					: "") + this.lo.Name + DASH + band.Index + DASH 
 					+ this.selectedHeaderClassStr)
 					+ QUOTE 
 					+ COMMA + QUOTE + ((!band.HasSelectedRowStyle) 
 					? "" 
 					: ((((Style)band.SelectedRowStyleMerged).CssClass != null && ((Style)band.SelectedRowStyleMerged).CssClass.Length != 0)
 					? ((Style)band.SelectedRowStyleMerged).CssClass + " " 
-					: "") + this.layout.Name + DASH + band.Index + DASH 
+					: "") + this.lo.Name + DASH + band.Index + DASH 
 					+ this.selectedItemClassStr)
 					+ QUOTE
 					+ COMMA + (int) band.RowSizing
@@ -162,7 +160,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ COMMA + (int) band.SelectTypeRow
 					+ COMMA + (int) band.RowSelectors
 					+ COMMA + QUOTE + band.NullText + QUOTE
-					+ COMMA + QUOTE + (band.RowEditTemplate==null ? "" : this.layout.Name + "_rowtempl_" + i) + QUOTE
+					+ COMMA + QUOTE + (band.RowEditTemplate==null ? "" : this.lo.Name + "_rowtempl_" + i) + QUOTE
 					+ COMMA + "[" + ( band.RowEditTemplate == null || !band.HasRowExpandEffects  
 					? "" 
 					: 
@@ -188,7 +186,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ COMMA + (int) band.GroupByColumnsHiddenResolved
 					+ COMMA + (int)( band.AllowAddResolved != AllowAddNew.No ? band.AddNewRow.VisibleResolved : ShowMarginInfo.No)
 					+ COMMA + (int) band.AddNewRow.ViewResolved
-					+ COMMA + QUOTE + ((this.layout.AddNewRowDefault.HasStyle ? this.writeStyles(this.layout.AddNewRowDefault.Style, string.Empty) + SEMICOLON : string.Empty )
+					+ COMMA + QUOTE + ((this.lo.AddNewRowDefault.HasStyle ? this.writeStyles(this.lo.AddNewRowDefault.Style, string.Empty) + SEMICOLON : string.Empty )
 					 + (band.AddNewRow.HasStyle ? this.writeStyles(band.AddNewRow.Style, string.Empty) : string.Empty ))
 					+ QUOTE
 					+ COMMA + band.OptSelectRow.ToString().ToLower()
@@ -207,7 +205,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				// Must use the same band-count expression as the loop bound, so the comma is
 				// omitted exactly after the last emitted band.
-				if (i < (this.layout.ViewType == ViewType.Flat ? 1:this.layout.Bands.Count) - 1)
+				if (i < (this.lo.ViewType == ViewType.Flat ? 1:this.lo.Bands.Count) - 1)
 					w(COMMA);
 
 				// Each band entry goes on its own line, the last one included.
@@ -232,7 +230,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					? (((Style)band.RowStyleMerged).CssClass.Length != 0
 					? ((Style)band.RowStyleMerged).CssClass + SPACE 
 					: string.Empty )
-					+ this.layout.Name + DASH
+					+ this.lo.Name + DASH
 					+ band.Index + DASH + this.itemClassStr										
 					: string.Empty);
 
@@ -251,7 +249,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					(((Style)band.RowAlternateStyleMerged).CssClass != null && ((Style)band.RowAlternateStyleMerged).CssClass.Length != 0
 					? ((Style)band.RowAlternateStyleMerged).CssClass + SPACE 
 					: string.Empty )
-					+ this.layout.Name + DASH
+					+ this.lo.Name + DASH
 					+ band.Index + DASH + this.altItemClassStr										
 					: string.Empty);
 
@@ -270,7 +268,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					? (((Style)band.RowSelectorStyleMerged).CssClass != null && ((Style)band.RowSelectorStyleMerged).CssClass.Length != 0
 					? ((Style)band.RowSelectorStyleMerged).CssClass + SPACE 
 					: string.Empty )
-					+ this.layout.Name + DASH
+					+ this.lo.Name + DASH
 					+ band.Index + DASH + this.rowLabelClassStr										
 					: string.Empty);
 
@@ -289,7 +287,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					? (((Style)band.RowExpAreaStyleMerged).CssClass != null && ((Style)band.RowExpAreaStyleMerged).CssClass.Length != 0
 					? ((Style)band.RowExpAreaStyleMerged).CssClass + SPACE 
 					: string.Empty )
-					+ this.layout.Name + DASH
+					+ this.lo.Name + DASH
 					+ band.Index + DASH + this.expAreaClassStr										
 					: string.Empty);
 
@@ -307,7 +305,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					(band.HasGroupByRowStyle 
 					? (((Style)band.GroupByRowStyleMerged).CssClass != null && ((Style)band.GroupByRowStyleMerged).CssClass.Length != 0
 					? ((Style)band.GroupByRowStyleMerged).CssClass + " " 
-					: "") + this.layout.Name + DASH
+					: "") + this.lo.Name + DASH
 					+ band.Index + DASH + this.groupByRowClassStr										
 					: "");
 
@@ -320,7 +318,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// Same band-count rule as RenderBandsArray, so the column arrays line up one-to-one
 			// with the emitted band entries.
-			for (int i=0;i<( this.layout.ViewType == ViewType.Flat ? 1:this.layout.Bands.Count);i++)
+			for (int i=0;i<( this.lo.ViewType == ViewType.Flat ? 1:this.lo.Bands.Count);i++)
 				this.RenderColumnArray(i);
 		}	
 	}

@@ -202,9 +202,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (!lo.Grid.IsDesign)
 			{
 				StringBuilder action = new StringBuilder();
-				if (lo.scrollLeft > 0 || lo.scrollTop > 0)
+				if (lo.ScrollLeft > 0 || lo.ScrollTop > 0)
 				{
-					action.Append("%3CWEBGRID%3E%3CScrollLeft%20value%3D%22" + lo.scrollLeft.ToString() + "%22%3E%3C/ScrollLeft%3E%3CScrollTop%20value%3D%22" + lo.scrollTop.ToString() + "%22%3E%3C/ScrollTop%3E%3C/WEBGRID%3E");
+					action.Append("%3CWEBGRID%3E%3CScrollLeft%20value%3D%22" + lo.ScrollLeft.ToString() + "%22%3E%3C/ScrollLeft%3E%3CScrollTop%20value%3D%22" + lo.ScrollTop.ToString() + "%22%3E%3C/ScrollTop%3E%3C/WEBGRID%3E");
 				}
 
 				//create table root object element to program against

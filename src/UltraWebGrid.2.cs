@@ -1042,20 +1042,20 @@ namespace Infragistics.WebUI.UltraWebGrid{
 		public event FilterPopulatingEventHandler FilterPopulating
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { g = (FilterPopulatingEventHandler) Delegate.Combine(g, value); }
+			add { filterPopulatingHandler = (FilterPopulatingEventHandler) Delegate.Combine(filterPopulatingHandler, value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { g = (FilterPopulatingEventHandler) Delegate.Remove(g, value); }
+			remove { filterPopulatingHandler = (FilterPopulatingEventHandler) Delegate.Remove(filterPopulatingHandler, value); }
 		}
 		internal bool HasFilterPopulatingHander()
 		{
-			return g != null;
+			return filterPopulatingHandler != null;
 		}
 		public virtual bool OnFilterPopulating(UltraGridColumn c, string parentDataKey, ArrayList al )
 		{
-			if ( g != null )
+			if ( filterPopulatingHandler != null )
 			{
 				FilterDropDownEventArgs args = new FilterDropDownEventArgs( c, parentDataKey, al );
-				g( this, args );
+				filterPopulatingHandler( this, args );
 				if (args.Cancel || args.Handled)
 					return args.Cancel;
 			}

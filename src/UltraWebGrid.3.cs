@@ -35,11 +35,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// again.
 			add
 			{
-				this.j += value;
+				this.filterPopulatedHandler += value;
 			}
 			remove
 			{
-				this.j-=value;
+				this.filterPopulatedHandler-=value;
 			}
 		}
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool HasFilterPopulatedHander()
 		{
-			return (this.j != null);
+			return (this.filterPopulatedHandler != null);
 		}
 	
 		/// <summary>
@@ -59,10 +59,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public virtual void OnFilterPopulated(UltraGridColumn c, string parentDataKey, ArrayList al)
 		{
 			// There is no return value, so a FilterPopulated handler has no way to cancel.
-			if (this.j != null )
+			if (this.filterPopulatedHandler != null )
 			{
 				FilterDropDownEventArgs evArgs = new FilterDropDownEventArgs(null, null, null);
-				this.j(this, evArgs);
+				this.filterPopulatedHandler(this, evArgs);
 			}
 		}
 		#endregion FilterPopulated
@@ -78,16 +78,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.k += value;
+				this.rowFilterApplyingHandler += value;
 			}
 			remove
 			{
-				this.k-=value;
+				this.rowFilterApplyingHandler-=value;
 			}
 		}
 		internal bool HasRowFilterApplyingHander()
 		{
-			return (this.k != null);
+			return (this.rowFilterApplyingHandler != null);
 		}
 			
 		/// <summary>
@@ -99,10 +99,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{				
 			// All cancellable triggers follow this shape. With no handler attached, false is
 			// returned and no args object is built.
-			if(this.k != null)
+			if(this.rowFilterApplyingHandler != null)
 			{
 				FilterEventArgs e = new FilterEventArgs(cf, fc);
-				this.k(this, e);
+				this.rowFilterApplyingHandler(this, e);
 				// Every handler in the invocation list shares one args object. A later handler can
 				// therefore clear a Cancel set by an earlier one, and only the value left after
 				// the last handler counts.
@@ -124,11 +124,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.l += value;
+				this.rowFilterAppliedHandler += value;
 			}
 			remove
 			{
-				this.l-=value;
+				this.rowFilterAppliedHandler-=value;
 			}
 		}
 		/// <summary>
@@ -136,7 +136,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool HasRowFilterAppliedHander()
 		{
-			return (this.l != null);
+			return (this.rowFilterAppliedHandler != null);
 		}
 		/// <summary>
 		/// Triggers the 'RowFilterApplied' event.
@@ -144,12 +144,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="cf">Specifies the column filter.</param>
 		public virtual void OnRowFilterApplied(ColumnFilter cf)
 		{
-			if(this.l != null )
+			if(this.rowFilterAppliedHandler != null )
 			{				
 				// The cast fixes which FilterEventArgs constructor is chosen. After the filter is
 				// applied, handlers receive a null condition.
 				FilterEventArgs evArgs = new FilterEventArgs(cf, (FilterCondition)null);		
-				this.l(this, evArgs);				
+				this.rowFilterAppliedHandler(this, evArgs);				
 			}
 		}
 
@@ -166,11 +166,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.n += value;
+				this.activeCellChangeHandler += value;
 			}
 			remove
 			{
-				this.n-=value;
+				this.activeCellChangeHandler-=value;
 			}
 		}
 		/// <summary>
@@ -181,10 +181,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// The two overloads differ only in whether return URL data is passed into
 			// CellEventArgs. Both report cancellation the same way.
-			if (this.n != null )
+			if (this.activeCellChangeHandler != null )
 			{
 				CellEventArgs evArgs = new CellEventArgs(cell);
-				this.n(this, evArgs);
+				this.activeCellChangeHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -196,11 +196,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="data">Specifies the return URL data.</param>
 		public virtual bool OnActiveCellChange(UltraGridCell cell, object data)
 		{
-			if (this.n != null )
+			if (this.activeCellChangeHandler != null )
 			{
 				// The data object is handed to the args as given, without checks.
 				CellEventArgs evArgs = new CellEventArgs(cell, data);
-				this.n(this, evArgs);
+				this.activeCellChangeHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -213,7 +213,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool ActiveCellChangeHandled()
 		{
-			return this.n != null;
+			return this.activeCellChangeHandler != null;
 		}
 
 		#endregion ActiveCellChange
@@ -229,11 +229,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.q += value;
+				this.activeRowChangeHandler += value;
 			}
 			remove
 			{
-				this.q-=value;
+				this.activeRowChangeHandler-=value;
 			}
 		}
 		/// <summary>
@@ -242,10 +242,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="row">Specifies the new active row.</param>
 		public virtual bool OnActiveRowChange(UltraGridRow row)
 		{
-			if (this.q != null )
+			if (this.activeRowChangeHandler != null )
 			{
 				RowEventArgs evArgs = new RowEventArgs(row);
-				this.q(this, evArgs);
+				this.activeRowChangeHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -259,10 +259,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// This uses the same pattern as the one-argument overload, with the data carried in
 			// RowEventArgs.
-			if (this.q != null)
+			if (this.activeRowChangeHandler != null)
 			{
 				RowEventArgs evArgs = new RowEventArgs(row, data);
-				this.q(this, evArgs);
+				this.activeRowChangeHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -271,7 +271,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool ActiveRowChangeHandled()
 		{
-			return this.q != null;
+			return this.activeRowChangeHandler != null;
 		}
 		
 
@@ -288,11 +288,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.u += value;
+				this.addRowHandler += value;
 			}
 			remove
 			{
-				this.u-=value;
+				this.addRowHandler-=value;
 			}
 		}
 		/// <summary>
@@ -303,10 +303,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// A false return does not tell whether a handler ran; it is false both when none is
 			// attached and when none cancelled.
-			if (this.u != null)
+			if (this.addRowHandler != null)
 			{
 				RowEventArgs evArgs = new RowEventArgs(row);
-				this.u(this, evArgs);
+				this.addRowHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -314,7 +314,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool AddRowHandled()
 		{
-			return this.u != null;
+			return this.addRowHandler != null;
 		}
 
 		#endregion AddRow
@@ -330,11 +330,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.z += value;
+				this.addRowBatchHandler += value;
 			}
 			remove
 			{
-				this.z-=value;
+				this.addRowBatchHandler-=value;
 			}
 		}
 		/// <summary>
@@ -344,10 +344,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public virtual bool OnAddRowBatch(UltraGridRow row)
 		{
 			// AddRowBatch has its own delegate field, so handlers of AddRow are not called here.
-			if (this.z != null )
+			if (this.addRowBatchHandler != null )
 			{
 				RowEventArgs evArgs = new RowEventArgs(row);
-				this.z(this, evArgs);
+				this.addRowBatchHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -355,7 +355,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool AddRowBatchHandled()
 		{
-			return this.z != null;
+			return this.addRowBatchHandler != null;
 		}
 
 		#endregion AddRowBatch
@@ -371,11 +371,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.aa += value;
+				this.clickCellButtonHandler += value;
 			}
 			remove
 			{
-				this.aa-=value;
+				this.clickCellButtonHandler-=value;
 			}
 		}
 		/// <summary>
@@ -386,16 +386,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// ClickCellButton cannot be cancelled; the args object is not kept after the handlers
 			// run.
-			if (this.aa != null )
+			if (this.clickCellButtonHandler != null )
 			{
-				this.aa(this, new CellEventArgs(cell));
+				this.clickCellButtonHandler(this, new CellEventArgs(cell));
 			}
 		}
 
 		
 		internal bool ClickCellButtonHandled()
 		{
-			return this.aa != null;
+			return this.clickCellButtonHandler != null;
 		}
 	
 
@@ -412,11 +412,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ab += value;
+				this.clickHandler += value;
 			}
 			remove
 			{
-				this.ab-=value;
+				this.clickHandler-=value;
 			}
 		}
 		/// <summary>
@@ -429,15 +429,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// Click passes row, column and cell together, and any of them may be whatever the
 			// caller supplies, including null.
-			if (this.ab != null )
+			if (this.clickHandler != null )
 			{
-				this.ab(this, new ClickEventArgs(row, column, cell));
+				this.clickHandler(this, new ClickEventArgs(row, column, cell));
 			}
 		}
 	 
 		internal bool ClickHandled()
 		{
-			return this.ab != null;
+			return this.clickHandler != null;
 		}
 
 		#endregion Click
@@ -453,11 +453,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ac += value;
+				this.collapseRowHandler += value;
 			}
 			remove
 			{
-				this.ac-=value;
+				this.collapseRowHandler-=value;
 			}
 		}
 		/// <summary>
@@ -466,10 +466,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="row">Specifies the row being collapsed.</param>
 		public virtual bool OnCollapseRow(UltraGridRow row)
 		{
-			if( this.ac != null )
+			if( this.collapseRowHandler != null )
 			{
 				RowEventArgs evArgs = new RowEventArgs(row);
-				this.ac(this, evArgs);
+				this.collapseRowHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -478,7 +478,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool CollapseRowHandled()
 		{
-			return this.ac != null;
+			return this.collapseRowHandler != null;
 		}
 
 		#endregion CollapseRow
@@ -494,11 +494,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ad += value;
+				this.columnMoveHandler += value;
 			}
 			remove
 			{
-				this.ad-=value;
+				this.columnMoveHandler-=value;
 			}
 		}
 		/// <summary>
@@ -515,7 +515,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// The target position is passed as an untyped object and reaches handlers
 				// unchanged.
 				ColumnEventArgs evArgs = new ColumnEventArgs(column, index);
-				this.ad(this, evArgs);
+				this.columnMoveHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -524,7 +524,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool ColumnMoveHandled()
 		{
-			return this.ad != null;
+			return this.columnMoveHandler != null;
 		}
 
 		#endregion ColumnMove
@@ -540,11 +540,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ae += value;
+				this.columnSizeChangeHandler += value;
 			}
 			remove
 			{
-				this.ae-=value;
+				this.columnSizeChangeHandler-=value;
 			}
 		}
 		/// <summary>
@@ -554,12 +554,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="newSize">Specifies the new size of the column.</param>
 		public virtual bool OnColumnSizeChange(UltraGridColumn column, object newSize)
 		{
-			if (this.ae != null )
+			if (this.columnSizeChangeHandler != null )
 			{
 				// The new size is likewise an untyped object that ColumnEventArgs carries as
 				// given.
 				ColumnEventArgs evArgs = new ColumnEventArgs(column, newSize);
-				this.ae(this, evArgs);
+				this.columnSizeChangeHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -567,7 +567,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool ColumnSizeChangeHandled()
 		{
-			return this.ae != null;
+			return this.columnSizeChangeHandler != null;
 		}
 
 		#endregion ColumnSizeChange
@@ -583,11 +583,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.af += value;
+				this.dblClickHandler += value;
 			}
 			remove
 			{
-				this.af-=value;
+				this.dblClickHandler-=value;
 			}
 		}
 		/// <summary>
@@ -600,16 +600,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// DblClick reuses ClickEventHandler and ClickEventArgs, but it has its own field, so
 			// Click handlers are not raised here.
-			if (this.af != null )
+			if (this.dblClickHandler != null )
 			{
-				this.af(this, new ClickEventArgs(row, column, cell));
+				this.dblClickHandler(this, new ClickEventArgs(row, column, cell));
 			}
 		}
 
 		
 		internal bool DblClickHandled()
 		{
-			return this.af != null;
+			return this.dblClickHandler != null;
 		}
 		
 		#endregion DblClick
@@ -625,11 +625,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ag += value;
+				this.deleteRowHandler += value;
 			}
 			remove
 			{
-				this.ag-=value;
+				this.deleteRowHandler-=value;
 			}
 		}
 
@@ -640,12 +640,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="index">Specifies the position of the row being deleted.</param>
 		public virtual bool OnDeleteRow(UltraGridRow row, int index)
 		{
-			if (this.ag != null)
+			if (this.deleteRowHandler != null)
 			{
 				// An index of -1 reaches handlers as null data rather than a boxed -1. For
 				// example, index 3 gives data 3, and index -1 gives data null.
 				RowEventArgs evArgs = new RowEventArgs(row, index == -1 ? null : (object)index);
-				this.ag(this, evArgs);
+				this.deleteRowHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -653,7 +653,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool DeleteRowHandled()
 		{
-			return this.ag != null;
+			return this.deleteRowHandler != null;
 		}
 
 		#endregion DeleteRow
@@ -669,11 +669,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ah += value;
+				this.deleteRowBatchHandler += value;
 			}
 			remove
 			{
-				this.ah-=value;
+				this.deleteRowBatchHandler-=value;
 			}
 		}
 
@@ -684,12 +684,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="index">Specifies the position of the row being deleted.</param>
 		public virtual bool OnDeleteRowBatch(UltraGridRow row, int index)
 		{
-			if (this.ah != null )
+			if (this.deleteRowBatchHandler != null )
 			{
 				// This applies the same -1 to null mapping as OnDeleteRow, so handlers of both
 				// delete events see the position the same way.
 				RowEventArgs evArgs = new RowEventArgs(row, index == -1 ? null : (object)index);
-				this.ah(this, evArgs);
+				this.deleteRowBatchHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -697,7 +697,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool DeleteRowBatchHandled()
 		{
-			return this.ah != null;
+			return this.deleteRowBatchHandler != null;
 		}
 
 		#endregion DeleteRowBatch
@@ -713,11 +713,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ai += value;
+				this.expandRowHandler += value;
 			}
 			remove
 			{
-				this.ai-=value;
+				this.expandRowHandler-=value;
 			}
 		}
 		/// <summary>
@@ -728,10 +728,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// Cancellation is reported to the caller only; this method itself does not undo an
 			// expansion.
-			if(this.ai != null )
+			if(this.expandRowHandler != null )
 			{
 				RowEventArgs evArgs = new RowEventArgs(row);
-				this.ai(this, evArgs);
+				this.expandRowHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -739,7 +739,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool ExpandRowHandled()
 		{
-			return this.ai != null;
+			return this.expandRowHandler != null;
 		}
 
 		#endregion ExpandRow
@@ -755,11 +755,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.aj += value;
+				this.groupColumnHandler += value;
 			}
 			remove
 			{
-				this.aj-=value;
+				this.groupColumnHandler-=value;
 			}
 		}
 		/// <summary>
@@ -770,10 +770,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// GroupColumn and UnGroupColumn use separate fields, so a handler attached to one is
 			// not called for the other.
-			if(this.aj != null )
+			if(this.groupColumnHandler != null )
 			{
 				ColumnEventArgs evArgs = new ColumnEventArgs(column);
-				this.aj(this, evArgs);
+				this.groupColumnHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -781,7 +781,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool GroupColumnHandled()
 		{
-			return this.aj != null;
+			return this.groupColumnHandler != null;
 		}
 
 		#endregion GroupColumn
@@ -797,11 +797,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ak += value;
+				this.initializeBandHandler += value;
 			}
 			remove
 			{
-				this.ak-=value;
+				this.initializeBandHandler-=value;
 			}
 		}
 		/// <summary>
@@ -812,13 +812,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// This runs once per call with no cancel result. Callers that raise it for several
 			// bands get one event per band.
-			if (this.ak != null )
-				this.ak(this, new BandEventArgs(band));
+			if (this.initializeBandHandler != null )
+				this.initializeBandHandler(this, new BandEventArgs(band));
 		}
 
 		internal bool InitializeBandHandled()
 		{
-			return this.ak != null;
+			return this.initializeBandHandler != null;
 		}
 
 		#endregion InitializeBand
@@ -835,11 +835,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.am += value;
+				this.initializeDataSourceHandler += value;
 			}
 			remove
 			{
-				this.am-=value;
+				this.initializeDataSourceHandler-=value;
 			}
 		}
 		/// <summary>
@@ -856,13 +856,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// below.
 			if( this.firstTimeInit )
 			{
-				if( this.am != null )
+				if( this.initializeDataSourceHandler != null )
 				{
 					DataSourceEventArgs evArgs = new DataSourceEventArgs( this );				
 					// Cancelling leaves firstTimeInit set, so the next call raises
 					// InitializeDataSource again instead of treating the data source as
 					// initialized.
-					this.am(this, evArgs);
+					this.initializeDataSourceHandler(this, evArgs);
 					// do not firstTimeInit again if not canceled
 					if ( !evArgs.Cancel )
 						this.firstTimeInit = false;
@@ -895,7 +895,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (this.IsBoundUsingDataSourceID)
 				return true;
 
-			return this.am != null;
+			return this.initializeDataSourceHandler != null;
 		}
 
 		#endregion InitializeDataSource
@@ -911,11 +911,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.an += value;
+				this.xmlHttpRequestHandler += value;
 			}
 			remove
 			{
-				this.an-=value;
+				this.xmlHttpRequestHandler-=value;
 			}
 		}
 		/// <summary>
@@ -930,10 +930,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public virtual bool OnXmlHTTPRequest(XmlHTTPRequestType type, UltraGridBand band, UltraGridColumn column, int rowNo, string rowDataKey, object data)
 		{
 			// This reads the same field as XmlHTTPRequestHandled.
-			if (an != null )
+			if (xmlHttpRequestHandler != null )
 			{
 				XmlHTTPRequestEventArgs evArgs = new XmlHTTPRequestEventArgs(type, band, column, rowNo, rowDataKey, data);
-				an(this, evArgs);
+				xmlHttpRequestHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -952,10 +952,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// This overload takes the row key as an object array instead of a string; everything
 			// else is identical.
-			if (an != null )
+			if (xmlHttpRequestHandler != null )
 			{
 				XmlHTTPRequestEventArgs evArgs = new XmlHTTPRequestEventArgs(type, band, column, rowNo, rowDataKey, data);
-				an(this, evArgs);
+				xmlHttpRequestHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -964,7 +964,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool XmlHTTPRequestHandled()
 		{
-			return this.an != null;
+			return this.xmlHttpRequestHandler != null;
 		}
 
 		#endregion XmlHTTPRequest
@@ -980,11 +980,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ap += value;
+				this.initializeFooterHandler += value;
 			}
 			remove
 			{
-				this.ap-=value;
+				this.initializeFooterHandler-=value;
 			}
 		}
 		/// <summary>
@@ -995,13 +995,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// There is no cancel result. The rows passed are the parent collection, so handlers
 			// see all rows at that level.
-			if (this.ap != null )
-				this.ap(this, new FooterEventArgs(rows));
+			if (this.initializeFooterHandler != null )
+				this.initializeFooterHandler(this, new FooterEventArgs(rows));
 		}
 
 		internal bool InitializeFooterHandled()
 		{
-			return this.ap != null;
+			return this.initializeFooterHandler != null;
 		}
 
 		#endregion InitializeFooter
@@ -1017,11 +1017,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.aq += value;
+				this.initializeLayoutHandler += value;
 			}
 			remove
 			{
-				this.aq-=value;
+				this.initializeLayoutHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1031,13 +1031,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public virtual void OnInitializeLayout(Infragistics.WebUI.UltraWebGrid.UltraGridLayout layout)
 		{
 			// There is no cancel result; handlers change the layout object in place.
-			if (this.aq != null )
-				this.aq(this, new LayoutEventArgs(layout));
+			if (this.initializeLayoutHandler != null )
+				this.initializeLayoutHandler(this, new LayoutEventArgs(layout));
 		}
 		
 		internal bool InitializeLayoutHandled()
 		{
-			return this.aq != null;
+			return this.initializeLayoutHandler != null;
 		}
 
 		#endregion InitializeLayout
@@ -1053,11 +1053,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ar += value;
+				this.initializeRowHandler += value;
 			}
 			remove
 			{
-				this.ar-=value;
+				this.initializeRowHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1066,7 +1066,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="row">Specifies the row being initialized.</param>
 		public virtual void OnInitializeRow(UltraGridRow row)
 		{
-			if (this.ar != null )
+			if (this.initializeRowHandler != null )
 			{
 				// The flag is set before the handlers run and cleared after them, so row.Data is
 				// reachable only while InitializeRow handlers execute. A null row is still passed
@@ -1074,7 +1074,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if (row != null)
 					// set this flag so row.Data is accessible
 					row.InInitializeRowEvent = true;
-				this.ar(this, new RowEventArgs(row));
+				this.initializeRowHandler(this, new RowEventArgs(row));
 				// The flag is cleared after all handlers have returned, so each of them sees it
 				// set.
 				if (row != null)
@@ -1088,14 +1088,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="data">Specifies the return URL data.</param>
 		public virtual void OnInitializeRow(UltraGridRow row, object data)
 		{
-			if (this.ar != null )
+			if (this.initializeRowHandler != null )
 			{
 				// Same flag handling as the one-argument overload; only the args differ by
 				// carrying the extra data.
 				if (row != null)
 					// set this flag so row.Data is accessible
 					row.InInitializeRowEvent = true;
-				this.ar(this, new RowEventArgs(row, data));
+				this.initializeRowHandler(this, new RowEventArgs(row, data));
 				// The flag is cleared after the last handler, matching the other overload.
 				if (row != null)
 					row.InInitializeRowEvent = false;
@@ -1105,7 +1105,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool InitializeRowHandled()
 		{
-			return this.ar != null;
+			return this.initializeRowHandler != null;
 		}
 
 		#endregion InitializeRow
@@ -1121,11 +1121,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.at += value;
+				this.initializeGroupByRowHandler += value;
 			}
 			remove
 			{
-				this.at-=value;
+				this.initializeGroupByRowHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1136,13 +1136,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// Group-by rows are raised without the InInitializeRowEvent flag that OnInitializeRow
 			// sets for data rows.
-			if (this.at != null )
-				this.at(this, new RowEventArgs(row));
+			if (this.initializeGroupByRowHandler != null )
+				this.initializeGroupByRowHandler(this, new RowEventArgs(row));
 		}
 
 		internal bool InitializeGroupByRowHandled()
 		{
-			return this.at != null;
+			return this.initializeGroupByRowHandler != null;
 		}
 
 		#endregion InitializeGroupByRow
@@ -1158,11 +1158,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.au += value;
+				this.moveRowHandler += value;
 			}
 			remove
 			{
-				this.au-=value;
+				this.moveRowHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1174,10 +1174,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{				
 			// MoveRow has only a data-carrying overload, so the data object always reaches
 			// RowEventArgs.
-			if (this.au != null)
+			if (this.moveRowHandler != null)
 			{
 				RowEventArgs evArgs = new RowEventArgs(row,data);
-				this.au(this, evArgs);
+				this.moveRowHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -1185,7 +1185,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool MoveRowHandled()
 		{
-			return this.au != null;
+			return this.moveRowHandler != null;
 		}
 
 		#endregion MoveRow
@@ -1201,11 +1201,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.av += value;
+				this.pageIndexChangedHandler += value;
 			}
 			remove
 			{
-				this.av-=value;
+				this.pageIndexChangedHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1215,12 +1215,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="oldPageIndex">Specifies the old page index.</param>
 		public virtual bool OnPageIndexChanged(int newPageIndex, int oldPageIndex)
 		{
-			if (this.av != null)
+			if (this.pageIndexChangedHandler != null)
 			{
 				// The argument order is new index then old index, both as given by the caller. No
 				// range check is made here.
 				PageEventArgs evArgs = new PageEventArgs(newPageIndex, oldPageIndex);
-				this.av(this, evArgs);
+				this.pageIndexChangedHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -1228,7 +1228,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool PageIndexChangedHandled()
 		{
-			return this.av != null;
+			return this.pageIndexChangedHandler != null;
 		}
 	
 		#endregion PageIndexChanged
@@ -1244,11 +1244,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.aw += value;
+				this.rowSizeChangeHandler += value;
 			}
 			remove
 			{
-				this.aw-=value;
+				this.rowSizeChangeHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1259,10 +1259,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// RowSizeChange reports cancellation like the other row events. The new size itself is
 			// not passed in the args.
-			if (this.aw != null )
+			if (this.rowSizeChangeHandler != null )
 			{
 				RowEventArgs evArgs = new RowEventArgs(row);
-				this.aw(this, evArgs);
+				this.rowSizeChangeHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -1270,7 +1270,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool RowSizeChangeHandled()
 		{
-			return this.aw != null;
+			return this.rowSizeChangeHandler != null;
 		}
 
 		#endregion RowSizeChange
@@ -1286,11 +1286,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ax += value;
+				this.selectedCellsChangeHandler += value;
 			}
 			remove
 			{
-				this.ax-=value;
+				this.selectedCellsChangeHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1299,12 +1299,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="selectedCells">Specifies the selected cells.</param>
 		public virtual bool OnSelectedCellsChange(SelectedCellsCollection selectedCells)
 		{
-			if (this.ax != null )
+			if (this.selectedCellsChangeHandler != null )
 			{
 				// The selected cells collection is passed by reference, so handlers see the
 				// caller's collection.
 				SelectedCellsEventArgs evArgs = new SelectedCellsEventArgs(selectedCells);
-				this.ax(this, evArgs);
+				this.selectedCellsChangeHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -1312,7 +1312,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool SelectedCellsChangeHandled()
 		{
-			return this.ax != null;
+			return this.selectedCellsChangeHandler != null;
 		}
 
 		#endregion SelectedCellsChange
@@ -1328,11 +1328,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ay += value;
+				this.selectedColumnsChangeHandler += value;
 			}
 			remove
 			{
-				this.ay-=value;
+				this.selectedColumnsChangeHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1341,11 +1341,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="selectedCols">Specifies the selected columns.</param>
 		public virtual bool OnSelectedColumnsChange(SelectedColsCollection selectedCols)
 		{
-			if (this.ay != null )
+			if (this.selectedColumnsChangeHandler != null )
 			{
 				// The selected columns collection is passed by reference into the args.
 				SelectedColumnsEventArgs evargs = new SelectedColumnsEventArgs(selectedCols);
-				this.ay(this, evargs);
+				this.selectedColumnsChangeHandler(this, evargs);
 				return evargs.Cancel;
 			}
 			return false;
@@ -1353,7 +1353,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool SelectedColumnsChangeHandled()
 		{
-			return this.ay != null;
+			return this.selectedColumnsChangeHandler != null;
 		}
 
 		#endregion SelectedColumnsChange
@@ -1369,11 +1369,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.az += value;
+				this.selectedRowsChangeHandler += value;
 			}
 			remove
 			{
-				this.az-=value;
+				this.selectedRowsChangeHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1382,11 +1382,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="selectedRows">Specifies the selected rows.</param>
 		public virtual bool OnSelectedRowsChange(SelectedRowsCollection selectedRows)
 		{
-			if (this.az != null )
+			if (this.selectedRowsChangeHandler != null )
 			{
 				// The selected rows collection is passed by reference into the args.
 				SelectedRowsEventArgs evArgs = new SelectedRowsEventArgs(selectedRows);
-				this.az(this, evArgs);
+				this.selectedRowsChangeHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -1394,7 +1394,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool SelectedRowsChangeHandled()
 		{
-			return this.az != null;
+			return this.selectedRowsChangeHandler != null;
 		}
 
 		#endregion SelectedRowsChange
@@ -1410,11 +1410,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.ba += value;
+				this.sortColumnHandler += value;
 			}
 			remove
 			{
-				this.ba-=value;
+				this.sortColumnHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1429,7 +1429,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (this.SortColumnHandled())
 			{
 				SortColumnEventArgs evArgs = new SortColumnEventArgs(bandNo, columnNo);
-				this.ba(this, evArgs);
+				this.sortColumnHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -1448,7 +1448,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// The shiftKey overload lets handlers tell a SHIFT-click apart. The other overload
 				// leaves that value to SortColumnEventArgs' own default.
 				SortColumnEventArgs evArgs = new SortColumnEventArgs(bandNo, columnNo, shiftKey);
-				this.ba(this, evArgs);
+				this.sortColumnHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -1456,7 +1456,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool SortColumnHandled()
 		{
-			return this.ba != null;
+			return this.sortColumnHandler != null;
 		}
 
 		#endregion SortColumn
@@ -1472,11 +1472,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				this.bb += value;
+				this.unGroupColumnHandler += value;
 			}
 			remove
 			{
-				this.bb-=value;
+				this.unGroupColumnHandler-=value;
 			}
 		}
 		/// <summary>
@@ -1487,10 +1487,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// A true result means an UnGroupColumn handler set Cancel; false covers both no
 			// handler and no cancel.
-			if (this.bb != null )
+			if (this.unGroupColumnHandler != null )
 			{
 				ColumnEventArgs evArgs = new ColumnEventArgs(column);
-				this.bb(this, evArgs);
+				this.unGroupColumnHandler(this, evArgs);
 				return evArgs.Cancel;
 			}
 			return false;
@@ -1498,7 +1498,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool UnGroupColumnHandled()
 		{
-			return this.bb != null;
+			return this.unGroupColumnHandler != null;
 		}
 
 		#endregion UnGroupColumn

@@ -83,11 +83,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				bc += value;
+				updateGridHandler += value;
 			}
 			remove 
 			{
-				bc -= value;
+				updateGridHandler -= value;
 			}
 		}
 		/// <summary>
@@ -98,8 +98,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// Each event is kept in its own private delegate field. A null field means no handler,
 			// and the matching Handled method reports the same test.
-			if ( bc != null )
-				bc( this, new UpdateEventArgs( grid ));
+			if ( updateGridHandler != null )
+				updateGridHandler( this, new UpdateEventArgs( grid ));
 		}
 
 		/// <summary>
@@ -107,7 +107,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool UpdateGridHandled()
 		{
-			return ( bc != null);
+			return ( updateGridHandler != null);
 		}
 
 		/// <summary>
@@ -126,11 +126,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				bd += value;
+				updateCellHandler += value;
 			}
 			remove 
 			{
-				bd -= value;
+				updateCellHandler -= value;
 			}
 		}
 		/// <summary>
@@ -140,12 +140,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="oldValue">The old value associated with the cell.</param>
 		public virtual void OnUpdateCell(UltraGridCell cell, object oldValue)
 		{
-			if ( bd != null )
+			if ( updateCellHandler != null )
 			{
 				// A new CellEventArgs is built only when a handler exists, and it carries the
 				// value held before the change.
 				CellEventArgs e = new CellEventArgs( cell , oldValue );
-				bd( this, e );
+				updateCellHandler( this, e );
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool UpdateCellHandled()
 		{
-			return ( bd != null);
+			return ( updateCellHandler != null);
 		}
 
 		/// <summary>
@@ -220,11 +220,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				be += value;
+				updateCellBatchHandler += value;
 			}
 			remove 
 			{
-				be -= value;
+				updateCellBatchHandler -= value;
 			}
 		}
 		/// <summary>
@@ -234,10 +234,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="oldValue">The old value associated with the cell.</param>
 		public virtual void OnUpdateCellBatch(UltraGridCell cell, object oldValue)
 		{
-			if ( be != null )
+			if ( updateCellBatchHandler != null )
 			{
 				CellEventArgs e = new CellEventArgs( cell , oldValue );
-				be( this, e );
+				updateCellBatchHandler( this, e );
 			}
 		}
 
@@ -246,7 +246,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool UpdateCellBatchHandled()
 		{
-			return ( be != null);
+			return ( updateCellBatchHandler != null);
 		}
 
 		/// <summary>
@@ -264,11 +264,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				bf += value;
+				updateRowHandler += value;
 			}
 			remove
 			{
-				bf -= value;
+				updateRowHandler -= value;
 			}
 		}
 		/// <summary>
@@ -278,10 +278,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="oldRow">The old row associated with the row.</param>
 		public virtual bool OnUpdateRow(UltraGridRow row, object oldRow)
 		{
-			if (bf != null)
+			if (updateRowHandler != null)
 			{
 				RowEventArgs e = new RowEventArgs( row, oldRow );
-				bf(this,e);
+				updateRowHandler(this,e);
 				// The caller receives the handler's Cancel value. With no handler, the update is
 				// never cancelled.
 				return e.Cancel;
@@ -295,7 +295,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool UpdateRowHandled()
 		{
-			return (bf != null);
+			return (updateRowHandler != null);
 		}
 
 		/// <summary>
@@ -314,11 +314,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				bg += value;
+				updateRowBatchHandler += value;
 			}
 			remove
 			{
-				bg -= value;
+				updateRowBatchHandler -= value;
 			}
 		}
 		/// <summary>
@@ -328,10 +328,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="oldRow">The old row associated with the row.</param>
 		public virtual bool OnUpdateRowBatch(UltraGridRow row, object oldRow)
 		{
-			if (bg != null)
+			if (updateRowBatchHandler != null)
 			{
 				RowEventArgs e = new RowEventArgs( row, oldRow );
-				bg(this,e);
+				updateRowBatchHandler(this,e);
 				// As with OnUpdateRow, the result is the handler's Cancel value, or false when no
 				// handler is attached.
 				return e.Cancel;
@@ -345,7 +345,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool UpdateRowBatchHandled()
 		{
-			return (bg != null);
+			return (updateRowBatchHandler != null);
 		}
 
 		/// <summary>
@@ -364,11 +364,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			add
 			{
-				bh += value;
+				demandLoadHandler += value;
 			}
 			remove
 			{
-				bh -= value;
+				demandLoadHandler -= value;
 			}
 		}
 		/// <summary>
@@ -378,8 +378,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public virtual void OnDemandLoad(UltraGridRow row )
 		{
 			// With no handler attached, no RowEventArgs is built and the call does nothing.
-			if ( bh != null )
-				bh( this, new RowEventArgs(row) );
+			if ( demandLoadHandler != null )
+				demandLoadHandler( this, new RowEventArgs(row) );
 		}
 
 		/// <summary>
@@ -387,7 +387,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool DemandLoadHandled()
 		{
-			return ( bh != null);
+			return ( demandLoadHandler != null);
 		}
 
 		/// <summary>
@@ -397,8 +397,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		[LocalizedDescription("LD_UltraWebGrid_E_TemplatedColumnRestored")]
 		public event TemplatedColumnRestoredEventHandler TemplatedColumnRestored
 		{
-			add { bj += value; }
-			remove { bj -= value; }
+			add { templatedColumnRestoredHandler += value; }
+			remove { templatedColumnRestoredHandler -= value; }
 		}
 
 		/// <summary>
@@ -408,8 +408,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public virtual void OnTemplatedColumnRestored(UltraGridColumn column)
 		{
 			// This is raised per column, so a handler sees each column with templates separately.
-			if ( bj != null )
-				bj(this, new ColumnEventArgs(column));
+			if ( templatedColumnRestoredHandler != null )
+				templatedColumnRestoredHandler(this, new ColumnEventArgs(column));
 		}
 
 		/// <summary>
@@ -417,7 +417,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool TemplatedColumnRestoredHandled()
 		{
-			return ( bj != null) ;
+			return ( templatedColumnRestoredHandler != null) ;
 		}
 
 
@@ -434,11 +434,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			add
 			{
 				// The handler is stored but is never invoked in this file.
-				bi += value;
+				genericEventHandler += value;
 			}
 			remove 
 			{
-				bi -= value;
+				genericEventHandler -= value;
 			}
 		}
 

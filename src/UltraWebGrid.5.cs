@@ -4,6 +4,7 @@ using System.Web;
 using System.Xml;
 using System.Collections;
 using System.Web.UI;
+using System.Web.UI.WebControls;
 using System.Globalization;
 using System.Collections.Specialized;
 
@@ -817,8 +818,8 @@ public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBac
 		DisplayLayout.SelectedCells.Clear();
 		DisplayLayout.SelectedRows.Clear();
 		DisplayLayout.SelectedColumns.Clear();
-		DisplayLayout.scrollLeft = 0;
-		DisplayLayout.scrollTop = 0;						
+		DisplayLayout.ScrollLeft = 0;
+		DisplayLayout.ScrollTop = 0;						
 		DisplayLayout.ActiveCell = null;
 		DisplayLayout.ActiveRow = null;	
 

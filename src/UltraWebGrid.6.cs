@@ -28,26 +28,8 @@ namespace Infragistics.WebUI.UltraWebGrid
     /// using expandable rows, mixed scrolling, column templates, grouping and filtering, print and export capability, cell styling, 
     /// and more.</p>
     /// </summary>
-    [DefaultProperty("DisplayLayout")]
-    [DefaultEvent("InitializeLayout")]
-    [ToolboxData("<{0}:UltraWebGrid runat=server></{0}:UltraWebGrid>")]
-    [Designer("Infragistics.WebUI.UltraWebGrid.Design.UltraGridDesigner,Pelvalio.WebUI.UltraWebGrid.v6.2.Design, Version=6.2.20062.34, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]
-    [ValidationProperty("ValidationProperty")]
-    [LicenseProvider(typeof(UltraLicenseProvider))]
-    [UltraLicense("UltraWebGrid")]
-    [IntellisenseTargetNamespace("http://schemas.vendor.example/ASPNET/WebControls/UltraWebGrid")]
     public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBackEventHandler, IUltraLicensedComponent, INamingContainer, IGetClientSideEvents, IPlugInConsumer, IProvideDesignTimeHtml, ICanEditNavBar, ISupportPresetSerialization, IUltraCalcParticipant, ICallbackEventHandler, IResolveStyles, IProvideImageDirectoryResolution, IXPathDataNavigable, IXPathNavigable, ISmartCallbackRender
     {
-        internal string sqlWhere;
-        internal string sortOrder;
-        internal int[] rowToExpand;
-        internal int rowToStart;
-
-        internal int indexToStart;
-        internal ArrayList filterConditionsViaXmlRequest;
-        private XmlHTTPRequestType xmlRequestType;
-        internal string filterConditionsColumn;
-        internal string filterConditionsParentRowId;
 
 		private void RaiseCallbackEventHandler(string eventArgument)
         {
@@ -427,7 +409,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                                         {
                                             UltraGridRow curRow = new UltraGridRow();
                                             rowsOfOwner = curRow.Rows;
-                                            rowsOfOwner.setOwner(curRow);
+                                            rowsOfOwner.SetOwner(curRow);
                                             rowsOfOwner.Band = section;
                                         }
                                         insertRow = new UltraGridRow();

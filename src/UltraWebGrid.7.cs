@@ -946,13 +946,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 						if (fireEvents)
 							continue;
 						// Scroll positions are applied only in the first pass and raise no events.
-						this.DisplayLayout.scrollLeft = Convert.ToInt32(stateChange.Value);
+						this.DisplayLayout.ScrollLeft = Convert.ToInt32(stateChange.Value);
 						break;
 
 					case "ScrollTop" :
 						if (fireEvents)
 							continue;
-						this.DisplayLayout.scrollTop = Convert.ToInt32(stateChange.Value);
+						this.DisplayLayout.ScrollTop = Convert.ToInt32(stateChange.Value);
 						break;
 
 					case "ActiveCell" :
@@ -1446,13 +1446,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 							// across postbacks.
 							if (((IStateManager) rows).IsTrackingViewState)
 							{
-								rows.RecordChange(this.CreateCollectionChangeTriplet(2, 0, 0));
-								rows.RecordChange(this.CreateCollectionChangeTriplet(1, (uint)row.Index, 0));
+								rows.RecordChange(CreateCollectionChangeTriplet(2, 0, 0));
+								rows.RecordChange(CreateCollectionChangeTriplet(1, (uint)row.Index, 0));
 							}
 							rows.InternalRemove(row);
 							if (((IStateManager) rows).IsTrackingViewState)
 							{
-								rows.RecordChange(this.CreateCollectionChangeTriplet(0, (uint)newIdx2, 0));
+								rows.RecordChange(CreateCollectionChangeTriplet(0, (uint)newIdx2, 0));
 								row.SetDirty();
 							}
 							rows.InternalInsert(newIdx2, row);
@@ -1481,13 +1481,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 						if (((IStateManager) newRows).IsTrackingViewState)
 						{
-							newRows.RecordChange(this.CreateCollectionChangeTriplet(2, 0, 0));
-							newRows.RecordChange(this.CreateCollectionChangeTriplet(1, (uint)row.Index, 0));
+							newRows.RecordChange(CreateCollectionChangeTriplet(2, 0, 0));
+							newRows.RecordChange(CreateCollectionChangeTriplet(1, (uint)row.Index, 0));
 						}
 						newRows.InternalRemove(row);
 						if (((IStateManager) newRows).IsTrackingViewState)
 						{
-							newRows.RecordChange(this.CreateCollectionChangeTriplet(0, (uint)newIdx, 0));
+							newRows.RecordChange(CreateCollectionChangeTriplet(0, (uint)newIdx, 0));
 							row.SetDirty();
 						}
 						newRows.InternalInsert(newIdx, row);

@@ -532,9 +532,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// Add and remove lock on the instance, so subscriptions from several threads do not
 			// lose handlers.
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { this.bk += value; }
+			add { this.itemCommandHandler += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { this.bk -= value; }
+			remove { this.itemCommandHandler -= value; }
 		}
 
 
@@ -543,8 +543,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		protected virtual void OnItemCommand(object sender, UltraWebGridCommandEventArgs e)
 		{
-			if (bk != null)
-				bk(sender, e);
+			if (itemCommandHandler != null)
+				itemCommandHandler(sender, e);
 		}
 		#endregion ItemCommand
 		#endregion

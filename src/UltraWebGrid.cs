@@ -200,6 +200,25 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		#region Collection Change Triplets
 
+		/// <summary>
+		/// Operation kinds packed into a collection change triplet (the raw value 2 marks a move).
+		/// </summary>
+		internal enum TrackingCollectionChangeOperation : ushort
+		{
+			Add = 0,
+			Remove = 1
+		}
+
+		/// <summary>
+		/// Header kinds packed into a collection change triplet; the column index times ten is added.
+		/// </summary>
+		internal enum TrackingParticipantType : ushort
+		{
+			System = 0,
+			ColumnHeader = 1,
+			ColumnFooter = 2
+		}
+
 		internal static ulong CreateCollectionChangeTriplet(ushort operationType, uint index, ushort objectType)
 		{
 			// Packs three values into one ulong: object type in bits 48-63, operation type in bits

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using System.Web.Hosting;
+
+namespace Pelvalio.WebUI.UltraWebGrid.Tests
+{
+	/// <summary>
+	/// An in-process ASP.NET host over a copy of the tests' web folder: real page lifecycles,
+	/// postbacks and callbacks, with GET and form POST.
+	/// </summary>
+	public class WebHost : MarshalByRefObject
+	{
+		static WebHost instance;
+
+		public static WebHost Instance
+		{
+			get
+			{
+				if (instance == null)
+				{
+					string bin = AppDomain.CurrentDomain.BaseDirectory;
+					string dir = Path.Combine(Path.GetTempPath(), "gridweb-" + Guid.NewGuid().ToString("N"));
+					Directory.CreateDirectory(Path.Combine(dir, "bin"));
+					foreach (string f in Directory.GetFiles(Path.Combine(bin, "web")))
+						File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+					foreach (string f in Directory.GetFiles(bin, "*.dll"))
+						File.Copy(f, Path.Combine(dir, "bin", Path.GetFileName(f)));
+					instance = (WebHost)ApplicationHost.CreateApplicationHost(typeof(WebHost), "/", dir);
+				}
+				return instance;
+			}
+		}
+
+		public override object InitializeLifetimeService() { return null; }
+
+		/// <summary>Requests a page; a non-null body is posted as a form.</summary>
+		public string Request(string page, string query, string body)
+		{
+			var output = new StringWriter();
+			HttpRuntime.ProcessRequest(new Worker(page, query ?? "", body, output));
+			return output.ToString();
+		}
+
+		public static string Get(string page, string query = null)
+		{
+			return Instance.Request(page, query, null);
+		}
+
+		/// <summary>Posts back the hidden fields of a previous response with the given fields.</summary>
+		public static string PostBack(string page, string previous, IDictionary<string, string> fields, string query = null)
+		{
+			var all = new Dictionary<string, string>();
+			foreach (Match m in Regex.Matches(previous, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+				all[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value);
+			foreach (var f in fields)
+				all[f.Key] = f.Value;
+			var body = new StringBuilder();
+			foreach (var f in all)
+				body.Append(body.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value));
+			return Instance.Request(page, query, body.ToString());
+		}
+
+		class Worker : SimpleWorkerRequest
+		{
+			readonly byte[] body;
+
+			public Worker(string page, string query, string body, TextWriter output) : base(page, query, output)
+			{
+				this.body = body == null ? null : Encoding.UTF8.GetBytes(body);
+			}
+
+			public override string GetHttpVerbName() { return body == null ? "GET" : "POST"; }
+
+			public override string GetKnownRequestHeader(int index)
+			{
+				if (body != null && index == HeaderContentType)
+					return "application/x-www-form-urlencoded";
+				if (body != null && index == HeaderContentLength)
+					return body.Length.ToString();
+				return base.GetKnownRequestHeader(index);
+			}
+
+			public override byte[] GetPreloadedEntityBody() { return body; }
+
+			public override bool IsEntireEntityBodyIsPreloaded() { return true; }
+		}
+	}
+}

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" EnableEventValidation="false" %>
+<%@ Import Namespace="System.Data" %>
+<%@ Import Namespace="Pelvalio.WebUI.UltraWebGrid.Tests" %>
+<script runat="server">
+	Infragistics.WebUI.UltraWebGrid.UltraWebGrid grid;
+
+	protected void Page_Init(object sender, EventArgs e)
+	{
+		grid = TestGrid.Create("Grid1");
+		form1.Controls.Add(grid);
+	}
+
+	protected void Page_Load(object sender, EventArgs e)
+	{
+		if (IsPostBack)
+			return;
+		DataTable table = new DataTable("Orders");
+		table.Columns.Add("OrderID", typeof(int));
+		table.Columns.Add("Customer", typeof(string));
+		table.Rows.Add(1, "Alfreds");
+		table.Rows.Add(2, "Bottom-Dollar");
+		table.Rows.Add(3, "Chop-suey");
+		grid.DataSource = table;
+		grid.DataBind();
+	}
+</script>
+<html><body><form id="form1" runat="server"></form></body></html>
