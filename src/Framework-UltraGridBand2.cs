@@ -57,7 +57,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>
 		/// Gets or sets a name of the AutoStyle
 		/// </summary>
-		public string Name
+		public new string Name
 		{
 			get
 			{

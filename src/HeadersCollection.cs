@@ -191,7 +191,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>
 		/// Removes all objects from the collection.
 		/// </summary>
-		public void Clear()
+		public override void Clear()
 		{
 			if ( !this.insideColumn && this.Band != null && this.Band.Columns != null && ((IStateManager)Band.Columns).IsTrackingViewState )
 			{
@@ -770,7 +770,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>
 		/// Indexer, returns the HeaderBase object within this collection at the specified position.
 		/// </summary>
-		public HeaderBase this[int index]
+		public new HeaderBase this[int index]
 		{
 			get
 			{

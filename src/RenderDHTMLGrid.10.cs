@@ -55,7 +55,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			wf(_FUNCTION_DATA_FORMAT_, new object[] {clientSideEvents.BeforeRowTemplateOpenHandler, 0});
 			// The flag is 1 whenever any load-on-demand mode is set, even if no server handler is
 			// attached.
-			wf(_FUNCTION_DATA_FORMAT_, new object[] {clientSideEvents.BeforeRowExpandedHandler, ((lo.LoadOnDemand == LoadOnDemand.None) ? 0 : 1)});
+			wf(_FUNCTION_DATA_FORMAT_, new object[] {clientSideEvents.BeforeRowExpandedHandler, ((lo.LoadOnDemand == LoadOnDemand.NotSet) ? 0 : 1)});
 			wf(_FUNCTION_DATA_FORMAT_, new object[] {clientSideEvents.BeforeRowInsertHandler, 0});
 			wf(_FUNCTION_DATA_FORMAT_, new object[] {clientSideEvents.BeforeRowSizeChangeHandler, 0});
 			wf(_FUNCTION_DATA_FORMAT_, new object[] {clientSideEvents.BeforeSelectChangeHandler, 0});
@@ -107,7 +107,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			#region initializing grid properties if grid is ReadOnly
 			// Read-only grids get a lighter init through igtblro_initGrid. PrintingFriendly is
 			// excluded here and also stopped by the check below.
-			if (lo.ReadOnly != ReadOnly.None && lo.ReadOnly != ReadOnly.PrintingFriendly)
+			if (lo.ReadOnly != ReadOnly.NotSet && lo.ReadOnly != ReadOnly.PrintingFriendly)
 			{
 				// Inside a callback the markup is written straight into the response, so the HTML
 				// comment wrapper used for page scripts is left out.
@@ -126,7 +126,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// This returns for every ReadOnly mode, including PrintingFriendly. A
 			// printing-friendly grid therefore gets no startup script at all.
 			if(lo.Grid.Bands.Count == 0 || lo.Grid.Bands[0].Columns == null
-				|| lo.Grid.Bands[0].Columns.Count == 0 || lo.ReadOnly != ReadOnly.None)
+				|| lo.Grid.Bands[0].Columns.Count == 0 || lo.ReadOnly != ReadOnly.NotSet)
 				return;
 			// XmlHttpRequest responses only update an existing grid, so no init script is sent.
 			if(lo.Grid.IsXmlHttpRequest)

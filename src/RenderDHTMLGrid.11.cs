@@ -48,7 +48,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					groupByFinalColumnCount += 1;
 				}
-				else if (((this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly) || (this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.None))
+				else if (((this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly) || (this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.NotSet))
 					&& groupByFinalColumnCount != prevCountColGroup && b < (this.lo.Bands.Count - 1))
 				{
 					groupByFinalColumnCount += 1;

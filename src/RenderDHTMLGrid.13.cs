@@ -437,7 +437,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						else if(j-1 == k)
 						{
 							w(">");
-							if(lo.AddNewBox.ButtonConnectorStyle != ConnectorStyle.None)
+							if(lo.AddNewBox.ButtonConnectorStyle != UltraGridBox.ButtonConnectorStyleValue.None)
 							{
 								w("<table width='100%' height='100%' border='0' cellpadding='0' cellspacing='0'" + (lo.Section508Compliant ? " summary=''" : "") + " style='font-size:XX-Small;'>" + 
 									"<tr height=50%><td width=50%></td><td style='border-style:" + 
@@ -479,7 +479,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					if(j < (lo.ViewType == ViewType.Flat ? 1 : lo.Bands.Count) - 1)
 					{
 						w("<td>");
-						if(lo.AddNewBox.ButtonConnectorStyle != ConnectorStyle.None)
+						if(lo.AddNewBox.ButtonConnectorStyle != UltraGridBox.ButtonConnectorStyleValue.None)
 						{
 							w("<table width='100%' height='100%' border='0' cellpadding='0' cellspacing='0'" + (lo.Section508Compliant ? " summary=''" : "") + " style='font-size:XX-Small;'>" + 
 									"<tr height=50%><td width=100% style='border-style:" + 

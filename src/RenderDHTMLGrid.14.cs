@@ -11,6 +11,7 @@ using System.Text;
 using System.Security.Permissions;
 
 using Infragistics.WebUI.Shared;
+using Style = System.Web.UI.WebControls.Style;
 using Infragistics.WebUI.Shared.ImageManager;
 using Infragistics.WebUI.UltraWebGrid;
 

@@ -234,7 +234,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal override void RenderRowEditTemplates()
 		{
-			if (lo.ReadOnly != ReadOnly.False)
+			if (lo.ReadOnly != ReadOnly.NotSet)
 				return;
 
 			for (int i=0; i<lo.Bands.Count; i++)
@@ -264,7 +264,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				RenderAddNewBox();
 
 			if (currentBand.HasStationaryHeader)
-				if (lo.ReadOnly == ReadOnly.False || lo.ReadOnly == ReadOnly.LevelTwo)
+				if (lo.ReadOnly == ReadOnly.NotSet || lo.ReadOnly == ReadOnly.LevelTwo)
 					RenderHeaderStationary();
 		}
 

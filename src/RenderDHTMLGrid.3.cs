@@ -189,15 +189,15 @@ namespace Infragistics.WebUI.UltraWebGrid
         internal override void RenderStatusLineArea()
         {
             if (currentBand.HasStationaryFooter)
-                if (lo.ReadOnly == ReadOnly.No || lo.ReadOnly == ReadOnly.LevelTwo)
+                if (lo.ReadOnly == ReadOnly.NotSet || lo.ReadOnly == ReadOnly.LevelTwo)
                     RenderFooterStationary();
 
             if ((lo.ViewType == ViewType.OutlookGroupBy) &&
-                (lo.GroupByBox.Location == BoxLocation.Bottom) &&
+                (lo.GroupByBox.Location == Infragistics.WebUI.Shared.Location.Bottom) &&
                 (lo.GroupByBox.Hidden == false))
                 RenderGroupByBox();
 
-            if (addNewIncl && (lo.AddNewBox.Location == BoxLocation.Bottom))
+            if (addNewIncl && (lo.AddNewBox.Location == Infragistics.WebUI.Shared.Location.Bottom))
             {
                 RenderAddNewBox();
             }
@@ -381,7 +381,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal override void RenderTableEvent()
         {
-            if (lo.ReadOnly != ReadOnly.No)
+            if (lo.ReadOnly != ReadOnly.NotSet)
                 return;
 
             w(" onSelectStart='igtbl_selectStart(event,\"" + lo.Name + "\");'");
@@ -603,7 +603,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                         imgsrc = "";
 
                     w("<img src=\"" + imgsrc + "\" border='0'" +
-                        ((lo.ReadOnly != ReadOnly.LevelZero && lo.ReadOnly != ReadOnly.PrintingFriendly) ? (" onclick=\"" + (lo.ReadOnly == ReadOnly.No ? "igtbl_toggleRow" : "igtblro_toggleRow") + "('" + lo.Name + "'" + ",'" + lo.Name + "_r" + rowLevel + "'" + (lo.ReadOnly == ReadOnly.No ? "" : (",'" + srcExpand + "','" + srcCollapse + "'"))) + ");\"" : "") +
+                        ((lo.ReadOnly != ReadOnly.LevelZero && lo.ReadOnly != ReadOnly.PrintingFriendly) ? (" onclick=\"" + (lo.ReadOnly == ReadOnly.NotSet ? "igtbl_toggleRow" : "igtblro_toggleRow") + "('" + lo.Name + "'" + ",'" + lo.Name + "_r" + rowLevel + "'" + (lo.ReadOnly == ReadOnly.NotSet ? "" : (",'" + srcExpand + "','" + srcCollapse + "'"))) + ");\"" : "") +
                         (!lo.Section508Compliant ? "" : " alt='" + altExpand + "'") +
                         " />"
                         );

@@ -191,7 +191,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if((this.lo.LoadOnDemand != LoadOnDemand.NotSet && row.ShowExpand)||
 				(row.Rows.Count > 0 && 
 				(this.lo.Bands[currentBand.Index].Expandable == Expandable.Yes || 
-					(this.lo.Bands[currentBand.Index].Expandable == Expandable.Default && this.lo.ExpandableDefault == Expandable.Yes)))) 
+					(this.lo.Bands[currentBand.Index].Expandable == Expandable.NotSet && this.lo.ExpandableDefault == Expandable.Yes)))) 
 				// show group by expansion indicator
 			{
 				string expImgLocation="";

@@ -62,7 +62,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			// columns headers
 			siw("<thead");
-			if (lo.ReadOnly == ReadOnly.No)
+			if (lo.ReadOnly == ReadOnly.NotSet)
 			{
 				w(" onmousedown='igtbl_headerClickDown(event,\"" + lo.Name + "\");' onmouseup='igtbl_headerClickUp(event,\"" + lo.Name + "\");' onmouseout='igtbl_headerMouseOut(event,\"" + lo.Name + "\");' onmousemove='igtbl_headerMouseMove(event,\"" + lo.Name + "\");' onmouseover='igtbl_headerMouseOver(event,\"" + lo.Name + "\");'" );
 				w(" oncontextmenu='igtbl_headerContextMenu(event,\"" + lo.Name + "\");'" );

@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using System.Data;
 using System.Xml.Serialization;
 using Infragistics.WebUI.Shared;
+using Style = System.Web.UI.WebControls.Style;
 using Infragistics.WebUI.Design;
 using Infragistics.WebUI.UltraWebGrid.WebDataInput;	
 

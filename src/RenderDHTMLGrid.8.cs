@@ -260,13 +260,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			// For always-visible buttons in an editable grid, mousedown is cancelled on the cell,
 			// apparently so a button press is not treated as a click on the cell.
-			if (column.Type == ColumnType.Button && column.CellButtonDisplay == CellButtonDisplay.Always && this.lo.ReadOnly == ReadOnly.No)
+			if (column.Type == ColumnType.Button && column.CellButtonDisplay == CellButtonDisplay.Always && this.lo.ReadOnly == ReadOnly.NotSet)
 			{
 				w(" onmousedown='return igtbl_cancelEvent(event);'");
 			}
 
 			// The AllowEditing enum name is written in lower case, such as "yes" or "no".
-			if (cell.AllowEditing != AllowEditing.Inherit) wf(" allowedit='{0}'", cell.AllowEditing.ToString().ToLower(System.Globalization.CultureInfo.CurrentCulture));
+			if (cell.AllowEditing != AllowEditing.NotSet) wf(" allowedit='{0}'", cell.AllowEditing.ToString().ToLower(System.Globalization.CultureInfo.CurrentCulture));
 			
 			// The leading character of the page row level is dropped before the column index is
 			// appended.
@@ -651,7 +651,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (this.lo.Grid.Bands.Count==0 || 
 				this.lo.Grid.Bands[0].Columns == null || 
 				this.lo.Grid.Bands[0].Columns.Count == 0 || 
-				this.lo.ReadOnly != ReadOnly.No)
+				this.lo.ReadOnly != ReadOnly.NotSet)
 				return;
 
 			if (this.lo.Grid.IsXmlHttpRequest)

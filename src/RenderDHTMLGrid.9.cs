@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Text;
 using System.Drawing.Drawing2D;
 using Infragistics.WebUI.Shared;
+using Style = System.Web.UI.WebControls.Style;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
@@ -184,7 +185,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ COMMA + band.HasHeaderLayout.ToString().ToLower()
 					+ COMMA + band.HasFooterLayout.ToString().ToLower()
 					+ COMMA + (int) band.GroupByColumnsHiddenResolved
-					+ COMMA + (int)( band.AllowAddResolved != AllowAddNew.No ? band.AddNewRow.VisibleResolved : ShowMarginInfo.No)
+					+ COMMA + (int)( band.AllowAddResolved != AllowAddNew.No ? band.AddNewRow.VisibleResolved : AddNewRowVisible.No)
 					+ COMMA + (int) band.AddNewRow.ViewResolved
 					+ COMMA + QUOTE + ((this.lo.AddNewRowDefault.HasStyle ? this.writeStyles(this.lo.AddNewRowDefault.Style, string.Empty) + SEMICOLON : string.Empty )
 					 + (band.AddNewRow.HasStyle ? this.writeStyles(band.AddNewRow.Style, string.Empty) : string.Empty ))

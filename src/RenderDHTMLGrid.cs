@@ -214,7 +214,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			RenderTableFrameStyle();
 
-			if ( lo.ReadOnly==ReadOnly.No )
+			if ( lo.ReadOnly==ReadOnly.NotSet )
 				w(" onresize=\"igtbl_onResize('" + lo.Name + "');\" onmousemove=\"igtbl_tableMouseMove(event,'" + lo.Name + "');\" onmouseup=\"igtbl_tableMouseUp(event,'" + lo.Name + "');\"");
 
 			if( lo.ReadOnly==ReadOnly.LevelOne || lo.ReadOnly==ReadOnly.LevelTwo )
@@ -408,7 +408,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				w("\"");
 			
-				if( lo.ReadOnly == ReadOnly.No )
+				if( lo.ReadOnly == ReadOnly.NotSet )
 					w(" onscroll='igtbl_onScroll(event,\"" + lo.Name + "\");'");
 				else if(lo.ReadOnly == ReadOnly.LevelTwo)
 				{
@@ -449,7 +449,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 			}
 
-			if(lo.ReadOnly == ReadOnly.No)
+			if(lo.ReadOnly == ReadOnly.NotSet)
 			{
 				bool hasEditableCols = false;
 				bool hasMultlineCols = false;

@@ -11,6 +11,7 @@ using System.Resources;
 using System.Web.Mail;
 using System.Security.Cryptography;
 using Infragistics.WebUI.Shared;
+using Style = System.Web.UI.WebControls.Style;
 using Infragistics.WebUI.UltraWebGrid.ClientSideRendering;   
 namespace Infragistics.WebUI.UltraWebGrid
 {

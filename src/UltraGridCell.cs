@@ -590,10 +590,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 					{
 						SelectType select			= band.SelectTypeCell;
 						
-						if ( select == SelectType.Default )
+						if ( select == SelectType.NotSet )
 							select					= this.Band.Layout.SelectTypeCellDefault;
 
-						if ( select == SelectType.Default || select == SelectType.None )
+						if ( select == SelectType.NotSet || select == SelectType.None )
 							return;
 
 						// Clear the selection if necessary.
@@ -735,7 +735,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					// With a read-only layout, only values other than Yes are stored, so a cell
 					// can't be made editable there.
 					if ( null != band && null != band.Layout &&
-						( band.Layout.ReadOnly == ReadOnly.Default ||
+						( band.Layout.ReadOnly == ReadOnly.NotSet ||
 						  value != AllowEditing.Yes ) )
 					{
                         this.ViewState["AllowEditing"] = value;
@@ -2008,7 +2008,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			#region Cell
 			if (myColumn.Type == ColumnType.Button)
 			{
-				if (myColumn.CellButtonDisplay == CellButtonDisplay.Always && layout.ReadOnly == ReadOnly.Default )
+				if (myColumn.CellButtonDisplay == CellButtonDisplay.Always && layout.ReadOnly == ReadOnly.NotSet )
 				{
 					stream.WriteAttribute("onmousedown", "return igtbl_cancelEvent(event);");
 				}

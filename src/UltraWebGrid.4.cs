@@ -557,7 +557,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			try 
 			{
 				if ( brwsVer.Length > 0) majVer = Convert.ToInt32(brwsVer[0]);
-				subVer = Convert.ToInt32(brwsVer[1]);
+				if ( brwsVer.Length > 1) subVer = Convert.ToInt32(brwsVer[1]);
 			}
 			catch(System.ArgumentException)
 			{
@@ -1076,7 +1076,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		}
 		#endregion
 		#region EnsureChildControls
-		public void EnsureChildControls() 
+		public new void EnsureChildControls() 
 		{
 			// This exposes the base method publicly so code outside the control can force child
 			// controls to be created.

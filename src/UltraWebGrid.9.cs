@@ -396,7 +396,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		[Browsable(false)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public string Caption
+		public override string Caption
 		{
 			get {
 				return caption;
@@ -413,7 +413,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[Browsable(false)]
-		public bool UseAccessibleHeader
+		public override bool UseAccessibleHeader
 		{
 			get
 			{

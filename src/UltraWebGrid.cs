@@ -961,7 +961,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		NotifyParentProperty(true),
 		DefaultValue(0)
 		]
-		public int CellPadding
+		public override int CellPadding
 		{
 			get 
 			{
@@ -987,7 +987,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		NotifyParentProperty(true),
 		DefaultValue(0)
 		]
-		public int CellSpacing
+		public override int CellSpacing
 		{
 			get 
 			{
@@ -1014,7 +1014,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		DefaultValue(HorizontalAlign.NotSet),
 		Browsable(false)
 		]
-		public HorizontalAlign HorizontalAlign
+		public override HorizontalAlign HorizontalAlign
 		{
 			get
 			{
@@ -1040,7 +1040,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		DefaultValue(UltraGridLines.Both),
 		Browsable(false)
 		]
-		public UltraGridLines GridLines
+		public new UltraGridLines GridLines
 		{
 			get { return DisplayLayout.GridLinesDefault; }
 			set { DisplayLayout.GridLinesDefault = value; }

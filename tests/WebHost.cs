@@ -35,6 +35,9 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			}
 		}
 
+		/// <summary>The browser the requests come from.</summary>
+		public const string UserAgent = "Mozilla/5.0 (Windows; U; Windows NT 5.1; en-US; rv:1.8.1) Gecko/20061010 Firefox/2.0";
+
 		public override object InitializeLifetimeService() { return null; }
 
 		/// <summary>Requests a page; a non-null body is posted as a form.</summary>
@@ -81,6 +84,8 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 					return "application/x-www-form-urlencoded";
 				if (body != null && index == HeaderContentLength)
 					return body.Length.ToString();
+				if (index == HeaderUserAgent)
+					return UserAgent;
 				return base.GetKnownRequestHeader(index);
 			}
 
