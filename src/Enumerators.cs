@@ -160,7 +160,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// The text node of a cell in the grid's XML view; its value is the cell's text.
 	/// </summary>
-	public class CellText : IXPathDataNavigable
+	public class CellText : IXPathDataNavigable, IRenderable
 	{
 		private UltraGridCell cell;
 
@@ -247,6 +247,20 @@ namespace Infragistics.WebUI.UltraWebGrid
 		IXPathDataNavigable IXPathDataNavigable.GetFirstChild()
 		{
 			return null;
+		}
+
+		/// <summary>
+		/// Writes the cell's rendered text; the cell itself writes the nobr pair around it.
+		/// </summary>
+		void IRenderable.Render(System.Web.UI.HtmlTextWriter stream)
+		{
+			RenderDHTMLGrid renderer = (RenderDHTMLGrid)this.cell.Column.Band.Layout.Grid.getRenderer(false);
+			stream.Write(renderer.GetRenderedCellText(this.cell, false));
+		}
+
+		void IRenderable.RenderInner(System.Web.UI.HtmlTextWriter stream)
+		{
+			((IRenderable)this).Render(stream);
 		}
 	}
 
