@@ -916,6 +916,18 @@ namespace Infragistics.WebUI.UltraWebGrid{
 				dataBinding.DataBind( DataSource, DataMember );
 			}
 
+			// The bound rows get their cell template items here, since CreateChildControls does
+			// not run once the children count as created.
+			bool cellTemplatesPresent = false;
+			for ( int i = 0; i < this.Bands.Count && !this.IsDesign; i++ )
+				foreach ( UltraGridColumn col in this.Bands[i].Columns )
+					cellTemplatesPresent |= col is TemplatedColumn && ((TemplatedColumn)col).CellTemplate != null;
+			if ( cellTemplatesPresent )
+			{
+				this.InstantiateCellItems( this.Rows );
+				this.FillCellItemsControlsCollection( this.Rows );
+			}
+
 			ChildControlsCreated = true ;
 			
 			// The grid is registered with the calc manager again after binding, but only if it had

@@ -1036,10 +1036,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 							// get a handle to the column we are discussing
 							TemplatedColumn col = (TemplatedColumn) rows[i].Cells[cellCount].Column;
 							
-							// The lookup uses the row's CollectionIndex, not the cell's
-							// CellItemIndex. An index outside CellItems adds nothing, and null
-							// padding slots are skipped.
-							int collectionIndex = rows[i].CollectionIndex;
+							// The item is read back at the cell's CellItemIndex, where it was
+							// stored. An index outside CellItems adds nothing, and null padding
+							// slots are skipped.
+							int collectionIndex = rows[i].Cells[cellCount].CellItemIndex;
 							if ( collectionIndex >= 0 && collectionIndex < col.CellItems.Count )
 							{
 								// get a handle to the cell item
