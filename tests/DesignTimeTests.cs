@@ -1,0 +1,55 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Infragistics.WebUI.Design;
+using Infragistics.WebUI.UltraWebGrid;
+using Xunit;
+
+namespace Pelvalio.WebUI.UltraWebGrid.Tests
+{
+	public class DesignTimeTests
+	{
+		/// <summary>A grid on the design surface: past the Init a designer host raises, which sets up its first band.</summary>
+		static Infragistics.WebUI.UltraWebGrid.UltraWebGrid DesignGrid()
+		{
+			var grid = TestGrid.Create("Grid1");
+			typeof(System.Web.UI.Control).GetMethod("OnInit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { EventArgs.Empty });
+			return grid;
+		}
+
+		[Fact]
+		public void DesignTimeHtmlShowsTheGridWithSampleRows()
+		{
+			string html = ((IProvideDesignTimeHtml)DesignGrid()).GetDesignTimeHtml();
+			Assert.Matches("<table id='G_Grid1'.*>Column0</th>.*>Column1</th>.*>Column2</th>", html.Replace("\n", ""));
+			Assert.Equal(5, Regex.Matches(html, "<tr id='Grid1_r_\\d+'").Count);
+			Assert.Equal(15, Regex.Matches(html, ">abc\\s").Count);
+		}
+
+		[Fact]
+		public void DesignTimeHtmlKeepsTheGridsColumnsAndRemovesItsSampleRows()
+		{
+			var grid = DesignGrid();
+			UltraGridColumn column = new UltraGridColumn();
+			column.Key = column.HeaderText = "Price";
+			grid.Columns.Add(column);
+			string first = ((IProvideDesignTimeHtml)grid).GetDesignTimeHtml();
+			Assert.Contains(">Price</th>", first);
+			Assert.Equal(5, Regex.Matches(first, ">abc\\s").Count);
+			Assert.Equal(0, grid.Rows.Count);
+			Assert.Equal(1, grid.Columns.Count);
+			Assert.Equal(first, ((IProvideDesignTimeHtml)grid).GetDesignTimeHtml());
+		}
+
+		[Fact]
+		public void ColumnTypeConverterGivesAnInstanceDescriptor()
+		{
+			TypeConverter converter = TypeDescriptor.GetConverter(typeof(ColumnDataType));
+			Assert.True(converter.CanConvertTo(typeof(InstanceDescriptor)));
+			var descriptor = (InstanceDescriptor)converter.ConvertTo(new ColumnDataType("System.Int32"), typeof(InstanceDescriptor));
+			Assert.Equal(typeof(int), ((ColumnDataType)descriptor.Invoke()).DataType);
+		}
+	}
+}
