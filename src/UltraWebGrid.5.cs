@@ -985,6 +985,18 @@ public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBac
 		if (this.needDataBind && !this.OnInitializeDataSource())
 		  this.DataBind();
 		this.needDataBind = false;
+
+		// The page validators read the posted cell texts through _valueXml
+		// (GetChangedPostBackValue): <WEBGRID><ChangedCells><c level="row_cell" value="text"/>…
+		_valueXml = new XmlDocument();
+		XmlNode changedCells = _valueXml.AppendChild(_valueXml.CreateElement("WEBGRID")).AppendChild(_valueXml.CreateElement("ChangedCells"));
+		for (int i = 0; i < DisplayLayout.StateChanges.Count; i++)
+			if (DisplayLayout.StateChanges[i].Type == "ChangedCells" && DisplayLayout.StateChanges[i].Level != null)
+			{
+				XmlElement changedCell = (XmlElement)changedCells.AppendChild(_valueXml.CreateElement("c"));
+				changedCell.SetAttribute("level", DisplayLayout.StateChanges[i].Level);
+				changedCell.SetAttribute("value", RenderDHTMLGrid.UrlDecode(("" + DisplayLayout.StateChanges[i].Value).Replace("+", "%2b-")));
+			}
 	    } catch (Exception e) {
 		throw e;
 	    }
