@@ -987,7 +987,7 @@ public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBac
 		this.needDataBind = false;
 
 		// The page validators read the posted cell texts through _valueXml
-		// (GetChangedPostBackValue): <WEBGRID><ChangedCells><c level="row_cell" value="text"/>…
+		// (GetChangedPostBackValue): <WEBGRID><ChangedCells><c level="row_cell" value="text"/>...
 		_valueXml = new XmlDocument();
 		XmlNode changedCells = _valueXml.AppendChild(_valueXml.CreateElement("WEBGRID")).AppendChild(_valueXml.CreateElement("ChangedCells"));
 		for (int i = 0; i < DisplayLayout.StateChanges.Count; i++)
