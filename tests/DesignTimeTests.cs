@@ -11,7 +11,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 {
 	public class DesignTimeTests
 	{
-		/// <summary>A grid on the design surface: past the Init a designer host raises, which sets up its first band.</summary>
+		/// <summary>A grid past its Init, which sets up the layout and its first band (a fresh grid has none).</summary>
 		static Infragistics.WebUI.UltraWebGrid.UltraWebGrid DesignGrid()
 		{
 			var grid = TestGrid.Create("Grid1");
