@@ -620,7 +620,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                             if (partialRow2 != null)
                             {
                                 bool mustRender = this.OnDeleteRow(partialRow2, row);
-                                if (mustRender)
+                                if (!mustRender)
                                 {
                                     this.DeleteDBRow(partialRow2);
                                 }
