@@ -620,7 +620,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                             if (partialRow2 != null)
                             {
                                 bool mustRender = this.OnDeleteRow(partialRow2, row);
-                                if (mustRender)
+                                if (!mustRender)
                                 {
                                     this.DeleteDBRow(partialRow2);
                                 }
@@ -879,8 +879,9 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
 #endregion
                 //clear out the internal data source to make sure the next bind is behaving like
-                //a standard server side bind, 
-                this.DataSourceID = string.Empty;
+                //a standard server side bind (Mono refuses the assignment while DataSource is set)
+                if (this.IsBoundUsingDataSourceID)
+                    this.DataSourceID = string.Empty;
         }
    }
 
