@@ -15,11 +15,14 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 	public class WebHost : MarshalByRefObject
 	{
 		static WebHost instance;
+		static readonly object creating = new object();
 
+		/// <summary>The one host; test classes run in parallel, so it is created under a lock.</summary>
 		public static WebHost Instance
 		{
 			get
 			{
+				lock (creating)
 				if (instance == null)
 				{
 					string bin = AppDomain.CurrentDomain.BaseDirectory;
@@ -38,23 +41,26 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		/// <summary>The browser the requests come from.</summary>
 		public const string UserAgent = "Mozilla/5.0 (Windows; U; Windows NT 5.1; en-US; rv:1.8.1) Gecko/20061010 Firefox/2.0";
 
+		/// <summary>A browser that is not Netscape-like, for the renderers the grid keeps for others.</summary>
+		public const string IEUserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1)";
+
 		public override object InitializeLifetimeService() { return null; }
 
-		/// <summary>Requests a page; a non-null body is posted as a form.</summary>
-		public string Request(string page, string query, string body)
+		/// <summary>Requests a page; a non-null body is posted as a form. The browser is <see cref="UserAgent"/> unless another is given.</summary>
+		public string Request(string page, string query, string body, string userAgent = null)
 		{
 			var output = new StringWriter();
-			HttpRuntime.ProcessRequest(new Worker(page, query ?? "", body, output));
+			HttpRuntime.ProcessRequest(new Worker(page, query ?? "", body, output, userAgent ?? UserAgent));
 			return output.ToString();
 		}
 
-		public static string Get(string page, string query = null)
+		public static string Get(string page, string query = null, string userAgent = null)
 		{
-			return Instance.Request(page, query, null);
+			return Instance.Request(page, query, null, userAgent);
 		}
 
 		/// <summary>Posts back the hidden fields of a previous response with the given fields.</summary>
-		public static string PostBack(string page, string previous, IDictionary<string, string> fields, string query = null)
+		public static string PostBack(string page, string previous, IDictionary<string, string> fields, string query = null, string userAgent = null)
 		{
 			var all = new Dictionary<string, string>();
 			foreach (Match m in Regex.Matches(previous, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
@@ -64,16 +70,18 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			var body = new StringBuilder();
 			foreach (var f in all)
 				body.Append(body.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value));
-			return Instance.Request(page, query, body.ToString());
+			return Instance.Request(page, query, body.ToString(), userAgent);
 		}
 
 		class Worker : SimpleWorkerRequest
 		{
 			readonly byte[] body;
+			readonly string userAgent;
 
-			public Worker(string page, string query, string body, TextWriter output) : base(page, query, output)
+			public Worker(string page, string query, string body, TextWriter output, string userAgent) : base(page, query, output)
 			{
 				this.body = body == null ? null : Encoding.UTF8.GetBytes(body);
+				this.userAgent = userAgent;
 			}
 
 			public override string GetHttpVerbName() { return body == null ? "GET" : "POST"; }
@@ -85,7 +93,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 				if (body != null && index == HeaderContentLength)
 					return body.Length.ToString();
 				if (index == HeaderUserAgent)
-					return UserAgent;
+					return userAgent;
 				return base.GetKnownRequestHeader(index);
 			}
 
