@@ -346,7 +346,7 @@ public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBac
 						// When dropped on a column of the same band, the column goes before that
 						// column's position among the sorted columns. Otherwise it goes after the
 						// group-by columns already at the front of the list.
-						if (values[5].Equals("col") && values.Length == 8 && values[2].Equals(values[6]))
+						if (values.Length == 8 && values[5].Equals("col") && values[2].Equals(values[6]))
 						{
 							for (int i = 0; i < sourceBand.SortedColumns.Count; i++)
 							{

@@ -1147,7 +1147,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								// The decoded client fields choose where the column enters
 								// SortedColumns: before the target sorted column, or after the
 								// leading group-by columns.
-								if (values[4].Equals("col") && values.Length == 7 && values[1].Equals(values[5]))
+								if (values.Length == 7 && values[4].Equals("col") && values[1].Equals(values[5]))
 								{
 									for (int j = 0; j < band.SortedColumns.Count; j++)
 									{
