@@ -61,7 +61,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// There is no return value, so a FilterPopulated handler has no way to cancel.
 			if (this.filterPopulatedHandler != null )
 			{
-				FilterDropDownEventArgs evArgs = new FilterDropDownEventArgs(null, null, null);
+				FilterDropDownEventArgs evArgs = new FilterDropDownEventArgs(c, parentDataKey, al);
 				this.filterPopulatedHandler(this, evArgs);
 			}
 		}

@@ -879,8 +879,9 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
 #endregion
                 //clear out the internal data source to make sure the next bind is behaving like
-                //a standard server side bind, 
-                this.DataSourceID = string.Empty;
+                //a standard server side bind (Mono refuses the assignment while DataSource is set)
+                if (this.IsBoundUsingDataSourceID)
+                    this.DataSourceID = string.Empty;
         }
    }
 
