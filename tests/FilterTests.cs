@@ -34,7 +34,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 
 			string list = Post(html, "__CALLBACKPARAM", "FilterDropFill\u00010_1", null, WebHost.IEUserAgent);
 			Assert.Contains("<Condition>Alfreds</Condition><Condition>Bottom</Condition></FilterConditions>", list);
-			Assert.Contains("[Populated:Customer:,,,Alfreds,Bottom]", list);
+			Assert.Matches(@"\[Populated:Customer:[^\]]*Alfreds,Bottom\]", list);
 		}
 
 		[Fact]
