@@ -55,7 +55,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			bool addIndentCell = false;
 
 			// OWC-like view
-			if ( lo.Bands.Count > 1 && lo.ViewType != ViewType.Hierarchical )
+			if ( lo.Bands.Count > 1 && lo.ViewType != ViewType.Flat )
 			{
 				addIndentCell =  true;
 
@@ -188,7 +188,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				int headerHeight = band.HeaderLayout.GetHeight();
 				Unit height = Unit.Empty;
 				// [3.1]
-				if( lo.Bands.Count  > 1 && lo.ViewType != ViewType.Hierarchical )
+				if( lo.Bands.Count  > 1 && lo.ViewType != ViewType.Flat )
 				{
 					isAdjustableIndentationHeaderRendered = true;
 
