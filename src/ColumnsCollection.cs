@@ -329,6 +329,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					Type type = types[i] == null ? typeof(UltraGridColumn) : Type.GetType(types[i], true);
 					column = (UltraGridColumn)Activator.CreateInstance(type);
 					this.Insert(i, column, true);
+					column.Key = keys[i];
 				}
 				else
 				{

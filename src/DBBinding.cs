@@ -318,14 +318,17 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			string rowFilter = "";
 			DataView dv = datasource as System.Data.DataView;
+			string sort = dv != null ? dv.Sort : "";
 			if (dv!=null)
 				rowFilter = dv.RowFilter;
-			// FillRows adds the band's SelectWhere, sqlWhere and column filters to RowFilter, so
-			// the caller's filter is saved first and put back afterwards to keep those additions
-			// from piling up on the next bind.
+			// FillRows adds the band's SelectWhere, sqlWhere and column filters to RowFilter, and
+			// the band's sorts to Sort, so the caller's filter and sort are saved first and put
+			// back afterwards to keep those additions from piling up on the next bind.
 			FillRows(grid, grid.Rows, datasource);
 			if (dv!=null)
 				dv.RowFilter = rowFilter;
+			if (dv!=null)
+				dv.Sort = sort;
 
 			if (layout.LoadOnDemand != LoadOnDemand.Automatic)
 			{
@@ -1126,10 +1129,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 					StringBuilder sort = new StringBuilder();
 					for (int i = 0; i < currentBand.SortedColumns.Count; i++)
 					{
-						if (sort.Length > 0)
-							sort.Append(",");
 						if (currentBand.SortedColumns[i].IsBound)
 						{
+							if (sort.Length > 0)
+								sort.Append(",");
 							sort.Append(currentBand.SortedColumns[i].BaseColumnName);
 							if (currentBand.SortedColumns[i].SortIndicator == SortIndicator.Descending)
 								sort.Append(" DESC");
