@@ -2206,11 +2206,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 			currentBand = grid.DisplayLayout.Bands[0];
 			BindHierarchy(dataSource, grid.Rows);
 
-			// Bands at or past bandsDepth were not reached by this bind, so they are dropped; the
-			// loop relies on the band indexer returning null past the end.
-			while (grid.DisplayLayout.Bands[bandsDepth] != null)
+			// Bands at or past bandsDepth were not reached by this bind, so they are dropped, except
+			// band 0, which an empty source leaves as it is; the loop relies on the band indexer
+			// returning null past the end.
+			while (grid.DisplayLayout.Bands[Math.Max(bandsDepth, 1)] != null)
 			{
-				grid.DisplayLayout.Bands.RemoveAt(bandsDepth);
+				grid.DisplayLayout.Bands.RemoveAt(Math.Max(bandsDepth, 1));
 			}
 
 			if (grid.DesignDataSourceID.Length > 0)

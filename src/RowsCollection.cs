@@ -58,11 +58,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 		#region Ownership
 
 		/// <summary>
-		/// The band the rows belong to.
+		/// The band the rows belong to; the rows of a row without one set take it from the row.
 		/// </summary>
 		public UltraGridBand Band
 		{
-			get { return this.band; }
+			get
+			{
+				this.ResolveBand();
+				return this.band;
+			}
 			set { this.band = value; }
 		}
 

@@ -47,6 +47,16 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		}
 
 		[Fact]
+		public void XmlSourceGivesAChildBandAndAnEmptyOneKeepsTheGrid()
+		{
+			string html = WebHost.Get("Hierarchy.aspx", "xml=1");
+			Assert.Contains("id='Grid1_c_1_0' columnNo='0' height=''>P<", html);
+			Assert.Matches("<tr id='Grid1_r_0_0'.*?<td>Anise</td>", html.Replace("\n", ""));
+
+			Assert.Contains("id='Grid1_c_0_0' columnNo='0' height=''>Note<", WebHost.Get("Hierarchy.aspx", "xml=0"));
+		}
+
+		[Fact]
 		public void ManualLoadOnDemandFillsTheExpandedRow()
 		{
 			string html = WebHost.Get("Hierarchy.aspx", "lod=1");

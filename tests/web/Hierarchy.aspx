@@ -4,7 +4,8 @@
 <%@ Import Namespace="Infragistics.WebUI.UltraWebGrid" %>
 <%@ Import Namespace="Pelvalio.WebUI.UltraWebGrid.Tests" %>
 <script runat="server">
-	// ?src=list binds objects with a list property; ?lod=1 binds the orders only and fills lines on demand.
+	// ?src=list binds objects with a list property; ?lod=1 binds the orders only and fills lines on
+	// demand; ?xml=1 binds an XML data source with orders and lines, ?xml=0 an empty one; both with a declared column "Note".
 	public class Line { public string Product { get; set; } }
 	public class Order { public int OrderID { get; set; } public List<Line> Lines { get; set; } }
 	Infragistics.WebUI.UltraWebGrid.UltraWebGrid grid;
@@ -21,11 +22,17 @@
 			line.Cells.Add().Value = "Dill";
 		};
 		form1.Controls.Add(grid);
+		if (Request.QueryString["xml"] == null)
+			return;
+		form1.Controls.Add(new XmlDataSource { ID = "Xml1", EnableCaching = false,
+			Data = Request.QueryString["xml"] == "1" ? "<Orders><Order ID='1'><Line P='Anise'/></Order></Orders>" : "<Orders/>" });
+		grid.DataSourceID = "Xml1";
+		grid.Bands[0].Columns.Add(new UltraGridColumn("Note", "Note", ColumnType.NotSet, null));
 	}
 
 	protected void Page_Load(object sender, EventArgs e)
 	{
-		if (IsPostBack)
+		if (IsPostBack || Request.QueryString["xml"] != null)
 			return;
 		DataSet ds = new DataSet();
 		DataTable o = ds.Tables.Add("Orders");
