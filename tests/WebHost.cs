@@ -15,11 +15,15 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 	public class WebHost : MarshalByRefObject
 	{
 		static WebHost instance;
+		static readonly object sync = new object();
 
+		/// <summary>The one host; test classes running in parallel must share it, or a page posted
+		/// back to another host fails its view state check.</summary>
 		public static WebHost Instance
 		{
 			get
 			{
+				lock (sync)
 				if (instance == null)
 				{
 					string bin = AppDomain.CurrentDomain.BaseDirectory;
