@@ -68,7 +68,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.Equal("Dill", Children(html, 1));
 			Assert.DoesNotContain("Grid1_rh_0", html);
 
-			// The client's posted expansion takes the same way.
+			// An expansion posted by the client loads on demand too.
 			string state = "<StateChange Type=\"ExpandedRows\" Level=\"0\"></StateChange>";
 			html = Post(html, new Dictionary<string, string> { { "Grid1", System.Uri.EscapeDataString(state) } }, "lod=1");
 			Assert.Contains("[Expand 1]", html);

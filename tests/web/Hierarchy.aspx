@@ -5,7 +5,8 @@
 <%@ Import Namespace="Pelvalio.WebUI.UltraWebGrid.Tests" %>
 <script runat="server">
 	// ?src=list binds objects with a list property; ?lod=1 binds the orders only and fills lines on
-	// demand; ?xml=1 binds an XML data source with orders and lines, ?xml=0 an empty one; both with a declared column "Note".
+	// demand; ?xml=1 binds an XML data source with orders and lines, ?xml=0 an empty one, both with
+	// a declared column "Note".
 	public class Line { public string Product { get; set; } }
 	public class Order { public int OrderID { get; set; } public List<Line> Lines { get; set; } }
 	Infragistics.WebUI.UltraWebGrid.UltraWebGrid grid;
@@ -46,7 +47,7 @@
 		if (Request.QueryString["lod"] != null)
 		{
 			grid.DisplayLayout.LoadOnDemand = LoadOnDemand.Manual;
-			grid.DataSource = o.Copy();
+			grid.DataSource = o.Copy(); // outside the DataSet, so without the relation
 			grid.DataBind();
 			UltraGridBand lines = new UltraGridBand(true);
 			grid.Bands.Add(lines);
