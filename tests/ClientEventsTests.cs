@@ -16,7 +16,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.Equal("onGridRowActivate", handlers[5]);
 			Assert.Equal("onGridCellClick", handlers[33]);
 			Assert.Equal("onGridCorner", handlers.Last());
-			Assert.Contains("<img src='/gridimages/corner.gif' border='0' onclick='onGridCorner(\"Grid1\");'", html);
+			Assert.Contains("<th onclick='onGridCorner(\"Grid1\");'><img src='/gridimages/corner.gif' border='0' />", html);
 			Assert.Contains("<img src=\"/gridimages/open.gif\"", html);
 			Assert.Contains("<img src='/gridimages/ig_tblBlank.gif'", html);
 			Assert.Contains("\"/icons/up.gif\"", html);
