@@ -6,6 +6,10 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Hosting;
 
+// Requests run one at a time: the host is created once, and Mono's first requests (browser
+// capabilities, for one) are not safe to run at the same time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Pelvalio.WebUI.UltraWebGrid.Tests
 {
 	/// <summary>
