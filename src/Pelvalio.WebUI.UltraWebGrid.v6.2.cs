@@ -47,7 +47,7 @@ public virtual bool UpdateDBRow(UltraGridRow row) {
                 if ((dataKeys.Length == keyCount)) {
                     System.Collections.Hashtable keys = new System.Collections.Hashtable(keyCount);
                     for (int i = 0; (i < keyCount); i = (i + 1)) {
-                        keys[dataKeys[i]] = keyValues[i];
+                        keys[dataKeys[i].Trim()] = keyValues[i];
                     }
                     System.Collections.Hashtable values = new System.Collections.Hashtable(row.Cells.Count);
                     for (int i = 0; (i < row.Cells.Count); i = (i + 1)) {
@@ -128,7 +128,7 @@ public virtual bool DeleteDBRow(UltraGridRow row) {
                 if ((dataKeys.Length == keyCount)) {
                     System.Collections.Hashtable keys = new System.Collections.Hashtable(keyCount);
                     for (int i = 0; (i < keyCount); i = (i + 1)) {
-                        keys[dataKeys[i]] = keyValues[i];
+                        keys[dataKeys[i].Trim()] = keyValues[i];
                     }
                     // Only the keys identify the row being deleted. The old-values table passed
                     // along is always empty; its capacity is only a sizing hint.

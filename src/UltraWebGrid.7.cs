@@ -564,8 +564,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 							if ( retValue == true )
 							{
-								// Remove Temp Row
+								// Remove Temp Row; the posted values of its cells raise no events
+								// and do not queue it for the batch update.
 								row_toAdd.ParentCollection.Remove(row_toAdd);
+								foreach (UltraGridCell addedCell in row_toAdd.Cells)
+									addedCell.CurrentCellChange = null;
 							}
 							else
 							{
@@ -1510,15 +1513,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 
                 for (ir = 0; ir < changedRows.Count; ir++)
                 {
-                    // An added row is inserted into the data source before its update is handled.
                     UltraGridRow oldRow = (UltraGridRow) changedRows[ir];
-                    if (oldRow.DataChanged == DataChanged.Added)
-						this.InsertDBRow(oldRow);
-
                     UltraGridRow newRow = (UltraGridRow) oldRows[ir];
 
 					// If either update handler cancels, edited cells take back their snapshot
-					// values; otherwise the data source row is updated from the old and new rows.
+					// values; otherwise an added row is inserted into the data source, and any
+					// other row is updated from the old and new rows.
 					if ( this.OnUpdateRow( oldRow, newRow ) == true || this.OnUpdateRowBatch(oldRow, newRow) == true )
 					{
 						for (int ic = 0; ic < oldRow.Cells.Count; ic++)
@@ -1542,6 +1542,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 							}
 						}
 					}
+                    else if (oldRow.DataChanged == DataChanged.Added)
+						this.InsertDBRow(oldRow);
                     else
                         this.UpdateDBRow(oldRow, newRow);
 

@@ -1,0 +1,43 @@
+<%@ Page Language="C#" EnableEventValidation="false" %>
+<%@ Import Namespace="Infragistics.WebUI.UltraWebGrid" %>
+<%@ Import Namespace="Pelvalio.WebUI.UltraWebGrid.Tests" %>
+<script runat="server">
+	UltraWebGrid grid;
+	string cancel;
+
+	protected void Page_Init(object sender, EventArgs e)
+	{
+		cancel = Request.QueryString["cancel"];
+		if (!IsPostBack)
+			EditStore.Reset();
+		grid = TestGrid.Create("Grid1");
+		grid.DataSourceID = "Orders";
+		grid.InitializeBand += (s, a) => a.Band.DataKeyField = "OrderID, LineNo";
+		grid.UpdateCell += (s, a) => Log("UpdateCell " + a.Cell.Column.Key + "=" + a.Cell.Value, a);
+		grid.UpdateCellBatch += (s, a) => Log("UpdateCellBatch " + a.Cell.Column.Key, a);
+		grid.UpdateRow += (s, a) => Log("UpdateRow " + a.Row.Cells[0].Value, a);
+		grid.UpdateRowBatch += (s, a) => Log("UpdateRowBatch " + a.Row.Cells[0].Value, a);
+		grid.AddRow += (s, a) => Log("AddRow " + a.Row.Cells[0].Value, a);
+		grid.AddRowBatch += (s, a) => Log("AddRowBatch " + a.Row.Cells[0].Value, a);
+		grid.DeleteRow += (s, a) => Log("DeleteRow " + a.Row.Cells[0].Value, a);
+		grid.DeleteRowBatch += (s, a) => Log("DeleteRowBatch " + a.Row.Cells[0].Value, a);
+		grid.UpdateGrid += (s, a) => EditStore.Log.Add("UpdateGrid");
+		form1.Controls.Add(grid);
+	}
+
+	void Log(string text, System.ComponentModel.CancelEventArgs a)
+	{
+		EditStore.Log.Add(text);
+		a.Cancel = cancel != null && Array.IndexOf(cancel.Split('.'), text.Split(' ')[0]) >= 0;
+	}
+
+	protected void Page_PreRender(object sender, EventArgs e)
+	{
+		log.Text = "<pre id='log'>" + string.Join("|", EditStore.Log) + "</pre>";
+	}
+</script>
+<html><body><form id="form1" runat="server">
+<asp:ObjectDataSource ID="Orders" runat="server" TypeName="Pelvalio.WebUI.UltraWebGrid.Tests.EditStore"
+	SelectMethod="Select" UpdateMethod="Update" InsertMethod="Insert" DeleteMethod="Delete" />
+<asp:Literal ID="log" runat="server" />
+</form></body></html>
