@@ -1020,13 +1020,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 							else
 								rowActive = stateChange.OldValue as UltraGridRow;
 
-							// The previous active cell or row is restored when both the cell and
-							// row events go through, or stay uncancelled, and the row actually
-							// changed.
-							if ((this.DisplayLayout.ActiveCell != cellActive 
-								&& !this.OnActiveCellChange(this.DisplayLayout.ActiveCell, cellActive))
-								|| (cellActive != null && cellActive.Row == row)
-								|| !this.OnActiveRowChange(row, rowActive) )
+							// The previous active cell or row is restored when a handler cancels
+							// the change of the active cell or, when the row actually changed, the
+							// change of the active row.
+							if ((this.DisplayLayout.ActiveCell == cellActive 
+								|| !this.OnActiveCellChange(this.DisplayLayout.ActiveCell, cellActive))
+								&& ((cellActive != null && cellActive.Row == row)
+								|| !this.OnActiveRowChange(row, rowActive)) )
 								continue;
 
 							if (cellActive != null)                                    
