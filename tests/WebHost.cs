@@ -19,14 +19,12 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 	public class WebHost : MarshalByRefObject
 	{
 		static WebHost instance;
-		static readonly object creating = new object();
 
-		/// <summary>The one host; test classes run in parallel, so it is created under a lock.</summary>
+		/// <summary>The one host, shared by all tests.</summary>
 		public static WebHost Instance
 		{
 			get
 			{
-				lock (creating)
 				if (instance == null)
 				{
 					string bin = AppDomain.CurrentDomain.BaseDirectory;
