@@ -101,15 +101,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 				keyed.OnRemovedFromCollection(this);
 		}
 
-		/// <summary>
-		/// Removes every item, last first, telling each one that it was removed.
-		/// </summary>
-		protected void InternalClear()
-		{
-			for (int i = this.list.Count - 1; i >= 0; i--)
-				this.InternalRemoveAt(i, true);
-		}
-
 		#region IList
 
 		/// <summary>

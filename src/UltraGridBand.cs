@@ -418,14 +418,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		}
 
 		/// <summary>
-		/// The version of the band's grouping; it changes each time a column is grouped or
+		/// Counts the band's grouping changes; it changes each time a column is grouped or
 		/// ungrouped.
 		/// </summary>
-		internal int GroupByHierarchyVersion
-		{
-			get { return this.groupByHierarchyVersion; }
-		}
-
 		internal void BumpGroupByHierarchyVersion()
 		{
 			this.groupByHierarchyVersion++;
