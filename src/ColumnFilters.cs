@@ -73,6 +73,49 @@ namespace Infragistics.WebUI.UltraWebGrid
 		}
 
 		/// <summary>
+		/// The filters for view state, as triplets of column index, operators and compare values.
+		/// </summary>
+		internal object[] SaveState()
+		{
+			ArrayList saved = new ArrayList();
+			foreach (ColumnFilter filter in this.list)
+			{
+				if (filter.Column == null)
+					continue;
+				int count = filter.HasFilterConditions ? filter.FilterConditions.Count : 0;
+				int[] operators = new int[count];
+				object[] values = new object[count];
+				for (int j = 0; j < count; j++)
+				{
+					operators[j] = (int)filter.FilterConditions[j].ComparisonOperator;
+					values[j] = filter.FilterConditions[j].CompareValue;
+				}
+				saved.Add(filter.Column.Index);
+				saved.Add(operators);
+				saved.Add(values);
+			}
+			return saved.ToArray();
+		}
+
+		/// <summary>
+		/// Adds the filters saved by SaveState, finding their columns by index.
+		/// </summary>
+		internal void LoadState(object[] saved, ColumnsCollection columns)
+		{
+			for (int i = 0; i + 2 < saved.Length; i += 3)
+			{
+				UltraGridColumn column = columns[(int)saved[i]];
+				if (column == null)
+					continue;
+				ColumnFilter filter = this.Add(column);
+				int[] operators = (int[])saved[i + 1];
+				object[] values = (object[])saved[i + 2];
+				for (int j = 0; j < operators.Length; j++)
+					filter.FilterConditions.Add(new FilterCondition((FilterComparisionOperator)operators[j], values[j]));
+			}
+		}
+
+		/// <summary>
 		/// The number of filters.
 		/// </summary>
 		public int Count

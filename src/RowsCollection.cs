@@ -513,17 +513,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.pendingFilters = null;
 			if (this.columnFilters == null)
 				this.columnFilters = new ColumnFiltersCollection();
-			for (int i = 0; i + 2 < saved.Length; i += 3)
-			{
-				UltraGridColumn column = this.band.Columns[(int)saved[i]];
-				if (column == null)
-					continue;
-				ColumnFilter filter = this.columnFilters.Add(column);
-				int[] operators = (int[])saved[i + 1];
-				object[] values = (object[])saved[i + 2];
-				for (int j = 0; j < operators.Length; j++)
-					filter.FilterConditions.Add(new FilterCondition((FilterComparisionOperator)operators[j], values[j]));
-			}
+			this.columnFilters.LoadState(saved, this.band.Columns);
 		}
 
 		private object[] SaveFilters()
@@ -532,26 +522,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				return this.pendingFilters;
 			if (this.columnFilters == null || this.columnFilters.Count == 0)
 				return null;
-
-			ArrayList saved = new ArrayList();
-			for (int i = 0; i < this.columnFilters.Count; i++)
-			{
-				ColumnFilter filter = this.columnFilters[i];
-				if (filter.Column == null)
-					continue;
-				int count = filter.HasFilterConditions ? filter.FilterConditions.Count : 0;
-				int[] operators = new int[count];
-				object[] values = new object[count];
-				for (int j = 0; j < count; j++)
-				{
-					operators[j] = (int)filter.FilterConditions[j].ComparisonOperator;
-					values[j] = filter.FilterConditions[j].CompareValue;
-				}
-				saved.Add(filter.Column.Index);
-				saved.Add(operators);
-				saved.Add(values);
-			}
-			return saved.ToArray();
+			return this.columnFilters.SaveState();
 		}
 
 		/// <summary>

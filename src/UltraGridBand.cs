@@ -692,38 +692,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			if (!this.HasColumnFilters)
 				return null;
-			ArrayList saved = new ArrayList();
-			for (int i = 0; i < this.columnFilters.Count; i++)
-			{
-				ColumnFilter filter = this.columnFilters[i];
-				int count = filter.HasFilterConditions ? filter.FilterConditions.Count : 0;
-				int[] operators = new int[count];
-				object[] values = new object[count];
-				for (int j = 0; j < count; j++)
-				{
-					operators[j] = (int)filter.FilterConditions[j].ComparisonOperator;
-					values[j] = filter.FilterConditions[j].CompareValue;
-				}
-				saved.Add(filter.Column.Index);
-				saved.Add(operators);
-				saved.Add(values);
-			}
-			return saved.ToArray();
+			return this.columnFilters.SaveState();
 		}
 
 		private void LoadFilters(object[] saved)
 		{
-			for (int i = 0; saved != null && i + 2 < saved.Length; i += 3)
-			{
-				UltraGridColumn column = this.columns[(int)saved[i]];
-				if (column == null)
-					continue;
-				ColumnFilter filter = this.ColumnFilters.Add(column);
-				int[] operators = (int[])saved[i + 1];
-				object[] values = (object[])saved[i + 2];
-				for (int j = 0; j < operators.Length; j++)
-					filter.FilterConditions.Add(new FilterCondition((FilterComparisionOperator)operators[j], values[j]));
-			}
+			if (saved != null)
+				this.ColumnFilters.LoadState(saved, this.columns);
 		}
 
 		#endregion //ViewState
