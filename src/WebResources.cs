@@ -1,8 +1,19 @@
 // The embedded resources that WebResource.axd serves for the grid (GetWebResourceUrl of
-// typeof(UltraWebGrid)): the images used when no image directory is set and the XSLT the
-// Xml browser level hands to the client.
+// typeof(UltraWebGrid)): the client script files, the images used when no image directory is set
+// and the XSLT the Xml browser level hands to the client.
 using System.Web.UI;
 
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid.js", "text/javascript")]
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid_dom.js", "text/javascript")]
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid_srt.js", "text/javascript")]
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid_cb.js", "text/javascript")]
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid_an.js", "text/javascript")]
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid_kb.js", "text/javascript")]
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid_gb.js", "text/javascript")]
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid_ft.js", "text/javascript")]
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid_xml.js", "text/javascript")]
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid_ro.js", "text/javascript")]
+[assembly: WebResource("Infragistics.WebUI.UltraWebGrid.js.ig_WebGrid_ro2.js", "text/javascript")]
 [assembly: WebResource("Infragistics.WebUI.UltraWebGrid.xsl.ig_WebGrid.xslt", "text/xml")]
 [assembly: WebResource("Infragistics.WebUI.UltraWebGrid.img.ig_tblBlank.gif", "image/gif")]
 [assembly: WebResource("Infragistics.WebUI.UltraWebGrid.img.ig_tblFixedOff.gif", "image/gif")]

@@ -6,7 +6,7 @@
 <script runat="server">
 	// ?src=list binds objects with a list property; ?lod=1 binds the orders only and fills lines on
 	// demand; ?xml=1 binds an XML data source with orders and lines, ?xml=0 an empty one, both with
-	// a declared column "Note".
+	// a declared column "Note"; ?collapsed=1 leaves the rows collapsed.
 	public class Line { public string Product { get; set; } }
 	public class Order { public int OrderID { get; set; } public List<Line> Lines { get; set; } }
 	Infragistics.WebUI.UltraWebGrid.UltraWebGrid grid;
@@ -66,7 +66,8 @@
 			grid.DataMember = "Orders";
 		}
 		grid.DataBind();
-		grid.ExpandAll();
+		if (Request.QueryString["collapsed"] == null)
+			grid.ExpandAll();
 	}
 </script>
 <html><body><form id="form1" runat="server"></form></body></html>

@@ -20,6 +20,9 @@
 		grid.DisplayLayout.SelectTypeRowDefault = SelectType.Extended;
 		grid.DisplayLayout.SelectTypeCellDefault = SelectType.Extended;
 		grid.DisplayLayout.SelectTypeColDefault = SelectType.Extended;
+		// ?client=1 names a client-side handler, which the page's script below defines.
+		if (Request.QueryString["client"] != null)
+			grid.DisplayLayout.ClientSideEvents.BeforeCellChangeHandler = "onBeforeCellChange";
 		form1.Controls.Add(grid);
 	}
 
@@ -56,4 +59,12 @@
 		log.Text = "<pre id='log'>" + string.Join("|", events) + "</pre>";
 	}
 </script>
-<html><body><form id="form1" runat="server"><asp:Literal ID="log" runat="server" /></form></body></html>
+<html><body>
+<script type="text/javascript">
+	// Keeps each call across page loads; returns true (stop) when the test asks for it.
+	function onBeforeCellChange(gridName, cellId)
+	{
+		sessionStorage.calls = (sessionStorage.calls || "") + gridName + " " + cellId + ";";
+		return sessionStorage.stop == "1";
+	}
+</script><form id="form1" runat="server"><asp:Literal ID="log" runat="server" /></form></body></html>

@@ -1,0 +1,692 @@
+// The grid's client script: the startup of each grid, the posted state, postbacks, expanding rows,
+// scrolling, activation, selection, header clicks and the client-side events (CLIENT.md §3, §4, §6, §9).
+// The feature files (ig_WebGrid_*.js) load before this one; where a feature is on, the functions here
+// call the ones they define.
+
+// The grids of the page, by Name and by UniqueID.
+var igtbl_grids = {};
+
+// #region Startup
+
+// Reads the grid's client arrays, seeds its state from them and returns the grid object (B1).
+function igtbl_initGrid(gn)
+{
+	var g = {
+		Id: gn,
+		GridProps: window["igtbl_" + gn + "_GridProps"],
+		Bands: window["igtbl_" + gn + "_Bands"],
+		Columns: [],
+		Events: window["igtbl_" + gn + "_Events"],
+		XmlProps: window["igtbl_" + gn + "_XmlGridProps"],
+		StateChanges: [],
+		SelectedRows: {},
+		SelectedCells: {},
+		SelectedColumns: {},
+		SelectionChanged: false,
+		ActiveRow: null,
+		ActiveCell: null
+	};
+	for (var b = 0; window["igtbl_" + gn + "_Columns_" + b]; b++)
+		g.Columns[b] = window["igtbl_" + gn + "_Columns_" + b];
+	g.UniqueID = g.GridProps[45];
+	g.StateField = document.getElementById(gn);
+	g._recordChange = function (type, grid, value)
+	{
+		igtbl_recordChange(g, type, "", value);
+	};
+	igtbl_grids[gn] = g;
+	igtbl_grids[g.UniqueID] = g;
+
+	var x = g.XmlProps, i, el;
+	for (i = 0; i < x[4].length; i++)
+		if ((el = document.getElementById(x[4][i])))
+			igtbl_setSelected(g, g.SelectedRows, el, igtbl_rowLevel(g, el), true);
+	for (i = 0; i < x[5].length; i++)
+		if ((el = igtbl_getCellById(g, x[5][i])))
+			igtbl_setSelected(g, g.SelectedCells, el, igtbl_cellInfo(g, el).path, true);
+	for (i = 0; i < x[13].length; i++)
+		if ((el = document.getElementById(x[13][i])))
+			igtbl_setSelected(g, g.SelectedColumns, el, igtbl_idPath(g, el.id), true);
+	if (x[6] && (el = igtbl_getCellById(g, x[6])))
+		igtbl_showActive(g, igtbl_getRowFromElement(g, el), el);
+	else if (x[7] && (el = document.getElementById(x[7])))
+		igtbl_showActive(g, el, null);
+
+	var div = document.getElementById(gn + "_div");
+	if (div && (x[9] || x[10]))
+	{
+		div.scrollLeft = x[9];
+		div.scrollTop = x[10];
+	}
+	if ((g.GridProps[53] || g.GridProps[61] == 1) && typeof igtbl_initFixed == "function")
+		igtbl_initFixed(g);
+	if (typeof igtbl_initAddNew == "function")
+		igtbl_initAddNew(g);
+	if (typeof igtbl_initKeyboard == "function")
+		igtbl_initKeyboard(g);
+	igtbl_fireEvent(g, 39);
+	return g;
+}
+
+// The band's value at index bandIndex, or where it is 0 (NotSet) or the band has no entry, the grid default at gridIndex.
+function igtbl_bandProp(g, band, bandIndex, gridIndex)
+{
+	var b = g.Bands[band];
+	return b && b[bandIndex] ? b[bandIndex] : g.GridProps[gridIndex];
+}
+
+// #endregion
+
+// #region Posted state and postbacks
+
+// Encodes text the way the server decodes it (UrlDecode with UTF-7): '+' as "%2B-", other non-ASCII as %uXXXX (B2).
+function igtbl_encode(s)
+{
+	return encodeURIComponent(s).replace(/%2B/g, "%2B-").replace(/(%[C-F][0-9A-F](%[89AB][0-9A-F])+)+/g, function (m)
+	{
+		var t = decodeURIComponent(m), r = "";
+		for (var i = 0; i < t.length; i++)
+		{
+			var h = t.charCodeAt(i).toString(16).toUpperCase();
+			r += "%u" + "0000".substr(h.length) + h;
+		}
+		return r;
+	});
+}
+
+// Appends a state change and writes the state field. Active and scroll changes replace their earlier entry.
+function igtbl_recordChange(g, type, level, value)
+{
+	var list = g.StateChanges;
+	if (type == "ActiveRow" || type == "ActiveCell" || type == "ScrollLeft" || type == "ScrollTop")
+		for (var i = list.length - 1; i >= 0; i--)
+			if (list[i].Type == type || (type.indexOf("Active") == 0 && list[i].Type.indexOf("Active") == 0))
+				list.splice(i, 1);
+	list.push({ Type: type, Level: level == null ? "" : String(level), Value: value == null ? "" : String(value) });
+	igtbl_writeState(g);
+}
+
+// Writes the state field: the changes in order, the whole selection when anything is posted, then the deleted rows, last first.
+function igtbl_writeState(g)
+{
+	var s = "", deleted = [], i, k;
+	function change(type, level, value)
+	{
+		return "<StateChange Type=\"" + type + "\" Level=\"" + level + "\" Value=\"" + value + "\"/>";
+	}
+	for (i = 0; i < g.StateChanges.length; i++)
+	{
+		var c = g.StateChanges[i];
+		if (c.Type == "DeletedRows")
+			deleted.push(c.Level);
+		else
+			s += change(c.Type, c.Level, c.Value);
+	}
+	if (s || deleted.length || g.SelectionChanged)
+	{
+		for (k in g.SelectedRows)
+			s += change("SelectedRows", g.SelectedRows[k].level, "true");
+		for (k in g.SelectedCells)
+			s += change("SelectedCells", g.SelectedCells[k].level, "true");
+		for (k in g.SelectedColumns)
+			s += change("SelectedColumns", g.SelectedColumns[k].level, "true");
+	}
+	deleted.sort(function (a, b)
+	{
+		a = a.split("_");
+		b = b.split("_");
+		for (var j = 0; j < a.length && j < b.length; j++)
+			if (a[j] != b[j])
+				return b[j] - a[j];
+		return b.length - a.length;
+	});
+	for (i = 0; i < deleted.length; i++)
+		s += change("DeletedRows", deleted[i], "");
+	if (g.StateField)
+		g.StateField.value = s ? igtbl_encode(s) : "";
+}
+
+// Marks the grid to submit when the current action ends; a non-empty argument goes to the server's RaisePostBackEvent.
+function igtbl_needPostBack(g, arg)
+{
+	g.PostBack = true;
+	if (arg)
+		g.PostBackArg = arg;
+}
+
+// Submits the grid when the action asked for it (B3).
+function igtbl_postBackIfNeeded(g)
+{
+	if (!g.PostBack)
+		return;
+	var arg = g.PostBackArg || "";
+	g.PostBack = false;
+	g.PostBackArg = null;
+	igtbl_writeState(g);
+	__doPostBack(g.UniqueID, arg);
+}
+
+// Submits the grid named by its UniqueID with an argument: the group-by links (B3).
+function igtbl_doPostBack(uniqueId, arg)
+{
+	var g = igtbl_grids[uniqueId];
+	if (g)
+		igtbl_writeState(g);
+	__doPostBack(uniqueId, arg);
+}
+
+// #endregion
+
+// #region Client-side events
+
+// Calls the handler named in the event's slot with the grid name and the given arguments; true when it returned true (B24).
+function igtbl_fireEvent(g, slot)
+{
+	var ev = g.Events[slot];
+	if (!ev || !ev[0])
+		return false;
+	var f = window[ev[0]];
+	if (typeof f != "function")
+		return false;
+	var args = [g.Id];
+	for (var i = 2; i < arguments.length; i++)
+		args.push(arguments[i]);
+	return f.apply(null, args) === true;
+}
+
+// The flag of an event's slot: non-zero when the server handles the event (bits for slots 11 and 13).
+function igtbl_eventFlag(g, slot)
+{
+	var ev = g.Events[slot];
+	return ev ? ev[1] : 0;
+}
+
+// #endregion
+
+// #region Expanding rows
+
+// Shows or hides a row's child rows and records it; a row whose children are not in the page loads them (B4).
+function igtbl_toggleRow(gn, rowId)
+{
+	var g = igtbl_grids[gn], row = document.getElementById(rowId);
+	if (!g || !row)
+		return;
+	var path = rowId.substr(gn.length + 1 + igtbl_idType(g, rowId).length);
+	var hidden = document.getElementById(gn + "_rh" + path);
+	var level = igtbl_rowLevel(g, row);
+	if (!hidden)
+	{
+		if (igtbl_fireEvent(g, 26, rowId))
+			return;
+		if (g.GridProps[47] == 3 && typeof igtbl_requestChildRows == "function")
+		{
+			igtbl_requestChildRows(g, row);
+			return;
+		}
+		igtbl_recordChange(g, "ExpandedRows", level);
+		igtbl_needPostBack(g);
+		igtbl_postBackIfNeeded(g);
+		return;
+	}
+	var expand = hidden.style.display == "none";
+	if (igtbl_fireEvent(g, expand ? 26 : 22, rowId))
+		return;
+	hidden.style.display = expand ? "" : "none";
+	igtbl_setExpandImage(g, row, expand);
+	igtbl_recordChange(g, expand ? "ExpandedRows" : "CollapsedRows", level);
+	igtbl_fireEvent(g, expand ? 10 : 6, rowId);
+	if (igtbl_eventFlag(g, expand ? 10 : 6))
+		igtbl_needPostBack(g);
+	igtbl_postBackIfNeeded(g);
+}
+
+// Shows the collapse image on an expanded row, the expand image on a collapsed one.
+function igtbl_setExpandImage(g, row, expanded)
+{
+	var imgs = row.getElementsByTagName("img"), band = igtbl_bandNo(g, row);
+	for (var i = 0; i < imgs.length; i++)
+		if (String(imgs[i].getAttribute("onclick")).indexOf("igtbl_toggleRow") >= 0)
+		{
+			imgs[i].src = expanded ? igtbl_bandProp(g, band, 11, 34) : igtbl_bandProp(g, band, 17, 35);
+			return;
+		}
+}
+
+// #endregion
+
+// #region Scrolling
+
+// Keeps the scroll position in the state and the stationary header and footer in line (B5).
+function igtbl_onScroll(evt, gn)
+{
+	var g = igtbl_grids[gn], div = igtbl_srcElement(evt);
+	if (!g || !div)
+		return;
+	igtbl_recordChange(g, "ScrollLeft", "", div.scrollLeft);
+	igtbl_recordChange(g, "ScrollTop", "", div.scrollTop);
+	var margins = [document.getElementById(gn + "_hdiv"), document.getElementById(gn + "_fdiv")];
+	for (var i = 0; i < margins.length; i++)
+		if (margins[i])
+			margins[i].scrollLeft = div.scrollLeft;
+	if ((g.GridProps[53] || g.GridProps[61] == 1) && typeof igtbl_scrollFixed == "function")
+		igtbl_scrollFixed(g, div);
+	if (g.GridProps[61] == 1 && typeof igtbl_virtualScroll == "function")
+		igtbl_virtualScroll(g, div);
+}
+
+// Lays out the fixed and stationary parts again.
+function igtbl_onResize(gn)
+{
+	var g = igtbl_grids[gn];
+	if (g && typeof igtbl_layoutFixed == "function")
+		igtbl_layoutFixed(g);
+}
+
+// Continues a drag (column or row resize, header drag) started in a header or cell handler.
+function igtbl_tableMouseMove(evt, gn)
+{
+	var g = igtbl_grids[gn];
+	if (g && g.Drag)
+		g.Drag.move(evt);
+}
+
+// Ends a drag.
+function igtbl_tableMouseUp(evt, gn)
+{
+	var g = igtbl_grids[gn];
+	if (!g || !g.Drag)
+		return;
+	var drag = g.Drag;
+	g.Drag = null;
+	drag.end(evt);
+	igtbl_postBackIfNeeded(g);
+}
+
+// Cancels text selection while dragging or editing.
+function igtbl_selectStart(evt, gn)
+{
+	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
+	if (g && (g.Drag || g.Editing) && !/^(INPUT|TEXTAREA|SELECT)$/.test(el.tagName))
+		return igtbl_cancelEvent(evt);
+	return true;
+}
+
+// #endregion
+
+// #region Activation and selection
+
+// Marks the active row and cell in the page: the current-row image in the selector, a border on the cell.
+function igtbl_showActive(g, row, cell)
+{
+	var old = g.ActiveRow ? document.getElementById(g.ActiveRow) : null;
+	igtbl_setRowImage(g, old, false);
+	if (g.ActiveCell)
+	{
+		var oldCell = igtbl_getCellById(g, g.ActiveCell);
+		if (oldCell)
+			oldCell.style.outline = "";
+	}
+	g.ActiveRow = row ? row.id : null;
+	g.ActiveCell = cell ? igtbl_cellInfo(g, cell).id : null;
+	igtbl_setRowImage(g, row, true);
+	if (cell)
+	{
+		var a = g.GridProps[42];
+		cell.style.outline = (a[3] || "1px") + " " + (a[2] ? a[2].toLowerCase() : "dotted") + " " + (a[1] || "black");
+	}
+}
+
+// Shows or clears the current-row image in a row's selector.
+function igtbl_setRowImage(g, row, current)
+{
+	var sel = row && igtbl_idType(g, row.id) == "r" ? document.getElementById(g.Id + "_l" + row.id.substr(g.Id.length + 2)) : null;
+	var img = sel ? sel.getElementsByTagName("img")[0] : null;
+	if (!img || img.getAttribute("imgType") == "newRow")
+		return;
+	if (img.getAttribute("igtblBlank") == null)
+		img.setAttribute("igtblBlank", img.src);
+	img.src = current ? igtbl_bandProp(g, igtbl_bandNo(g, row), 12, 36) : img.getAttribute("igtblBlank");
+	img.style.visibility = current ? "visible" : "hidden";
+}
+
+// Makes a cell, or a row when cell is null, the active one (B8); false when a Before* handler stopped it.
+function igtbl_activate(g, row, cell)
+{
+	if (!g.GridProps[42][0])
+		return true;
+	var cellId = cell ? igtbl_cellInfo(g, cell).id : null;
+	if (cellId == g.ActiveCell && row.id == g.ActiveRow)
+		return true;
+	var rowChanged = row.id != g.ActiveRow;
+	if (rowChanged && igtbl_fireEvent(g, 21, row.id))
+		return false;
+	if (cell && igtbl_fireEvent(g, 15, cellId))
+		return false;
+	var oldRow = g.ActiveRow, oldCell = g.ActiveCell;
+	igtbl_showActive(g, row, cell);
+	if (cell)
+		igtbl_recordChange(g, "ActiveCell", igtbl_cellInfo(g, cell).path, "");
+	else
+		igtbl_recordChange(g, "ActiveRow", igtbl_rowLevel(g, row), "");
+	if (typeof igtbl_activeChanged == "function")
+		igtbl_activeChanged(g, oldRow, oldCell);
+	if (rowChanged)
+	{
+		igtbl_fireEvent(g, 5, row.id);
+		if (igtbl_eventFlag(g, 5))
+			igtbl_needPostBack(g);
+	}
+	if (cell)
+	{
+		igtbl_fireEvent(g, 32, cellId);
+		if (igtbl_eventFlag(g, 32))
+			igtbl_needPostBack(g);
+	}
+	return true;
+}
+
+// Adds or removes one item of a selection (rows, cells or columns) and styles its element.
+function igtbl_setSelected(g, list, el, level, selected)
+{
+	var cls = list == g.SelectedColumns ? igtbl_bandProp(g, igtbl_idPath(g, el.id).split("_")[0], 29, 22) : igtbl_bandProp(g, igtbl_bandNo(g, el), 30, 23);
+	var key = el.id || level;
+	if (selected)
+	{
+		list[key] = { el: el, level: level };
+		if (cls)
+			el.className += " " + cls;
+		else
+		{
+			el.style.backgroundColor = "highlight";
+			el.style.color = "highlighttext";
+		}
+	}
+	else
+	{
+		delete list[key];
+		if (cls)
+			el.className = el.className.replace(" " + cls, "");
+		else
+			el.style.backgroundColor = el.style.color = "";
+	}
+}
+
+// Clears every selected row, cell and column.
+function igtbl_clearSelection(g)
+{
+	var lists = [g.SelectedRows, g.SelectedCells, g.SelectedColumns];
+	for (var i = 0; i < lists.length; i++)
+		for (var k in lists[i])
+			igtbl_setSelected(g, lists[i], lists[i][k].el, lists[i][k].level, false);
+}
+
+// Selects an item by a click per the select type (1 none, 2 single, 3 extended: Ctrl adds or removes, Shift adds
+// the range from the last one) (B9, B10); kind is 1 cells, 2 rows, 4 columns, as in the AfterSelectChange flag.
+function igtbl_select(g, kind, el, level, evt, selectType)
+{
+	if (selectType != 2 && selectType != 3)
+		return;
+	var list = kind == 1 ? g.SelectedCells : kind == 2 ? g.SelectedRows : g.SelectedColumns;
+	if (igtbl_fireEvent(g, 29, kind == 1 ? igtbl_cellInfo(g, el).id : el.id))
+		return;
+	var extend = selectType == 3 && (evt.ctrlKey || evt.shiftKey);
+	if (!extend)
+		igtbl_clearSelection(g);
+	if (selectType == 3 && evt.shiftKey && g.LastSelected && g.LastSelected.parentNode == el.parentNode && kind == 2)
+	{
+		var items = el.parentNode.children, from = -1, to = -1;
+		for (var i = 0; i < items.length; i++)
+		{
+			if (items[i] == g.LastSelected || items[i] == el)
+			{
+				if (from < 0)
+					from = i;
+				to = i;
+			}
+		}
+		for (i = from; i <= to; i++)
+			if (!list[items[i].id] && igtbl_idType(g, items[i].id) == igtbl_idType(g, el.id))
+				igtbl_setSelected(g, list, items[i], igtbl_rowLevel(g, items[i]), true);
+	}
+	else if (evt.ctrlKey && selectType == 3 && list[el.id || level])
+		igtbl_setSelected(g, list, el, level, false);
+	else if (!list[el.id || level])
+		igtbl_setSelected(g, list, el, level, true);
+	g.LastSelected = el;
+	g.SelectionChanged = true;
+	igtbl_writeState(g);
+	igtbl_fireEvent(g, 13, kind == 1 ? igtbl_cellInfo(g, el).id : el.id);
+	if (igtbl_eventFlag(g, 13) & kind)
+		igtbl_needPostBack(g);
+}
+
+// #endregion
+
+// #region Body handlers
+
+// What a click in the body hit: a data cell, a row selector or a group row; null for anything else.
+function igtbl_bodyHit(g, el)
+{
+	if (!el || /^(INPUT|TEXTAREA|SELECT|BUTTON)$/.test(el.tagName) ||
+		igtbl_climb(g, el, function (e) { return e.tagName == "THEAD" || e.tagName == "TFOOT"; }))
+		return null;
+	var row = igtbl_getRowFromElement(g, el);
+	if (!row)
+		return null;
+	if (igtbl_idType(g, row.id) == "sgr")
+		return { type: "group", row: row, el: row };
+	var sel = igtbl_climb(g, el, function (e) { var t = igtbl_idType(g, e.id); return e.tagName == "TD" && (t == "l" || t == "anl"); });
+	if (sel)
+		return { type: "selector", row: row, el: sel };
+	var td = igtbl_getCellFromElement(g, el);
+	return td ? { type: "cell", row: row, el: td } : null;
+}
+
+// The id a hit is known by in events and postbacks.
+function igtbl_hitId(g, hit)
+{
+	return hit.type == "cell" ? igtbl_cellInfo(g, hit.el).id : hit.row.id;
+}
+
+// Remembers what the mouse went down on.
+function igtbl_cellClickDown(evt, gn)
+{
+	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
+	if (!g)
+		return;
+	var hit = igtbl_bodyHit(g, el);
+	if (hit && hit.type == "selector" && typeof igtbl_rowResizeStart == "function" && igtbl_rowResizeStart(g, evt, hit.row))
+		return;
+	g.MouseDown = hit;
+	if (hit)
+		igtbl_fireEvent(g, 43, igtbl_hitId(g, hit), evt.button);
+}
+
+// A click on a cell or a row selector: activation, the cell click action, the click events (B8, B9, B12).
+function igtbl_cellClickUp(evt, gn)
+{
+	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
+	if (!g)
+		return;
+	var hit = igtbl_bodyHit(g, el), down = g.MouseDown;
+	g.MouseDown = null;
+	if (!hit || !down || down.el != hit.el)
+		return;
+	var id = igtbl_hitId(g, hit), band = igtbl_bandNo(g, hit.row);
+	igtbl_fireEvent(g, 46, id, evt.button);
+	if (evt.button == 2)
+		return;
+	if (hit.type == "cell")
+	{
+		var info = igtbl_cellInfo(g, hit.el);
+		if (igtbl_activate(g, hit.row, hit.el))
+		{
+			var action = igtbl_bandProp(g, band, 8, 9);
+			if (action == 1 && typeof igtbl_editCell == "function")
+				igtbl_editCell(g, hit.el);
+			else if (action == 2)
+				igtbl_select(g, 1, hit.el, info.path, evt, igtbl_bandProp(g, band, 32, 25));
+			else if (action == 3)
+				igtbl_select(g, 2, hit.row, igtbl_rowLevel(g, hit.row), evt, igtbl_bandProp(g, band, 34, 27));
+		}
+		igtbl_fireEvent(g, 33, id, evt.button);
+		if (igtbl_eventFlag(g, 33))
+			igtbl_needPostBack(g, "CellClick:" + id);
+	}
+	else
+	{
+		if (igtbl_activate(g, hit.row, null))
+			igtbl_select(g, 2, hit.row, igtbl_rowLevel(g, hit.row), evt, igtbl_bandProp(g, band, 34, 27));
+		if (hit.type == "selector")
+		{
+			igtbl_fireEvent(g, 47, id, evt.button);
+			if (igtbl_eventFlag(g, 47))
+				igtbl_needPostBack(g, "RowClick:" + id);
+		}
+	}
+	igtbl_postBackIfNeeded(g);
+}
+
+// A double click: editing where the cell allows it, the DblClick event and its postback (B12).
+function igtbl_cellDblClick(evt, gn)
+{
+	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
+	if (!g)
+		return;
+	var th = igtbl_getHeaderFromElement(g, el), hit = th ? null : igtbl_bodyHit(g, el), id, arg;
+	if (th && igtbl_idType(g, th.id) == "c")
+	{
+		id = th.id;
+		arg = "HeaderDblClick:";
+	}
+	else if (hit)
+	{
+		id = igtbl_hitId(g, hit);
+		arg = hit.type == "cell" ? "CellDblClick:" : "RowDblClick:";
+		if (hit.type == "cell" && typeof igtbl_editCell == "function")
+			igtbl_editCell(g, hit.el);
+	}
+	else
+		return;
+	igtbl_fireEvent(g, 36, id);
+	if (igtbl_eventFlag(g, 36))
+	{
+		igtbl_needPostBack(g, arg + id);
+		igtbl_postBackIfNeeded(g);
+	}
+}
+
+// The MouseOver and MouseOut events: the type is 0 for a cell, 1 for a header, 2 for a row.
+function igtbl_hover(evt, gn, slot)
+{
+	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
+	if (!g)
+		return;
+	var th = igtbl_getHeaderFromElement(g, el);
+	if (th)
+		igtbl_fireEvent(g, slot, th.id, 1);
+	else
+	{
+		var hit = igtbl_bodyHit(g, el);
+		if (hit)
+			igtbl_fireEvent(g, slot, igtbl_hitId(g, hit), hit.type == "cell" ? 0 : 2);
+	}
+}
+
+function igtbl_cellMouseOver(evt, gn)
+{
+	igtbl_hover(evt, gn, 44);
+}
+
+function igtbl_cellMouseOut(evt, gn)
+{
+	igtbl_hover(evt, gn, 45);
+}
+
+// Sets the cursor over the body (the row resize border).
+function igtbl_cellMouseMove(evt, gn)
+{
+	var g = igtbl_grids[gn];
+	if (g && !g.Drag && typeof igtbl_resizeCursor == "function")
+		igtbl_resizeCursor(g, evt);
+}
+
+// The browser's own context menu stays.
+function igtbl_cellContextMenu(evt, gn)
+{
+	return true;
+}
+
+// #endregion
+
+// #region Header handlers
+
+// Remembers the header the mouse went down on, or starts a drag from it.
+function igtbl_headerClickDown(evt, gn)
+{
+	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
+	if (!g || /^(filter|fixed|group)$/.test(el.getAttribute("imgType")))
+		return;
+	var th = igtbl_getHeaderFromElement(g, el);
+	g.HeaderDown = th;
+	if (th && typeof igtbl_headerDragStart == "function")
+		igtbl_headerDragStart(g, evt, th);
+}
+
+// A click on a column header: select or sort by the header click action, then the ColumnHeaderClick event (B10, B11, B12).
+function igtbl_headerClickUp(evt, gn)
+{
+	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
+	if (!g || g.Drag)
+		return;
+	var th = igtbl_getHeaderFromElement(g, el), down = g.HeaderDown;
+	g.HeaderDown = null;
+	if (!th || th != down || igtbl_idType(g, th.id) != "c" || /^(filter|fixed|group)$/.test(el.getAttribute("imgType")))
+		return;
+	var bc = igtbl_idPath(g, th.id), band = parseInt(bc.split("_")[0], 10), col = parseInt(bc.split("_")[1], 10);
+	var props = igtbl_colProps(g, band, col), action = props ? props[15] : 0;
+	if (action == 1)
+		igtbl_select(g, 4, th, bc, evt, igtbl_bandProp(g, band, 33, 26));
+	else if ((action == 2 || action == 3) && props[12] != 3 && !igtbl_fireEvent(g, 30, th.id))
+	{
+		var add = action == 3 && evt.ctrlKey;
+		if (g.Bands[band] && g.Bands[band][40] && typeof igtbl_sortColumnClient == "function")
+			igtbl_sortColumnClient(g, th, band, col, add);
+		else
+		{
+			igtbl_recordChange(g, "SortedColumns", bc, igtbl_encode((add ? "false:" : "true:") + (props[12] == 1 ? 2 : 1)));
+			igtbl_needPostBack(g);
+		}
+		igtbl_fireEvent(g, 14, th.id);
+		if (igtbl_eventFlag(g, 14))
+			igtbl_needPostBack(g);
+	}
+	igtbl_fireEvent(g, 35, th.id, evt.button);
+	if (igtbl_eventFlag(g, 35))
+		igtbl_needPostBack(g, "HeaderClick:" + th.id);
+	igtbl_postBackIfNeeded(g);
+}
+
+function igtbl_headerMouseOver(evt, gn)
+{
+	igtbl_hover(evt, gn, 44);
+}
+
+function igtbl_headerMouseOut(evt, gn)
+{
+	igtbl_hover(evt, gn, 45);
+}
+
+// Sets the cursor over a header (the column resize border).
+function igtbl_headerMouseMove(evt, gn)
+{
+	igtbl_cellMouseMove(evt, gn);
+}
+
+// The browser's own context menu stays.
+function igtbl_headerContextMenu(evt, gn)
+{
+	return true;
+}
+
+// #endregion

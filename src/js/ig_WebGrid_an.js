@@ -1,0 +1,1 @@
+// ig_WebGrid_an.js: not yet written.

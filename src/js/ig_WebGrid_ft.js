@@ -1,0 +1,1 @@
+// ig_WebGrid_ft.js: not yet written.

@@ -1,0 +1,1 @@
+// ig_WebGrid_gb.js: not yet written.

@@ -1,0 +1,1 @@
+// ig_WebGrid_kb.js: not yet written.

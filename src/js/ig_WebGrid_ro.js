@@ -1,0 +1,1 @@
+// ig_WebGrid_ro.js: not yet written.

@@ -1,0 +1,1 @@
+// ig_WebGrid_ro2.js: not yet written.

@@ -1,0 +1,1 @@
+// ig_WebGrid_srt.js: not yet written.

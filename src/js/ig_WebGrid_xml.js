@@ -1,0 +1,1 @@
+// ig_WebGrid_xml.js: not yet written.

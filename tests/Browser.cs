@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+using OpenQA.Selenium.Support.UI;
+using Xunit;
+
+namespace Pelvalio.WebUI.UltraWebGrid.Tests
+{
+	/// <summary>
+	/// Headless Chromium, with a Firefox user agent, over the tests' web folder served by the example's
+	/// Serve host on 127.0.0.1 and a free port. Tests click and type as a user would, then read the page.
+	/// </summary>
+	public sealed class Browser : IDisposable
+	{
+		readonly string root;
+		public readonly ChromeDriver Driver;
+
+		public Browser()
+		{
+			string bin = AppDomain.CurrentDomain.BaseDirectory;
+			root = Path.Combine(Path.GetTempPath(), "gridbrowser-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(root, "bin"));
+			foreach (string f in Directory.GetFiles(Path.Combine(bin, "web")))
+				File.Copy(f, Path.Combine(root, Path.GetFileName(f)));
+			foreach (string f in Directory.GetFiles(bin, "*.dll"))
+				File.Copy(f, Path.Combine(root, "bin", Path.GetFileName(f)));
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			Port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			new Thread(() => Serve.Main(new[] { root, "127.0.0.1", Port.ToString() })) { IsBackground = true }.Start();
+
+			ChromeOptions options = new ChromeOptions { BinaryLocation = "/usr/bin/chromium" };
+			options.AddArguments("--headless", "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run",
+				"--disable-background-networking", "--disable-component-update", "--disable-sync", "--disable-dev-shm-usage",
+				"--user-agent=" + WebHost.UserAgent, "--user-data-dir=" + Path.Combine(root, "profile"));
+			// The trial notice raises an alert on one load in five; it is accepted.
+			options.UnhandledPromptBehavior = UnhandledPromptBehavior.Accept;
+			ChromeDriverService service = ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
+			service.HideCommandPromptWindow = true;
+			Driver = new ChromeDriver(service, options, TimeSpan.FromSeconds(60));
+		}
+
+		public int Port { get; }
+
+		/// <summary>Opens a page of the web folder.</summary>
+		public void Open(string page)
+		{
+			Driver.Navigate().GoToUrl("http://127.0.0.1:" + Port + "/" + page);
+			WaitForGrid();
+		}
+
+		/// <summary>Waits until the page (after a load or a submit) has run the grid's startup script.</summary>
+		public void WaitForGrid()
+		{
+			Wait(d => Script("return document.readyState == 'complete' && typeof igtbl_initGrid == 'function' && window.oGrid1 != null;"));
+		}
+
+		/// <summary>Waits for a condition on the page, for up to ten seconds.</summary>
+		public void Wait(Func<IWebDriver, object> condition)
+		{
+			new WebDriverWait(Driver, TimeSpan.FromSeconds(10)).Until(d =>
+			{
+				object o = condition(d);
+				return o is bool b ? b : o != null;
+			});
+		}
+
+		/// <summary>Marks the page, so that a test can wait for the next one.</summary>
+		public void MarkPage() { Script("window.igtblTestOldPage = true;"); }
+
+		/// <summary>Waits until a submit brought a new page.</summary>
+		public void WaitForNewPage()
+		{
+			Wait(d => Script("return window.igtblTestOldPage == null;"));
+			WaitForGrid();
+		}
+
+		public object Script(string script, params object[] args) { return Driver.ExecuteScript(script, args); }
+
+		public IWebElement Find(string css) { return Driver.FindElement(By.CssSelector(css)); }
+
+		public string Text { get { return Find("body").Text; } }
+
+		public void Dispose()
+		{
+			Driver.Quit();
+		}
+	}
+
+	[CollectionDefinition("Browser")]
+	public class BrowserCollection : ICollectionFixture<Browser>
+	{
+	}
+}
