@@ -690,3 +690,19 @@ function igtbl_headerContextMenu(evt, gn)
 }
 
 // #endregion
+
+// #region Editing in place, check boxes and cell buttons (B13-B15)
+
+// #endregion
+
+// #region Resizing (B18)
+
+// #endregion
+
+// #region Filtering (B20)
+
+// #endregion
+
+// #region Fixed headers and the fixed and virtual layout (B6, B21)
+
+// #endregion
