@@ -693,6 +693,282 @@ function igtbl_headerContextMenu(evt, gn)
 
 // #region Editing in place, check boxes and cell buttons (B13-B15)
 
+// The text a cell shows; an empty cell shows a lone &nbsp;, and leading or trailing spaces are written as &nbsp;.
+function igtbl_cellText(td)
+{
+	var t = (td.innerText != null ? td.innerText : td.textContent).replace(/\u00a0/g, " ");
+	return t == " " ? "" : t;
+}
+
+// Whether a cell may be edited in place: its allowedit, else its column's AllowUpdate; check boxes and buttons have their own controls.
+function igtbl_cellEditable(g, td)
+{
+	var info = igtbl_cellInfo(g, td), props = igtbl_colProps(g, info.band, info.column), allow = td.getAttribute("allowedit");
+	if (!props || props[2] || props[4] == 1 || props[4] == 2 || allow == "no")
+		return false;
+	return allow == "yes" || props[3] == 1;
+}
+
+// Opens an editor in a cell that may be edited (B13): a select for drop-down columns, a textarea for multiline ones,
+// else an input, holding the raw value (uV) or the shown text. A cell of the add-new row first adds a row to edit.
+function igtbl_editCell(g, td)
+{
+	if (g.Editing && g.Editing.td == td)
+		return;
+	igtbl_endEdit(g, true);
+	var row = igtbl_getRowFromElement(g, td);
+	if (!row || !igtbl_cellEditable(g, td))
+		return;
+	var info = igtbl_cellInfo(g, td), props = igtbl_colProps(g, info.band, info.column);
+	if (igtbl_idType(g, row.id) == "anr")
+	{
+		row = typeof igtbl_addNewRow == "function" ? igtbl_addNewRow(g, info.band, document.getElementById(g.Id + "_r" + row.id.substr(g.Id.length + 4))) : null;
+		if (!row)
+		{
+			igtbl_postBackIfNeeded(g);
+			return;
+		}
+		td = igtbl_getCellByColumn(g, row, info.column);
+		igtbl_activate(g, row, td);
+		info = igtbl_cellInfo(g, td);
+	}
+	if (igtbl_fireEvent(g, 19, info.id))
+		return;
+	var raw = td.getAttribute("uV"), value = raw != null ? raw : igtbl_cellText(td), ed;
+	if (raw == null && props[9] && value == props[9])
+		value = "";
+	if (props[4] == 3 && props[19].length)
+	{
+		ed = document.createElement("select");
+		var dv = td.getAttribute("iDV");
+		for (var i = 0; i < props[19].length; i++)
+		{
+			ed.options[i] = new Option(props[19][i][1], props[19][i][0]);
+			if (dv != null ? props[19][i][0] == dv : props[19][i][0] == value || props[19][i][1] == value)
+				ed.selectedIndex = i;
+		}
+		value = ed.value;
+	}
+	else
+	{
+		ed = document.createElement(props[5] == 1 ? "textarea" : "input");
+		ed.value = value;
+		if (props[7] > 0)
+			ed.maxLength = props[7];
+	}
+	g.Editing = { td: td, editor: ed, id: info.id, value: value, raw: raw != null, html: td.innerHTML };
+	ed.style.width = "100%";
+	ed.style.boxSizing = "border-box";
+	ed.style.margin = "0";
+	ed.onkeydown = function (evt) { return igtbl_editKey(evt || window.event, g.Id, 37); };
+	ed.onkeyup = function (evt) { return igtbl_editKey(evt || window.event, g.Id, 38); };
+	ed.onblur = function ()
+	{
+		if (g.Editing && g.Editing.editor == ed)
+		{
+			igtbl_endEdit(g, true);
+			igtbl_postBackIfNeeded(g);
+		}
+	};
+	td.innerHTML = "";
+	td.appendChild(ed);
+	ed.focus();
+	if (ed.select)
+		ed.select();
+	igtbl_fireEvent(g, 3, info.id);
+}
+
+// The editor's keys: the EditKeyDown/EditKeyUp events; Enter (Ctrl+Enter in a textarea) commits, Escape cancels.
+function igtbl_editKey(evt, gn, slot)
+{
+	var g = igtbl_grids[gn], ed = g ? g.Editing : null;
+	if (evt.stopPropagation)
+		evt.stopPropagation();
+	evt.cancelBubble = true;
+	if (!ed)
+		return true;
+	if (igtbl_fireEvent(g, slot, ed.id, evt.keyCode))
+		return igtbl_cancelEvent(evt);
+	if (slot == 38 || (evt.keyCode != 27 && (evt.keyCode != 13 || (ed.editor.tagName == "TEXTAREA" && !evt.ctrlKey))))
+		return true;
+	igtbl_endEdit(g, evt.keyCode == 13);
+	igtbl_focusGrid(g);
+	igtbl_postBackIfNeeded(g);
+	return igtbl_cancelEvent(evt);
+}
+
+// Gives the keyboard back to the grid's frame once an editor closed by a key (the frame takes keys when activation is on).
+function igtbl_focusGrid(g)
+{
+	var frame = document.getElementById(g.Id + "_main");
+	if (frame && frame.tabIndex >= 0)
+		frame.focus();
+}
+
+// Closes the open editor. A commit of a changed value sets the cell and records it; otherwise the cell gets its content back.
+function igtbl_endEdit(g, commit)
+{
+	var ed = g.Editing;
+	if (!ed)
+		return;
+	var el = ed.editor, value = el.value, text = el.tagName == "SELECT" ? (el.selectedIndex >= 0 ? el.options[el.selectedIndex].text : "") : value;
+	if (commit && igtbl_fireEvent(g, 20, ed.id, value))
+		return;
+	g.Editing = null;
+	ed.td.innerHTML = ed.html;
+	if (commit && value != ed.value)
+		igtbl_commitCell(g, ed, value, text);
+	igtbl_fireEvent(g, 4, ed.id);
+}
+
+// Puts an edited value into its cell (text, uV, iDV) and records it, unless BeforeCellUpdate stops it.
+function igtbl_commitCell(g, ed, value, text)
+{
+	var td = ed.td, info = igtbl_cellInfo(g, td), props = igtbl_colProps(g, info.band, info.column), data = value;
+	if (props[4] != 3)
+	{
+		if (props[6])
+			data = text = props[6] == 1 ? value.toLowerCase() : value.toUpperCase();
+		if (!ed.raw && /^System\.(U?Int\d+|S?Byte|Single|Double|Decimal)$/.test(props[8]))
+		{
+			var seps = String(g.GridProps[43]).split("|");
+			data = data.split(seps[0]).join("").split(seps[1]).join(".");
+		}
+	}
+	if (igtbl_fireEvent(g, 16, info.id, data))
+		return;
+	if (props[10] && typeof igtbl_formatValue == "function")
+		text = igtbl_formatValue(g, info.band, info.column, data);
+	igtbl_setCellText(td, text);
+	if (props[4] == 3)
+		td.setAttribute("iDV", data);
+	else if (td.getAttribute("uV") != null || text != data)
+		td.setAttribute("uV", data);
+	igtbl_cellChanged(g, td, data);
+}
+
+// Shows text in a cell, lines split by <br>, &nbsp; when empty.
+function igtbl_setCellText(td, text)
+{
+	var lines = String(text).split("\n");
+	td.innerHTML = text === "" ? "&nbsp;" : "";
+	for (var i = 0; text !== "" && i < lines.length; i++)
+	{
+		if (i)
+			td.appendChild(document.createElement("br"));
+		td.appendChild(document.createTextNode(lines[i]));
+	}
+}
+
+// Records a cell's new data value (B13, B14): ChangedCells (%01 for empty), or the callback under LoadOnDemand.Xml; then
+// AfterCellUpdate and a submit when the server handles UpdateCell. A row being added submits when it is left instead.
+function igtbl_cellChanged(g, td, value)
+{
+	var info = igtbl_cellInfo(g, td), adding = info.row.id == g.AddedRow;
+	g.EditedRow = info.row.id;
+	if (adding || g.GridProps[47] != 3 || typeof igtbl_xmlUpdateCell != "function" || !igtbl_xmlUpdateCell(g, td, value))
+	{
+		igtbl_recordChange(g, "ChangedCells", info.path, value === "" ? "%01" : igtbl_encode(value));
+		if (!adding && igtbl_eventFlag(g, 0))
+			igtbl_needPostBack(g);
+	}
+	igtbl_fireEvent(g, 0, info.id);
+}
+
+// After the active row or cell changed: leaving an edited or added row ends it, the floating button follows the active
+// cell, and the add-new box enables the bands that may take a row under the active one.
+function igtbl_activeChanged(g, oldRowId, oldCellId)
+{
+	if (oldRowId && oldRowId != g.ActiveRow)
+		igtbl_rowLeft(g, oldRowId);
+	igtbl_placeButton(g);
+	if (typeof igtbl_enableAddNew == "function")
+		igtbl_enableAddNew(g);
+}
+
+// Ends the update of a row that is left (B13): BeforeRowUpdate, the callback under LoadOnDemand.Xml, else AfterRowUpdate
+// and a submit when the server handles UpdateRow. A row added in the page ends its add instead (B16).
+function igtbl_rowLeft(g, rowId)
+{
+	var row = document.getElementById(rowId);
+	if (rowId == g.AddedRow)
+	{
+		g.AddedRow = g.EditedRow = null;
+		if (row && typeof igtbl_addedRowLeft == "function")
+			igtbl_addedRowLeft(g, row);
+		return;
+	}
+	if (rowId != g.EditedRow || !row)
+		return;
+	g.EditedRow = null;
+	if (igtbl_fireEvent(g, 51, rowId) || (g.GridProps[47] == 3 && typeof igtbl_xmlUpdateRow == "function" && igtbl_xmlUpdateRow(g, row)))
+		return;
+	igtbl_fireEvent(g, 52, rowId);
+	if (igtbl_eventFlag(g, 52))
+		igtbl_needPostBack(g);
+}
+
+// A check box cell changed (B14): the cell becomes active and ChangedCells records true or false.
+function igtbl_chkBoxChange(evt, gn)
+{
+	var g = igtbl_grids[gn];
+	if (!evt)
+		evt = window.event;
+	if (!g || g.Reverting || (evt.propertyName && evt.propertyName != "checked"))
+		return;
+	var box = igtbl_srcElement(evt), td = igtbl_getCellFromElement(g, box), row = td ? igtbl_getRowFromElement(g, td) : null;
+	if (!row || igtbl_idType(g, row.id) != "r")
+		return;
+	var info = igtbl_cellInfo(g, td), value = box.checked ? "true" : "false";
+	if (!igtbl_activate(g, row, td) || igtbl_fireEvent(g, 16, info.id, value))
+	{
+		g.Reverting = true;
+		box.checked = !box.checked;
+		g.Reverting = false;
+		return;
+	}
+	if (td.getAttribute("uV") != null)
+		td.setAttribute("uV", value);
+	igtbl_cellChanged(g, td, value);
+	igtbl_postBackIfNeeded(g);
+}
+
+// A cell button was clicked (B15): a button in a cell (el) makes its cell active, the floating button G_bt stands for the
+// active cell; ClickCellButton is called and, when the server handles it, CellButtonClick is posted with the cell.
+function igtbl_colButtonClick(evt, gn, unused, el)
+{
+	var g = igtbl_grids[gn];
+	var td = !g ? null : el ? igtbl_getCellFromElement(g, el) : g.ActiveCell ? igtbl_getCellById(g, g.ActiveCell) : null;
+	if (!td)
+		return;
+	var info = igtbl_cellInfo(g, td), level = td.getAttribute("level");
+	if (el)
+		igtbl_activate(g, info.row, td);
+	igtbl_fireEvent(g, 31, info.id);
+	if (igtbl_eventFlag(g, 31))
+		igtbl_needPostBack(g, "CellButtonClick:" + info.id + (level ? "\x05" + level : ""));
+	igtbl_postBackIfNeeded(g);
+}
+
+// Shows the floating button G_bt over the active cell of a button column whose buttons show on activation; else hides it.
+function igtbl_placeButton(g)
+{
+	var bt = document.getElementById(g.Id + "_bt");
+	if (!bt)
+		return;
+	var td = g.ActiveCell ? igtbl_getCellById(g, g.ActiveCell) : null, info = td ? igtbl_cellInfo(g, td) : null;
+	var props = info ? igtbl_colProps(g, info.band, info.column) : null;
+	bt.style.display = props && props[4] == 2 && props[16] == 2 ? "" : "none";
+	if (bt.style.display || !bt.offsetParent)
+		return;
+	var r = td.getBoundingClientRect(), p = bt.offsetParent, pr = p.getBoundingClientRect();
+	bt.value = igtbl_cellText(td);
+	bt.style.left = (r.left - pr.left - p.clientLeft) + "px";
+	bt.style.top = (r.top - pr.top - p.clientTop) + "px";
+	bt.style.width = r.width + "px";
+	bt.style.height = r.height + "px";
+}
+
 // #endregion
 
 // #region Resizing (B18)

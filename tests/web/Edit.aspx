@@ -22,6 +22,14 @@
 		grid.DeleteRow += (s, a) => Log("DeleteRow " + a.Row.Cells[0].Value, a);
 		grid.DeleteRowBatch += (s, a) => Log("DeleteRowBatch " + a.Row.Cells[0].Value, a);
 		grid.UpdateGrid += (s, a) => EditStore.Log.Add("UpdateGrid");
+		// ?client=1 lets a browser user edit, add and delete rows.
+		if (Request.QueryString["client"] != null)
+		{
+			grid.DisplayLayout.AllowUpdateDefault = AllowUpdate.Yes;
+			grid.DisplayLayout.AllowAddNewDefault = AllowAddNew.Yes;
+			grid.DisplayLayout.AllowDeleteDefault = AllowDelete.Yes;
+			grid.DisplayLayout.SelectTypeRowDefault = SelectType.Single;
+		}
 		form1.Controls.Add(grid);
 	}
 

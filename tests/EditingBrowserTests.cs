@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using System.Data;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Interactions;
+using Xunit;
+
+namespace Pelvalio.WebUI.UltraWebGrid.Tests
+{
+	/// <summary>The in-memory tasks behind Cells.aspx's ObjectDataSource; it logs every write.</summary>
+	public class CellStore
+	{
+		public static DataTable Table;
+		public static List<string> Log = new List<string>();
+
+		public static void Reset()
+		{
+			Table = new DataTable("Tasks");
+			Table.Columns.Add("ID", typeof(int));
+			Table.Columns.Add("Done", typeof(bool));
+			Table.Columns.Add("Name", typeof(string));
+			Table.Rows.Add(1, false, "Alpha");
+			Table.Rows.Add(2, true, "Bravo");
+			Log.Clear();
+		}
+
+		public DataTable Select() { return Table; }
+
+		public void Update(int ID, bool Done, string Name)
+		{
+			Log.Add("db update " + ID + " " + Done);
+			Table.Select("ID = " + ID)[0]["Done"] = Done;
+		}
+	}
+
+	/// <summary>Editing in the browser: cells, added and deleted rows, check boxes and cell buttons, through a data source.</summary>
+	[Collection("Browser")]
+	public class EditingBrowserTests
+	{
+		readonly Browser b;
+
+		public EditingBrowserTests(Browser browser) { b = browser; }
+
+		IWebElement Cell(int row, int column)
+		{
+			return b.Find("#Grid1_r_" + row).FindElements(By.TagName("td"))[column + 1];
+		}
+
+		/// <summary>Types into the open editor; Enter commits.</summary>
+		void Type(string text)
+		{
+			b.Driver.SwitchTo().ActiveElement().SendKeys(text + Keys.Enter);
+		}
+
+		void Submit(System.Action action)
+		{
+			b.MarkPage();
+			action();
+			b.WaitForNewPage();
+		}
+
+		[Fact]
+		public void ADoubleClickedCellTakesTheTypedValueAndTheDataSourceUpdatesIt()
+		{
+			b.Open("Edit.aspx?client=1");
+			new Actions(b.Driver).DoubleClick(Cell(1, 2)).Perform();
+			Submit(() => Type("Bert"));
+			Assert.Contains("UpdateCell Customer=Bert", b.Find("#log").Text);
+			Assert.Contains("db update 2/1 Bert", b.Find("#log").Text);
+			Assert.Equal("Bert", Cell(1, 2).Text);
+		}
+
+		[Fact]
+		public void TheAddNewBoxAddsARowThatReachesTheDataSourceWhenLeft()
+		{
+			b.Open("Edit.aspx?client=1");
+			b.Find("#Grid1_an_0").Click();
+			Type("4");
+			new Actions(b.Driver).DoubleClick(Cell(3, 1)).Perform();
+			Type("1");
+			new Actions(b.Driver).DoubleClick(Cell(3, 2)).Perform();
+			Type("Dora");
+			Submit(() => Cell(0, 2).Click());
+			Assert.Contains("AddRow 4", b.Find("#log").Text);
+			Assert.Contains("db insert 4/1 Dora", b.Find("#log").Text);
+			Assert.Equal("Dora", Cell(3, 2).Text);
+		}
+
+		[Fact]
+		public void DeleteRemovesTheSelectedRowAndTheDataSourceDeletesIt()
+		{
+			b.Open("Edit.aspx?client=1");
+			b.Find("#Grid1_l_2").Click();
+			Submit(() => new Actions(b.Driver).SendKeys(Keys.Delete).Perform());
+			Assert.Contains("db delete 3/1", b.Find("#log").Text);
+			Assert.DoesNotContain("Chop-suey", b.Text);
+		}
+
+		[Fact]
+		public void ACheckBoxPostsItsValueAndACellButtonRaisesClickCellButton()
+		{
+			b.Open("Cells.aspx");
+			Submit(() => Cell(0, 1).FindElement(By.TagName("input")).Click());
+			Assert.Equal("UpdateCell Done=True|db update 1 True", b.Find("#log").Text);
+			Assert.True(Cell(0, 1).FindElement(By.TagName("input")).Selected);
+			Submit(() => Cell(1, 2).FindElement(By.TagName("input")).Click());
+			Assert.EndsWith("ClickCellButton 1/Name=Bravo", b.Find("#log").Text);
+		}
+	}
+}
