@@ -1508,7 +1508,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// The band's client column array "igtbl_{Name}_Columns_{band}": per column (server-only
 		/// ones left out) its key, caption, hidden, update, type, multiline, case, field length,
 		/// data type, null text, format, group-by, sort indicator, width, sizing, header click,
-		/// button display, null allowed, editor id, and value list as [value, text] pairs.
+		/// button display, null allowed, editor id, value list as [value, text] pairs, and row filtering.
 		/// </summary>
 		internal void RenderColumnArray(int bandIndex)
 		{
@@ -1539,7 +1539,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					Js(c.Format), COMMA, Bool(c.IsGroupByColumn), COMMA, Int(c.SortIndicator), COMMA,
 					Js(c.WidthResolved.ToString(CultureInfo.InvariantCulture)), COMMA, Int(c.AllowResizeResolved), COMMA,
 					Int(c.HeaderClickActionResolved), COMMA, Int(c.CellButtonDisplay), COMMA, Bool(c.AllowNull), COMMA,
-					Js(c.EditorClientID), COMMA, "[", items.ToString(), "]]"));
+					Js(c.EditorClientID), COMMA, "[", items.ToString(), "]", COMMA, Int(c.AllowRowFilteringResolved), "]"));
 			}
 			if (!first)
 				this.wl();

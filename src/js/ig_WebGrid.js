@@ -637,7 +637,7 @@ function igtbl_headerClickDown(evt, gn)
 function igtbl_headerClickUp(evt, gn)
 {
 	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
-	if (!g || g.Drag)
+	if (!g || (g.Drag && !g.Drag.pending))
 		return;
 	var th = igtbl_getHeaderFromElement(g, el), down = g.HeaderDown;
 	g.HeaderDown = null;
@@ -697,12 +697,537 @@ function igtbl_headerContextMenu(evt, gn)
 
 // #region Resizing (B18)
 
+// Makes a drag the grid's current one (g.Drag), and follows the mouse outside the grid's frame until the button is released.
+function igtbl_startDrag(g, evt, drag)
+{
+	var main = document.getElementById(g.Id + "_main");
+	function move(e)
+	{
+		if (g.Drag == drag && !main.contains(igtbl_srcElement(e)))
+			drag.move(e);
+	}
+	function up(e)
+	{
+		document.removeEventListener("mousemove", move, false);
+		document.removeEventListener("mouseup", up, false);
+		if (g.Drag == drag)
+			igtbl_tableMouseUp(e, g.Id);
+	}
+	g.Drag = drag;
+	document.addEventListener("mousemove", move, false);
+	document.addEventListener("mouseup", up, false);
+	if (evt.preventDefault)
+		evt.preventDefault();
+}
+
+// True when the mouse is within a few pixels of an element's right border, or of its bottom border.
+function igtbl_nearBorder(el, evt, bottom)
+{
+	var r = el.getBoundingClientRect();
+	return bottom ? evt.clientY >= r.bottom - 4 && evt.clientY <= r.bottom + 1 : evt.clientX >= r.right - 4 && evt.clientX <= r.right + 1;
+}
+
+// True when a header's column is sized by drag: its AllowResize, else the band's or the grid's column sizing, is Free.
+function igtbl_columnSizable(g, th)
+{
+	if (igtbl_idType(g, th.id) != "c")
+		return false;
+	var bc = igtbl_idPath(g, th.id).split("_"), props = igtbl_colProps(g, bc[0], bc[1]);
+	return (props && props[14] ? props[14] : igtbl_bandProp(g, bc[0], 2, 3)) == 2;
+}
+
+// True when a row is sized by drag: the band's, else the grid's, row sizing is Free.
+function igtbl_rowSizable(g, row)
+{
+	return igtbl_bandProp(g, igtbl_bandNo(g, row), 31, 24) == 2;
+}
+
+// Starts a drag from a header: a column resize at the right border of a sizable header; otherwise, when
+// ig_WebGrid_gb.js is loaded, a move or group-by drag.
+function igtbl_headerDragStart(g, evt, el)
+{
+	if (evt.button)
+		return;
+	if (igtbl_columnSizable(g, el) && igtbl_nearBorder(el, evt, false))
+		igtbl_startDrag(g, evt, igtbl_columnResize(g, evt, el));
+	else if (typeof igtbl_headerMoveStart == "function")
+		igtbl_headerMoveStart(g, evt, el);
+}
+
+// The drag that resizes a header's column; at its end BeforeColumnSizeChange may undo it, else ResizedColumns records the
+// width and AfterColumnSizeChange is called.
+function igtbl_columnResize(g, evt, th)
+{
+	var x0 = evt.clientX, w0 = th.offsetWidth, w = w0, cols = igtbl_columnCols(g, th), old = [], i;
+	for (i = 0; i < cols.length; i++)
+		old.push(cols[i].getAttribute("width"));
+	return {
+		move: function (e)
+		{
+			w = Math.max(1, w0 + e.clientX - x0);
+			for (var i = 0; i < cols.length; i++)
+				cols[i].setAttribute("width", w + "px");
+		},
+		end: function (e)
+		{
+			if (w == w0)
+				return;
+			if (igtbl_fireEvent(g, 18, th.id, w))
+			{
+				for (var i = 0; i < cols.length; i++)
+					cols[i].setAttribute("width", old[i] || "");
+				return;
+			}
+			igtbl_recordChange(g, "ResizedColumns", igtbl_idPath(g, th.id), w);
+			igtbl_layoutFixed(g);
+			igtbl_fireEvent(g, 2, th.id, w);
+		}
+	};
+}
+
+// The col elements of a header's column: the one at its position in each table of its band, on the same side of the
+// fixed layout (where each row of the non-fixed side has its own table in a G_drs div).
+function igtbl_columnCols(g, th)
+{
+	var band = igtbl_bandNo(g, th), drs = g.Id + "_drs", k = th.cellIndex, cols = [];
+	var inner = igtbl_climb(g, th, function (e) { return e.tagName == "TABLE"; }).parentNode.id == drs;
+	var tables = document.getElementById(g.Id + "_main").getElementsByTagName("table");
+	for (var i = 0; i < tables.length; i++)
+	{
+		var t = tables[i], cg = t.firstElementChild;
+		if ((t.parentNode.id == drs) != inner || (!inner && t.getAttribute("bandNo") == null) || igtbl_bandNo(g, t) != band)
+			continue;
+		if (cg && cg.tagName == "COLGROUP" && cg.children[k])
+			cols.push(cg.children[k]);
+	}
+	return cols;
+}
+
+// Starts a row resize when the mouse went down at the bottom border of a row selector and the band sizes rows Free; at its
+// end BeforeRowSizeChange may undo it, else ResizedRows records the height and AfterRowSizeChange is called.
+function igtbl_rowResizeStart(g, evt, row)
+{
+	var sel = igtbl_climb(g, igtbl_srcElement(evt), function (e) { return e.tagName == "TD"; });
+	if (evt.button || !sel || !igtbl_rowSizable(g, row) || !igtbl_nearBorder(sel, evt, true))
+		return false;
+	var y0 = evt.clientY, h0 = row.offsetHeight, h = h0, old = row.style.height;
+	var t = igtbl_idType(g, row.id), inner = document.getElementById(g.Id + "_" + (t == "anr" ? "anfr" : "nfr") + row.id.substr(g.Id.length + 1 + t.length));
+	function size(height)
+	{
+		row.style.height = height;
+		if (inner)
+			inner.style.height = height;
+	}
+	igtbl_startDrag(g, evt, {
+		move: function (e)
+		{
+			h = Math.max(1, h0 + e.clientY - y0);
+			size(h + "px");
+		},
+		end: function (e)
+		{
+			if (h == h0)
+				return;
+			if (igtbl_fireEvent(g, 28, row.id))
+			{
+				size(old);
+				return;
+			}
+			igtbl_recordChange(g, "ResizedRows", igtbl_rowLevel(g, row), h);
+			igtbl_layoutFixed(g);
+			igtbl_fireEvent(g, 12, row.id, h);
+		}
+	});
+	return true;
+}
+
+// Shows the resize cursor over the right border of a sizable header and the bottom border of a sizable row's selector.
+function igtbl_resizeCursor(g, evt)
+{
+	var el = igtbl_srcElement(evt), th = igtbl_getHeaderFromElement(g, el), hit = th ? null : igtbl_bodyHit(g, el), target = null, cursor = "";
+	if (th && igtbl_idType(g, th.id) == "c")
+	{
+		target = th;
+		if (igtbl_columnSizable(g, th) && igtbl_nearBorder(th, evt, false))
+			cursor = "e-resize";
+	}
+	else if (hit && hit.type == "selector")
+	{
+		target = hit.el;
+		if (igtbl_rowSizable(g, hit.row) && igtbl_nearBorder(hit.el, evt, true))
+			cursor = "n-resize";
+	}
+	if (g.CursorEl && g.CursorEl != target)
+		g.CursorEl.style.cursor = "";
+	if (target)
+		target.style.cursor = cursor;
+	g.CursorEl = target;
+}
+
 // #endregion
 
 // #region Filtering (B20)
 
+// A cell's value: its raw value (uV) where the server wrote one, else its text.
+function igtbl_cellValue(td)
+{
+	var v = td.getAttribute("uV");
+	return v != null ? v : (td.textContent || td.innerText || "").replace(/^[\s\u00a0]+|[\s\u00a0]+$/g, "");
+}
+
+// The tables (G_G, G_t<path>) that hold a band's rows.
+function igtbl_bandTables(g, band)
+{
+	var tables = document.getElementById(g.Id + "_main").getElementsByTagName("table"), list = [];
+	for (var i = 0; i < tables.length; i++)
+		if (tables[i].getAttribute("bandNo") == String(band))
+			list.push(tables[i]);
+	return list;
+}
+
+// The data rows of tables, each with its child rows' row (G_rh) when there is one.
+function igtbl_tableRows(g, tables)
+{
+	var list = [];
+	for (var i = 0; i < tables.length; i++)
+		for (var b = 0; b < tables[i].tBodies.length; b++)
+		{
+			var rows = tables[i].tBodies[b].rows;
+			for (var j = 0; j < rows.length; j++)
+				if (igtbl_idType(g, rows[j].id) == "r")
+				{
+					var next = rows[j + 1], rh = next && igtbl_idType(g, next.id) == "rh" ? next : null;
+					list.push({ row: rows[j], rh: rh });
+				}
+		}
+	return list;
+}
+
+// Compares two cell values: as numbers when both are numbers, else as text.
+function igtbl_compareValues(a, b)
+{
+	if (a !== "" && b !== "" && isFinite(a) && isFinite(b))
+		return a - b;
+	return String(a).localeCompare(String(b));
+}
+
+// Whether a value passes a filter [operator, value]: 1 Equals, 2 NotEquals, 3-6 less or greater, 9 Empty, 10 NotEmpty.
+function igtbl_filterMatch(f, v)
+{
+	var op = f[0], c = op == 9 || op == 10 ? 0 : igtbl_compareValues(v, f[1]);
+	return op == 1 ? c == 0 : op == 2 ? c != 0 : op == 3 ? c < 0 : op == 4 ? c <= 0 : op == 5 ? c > 0 : op == 6 ? c >= 0 :
+		op == 9 ? v == "" : op == 10 ? v != "" : true;
+}
+
+// Where a column's filter applies: the band's tables (AllRowsInBand), or the table of the header clicked (SiblingRowsOnly).
+// Its filters, by column, start from those the server rendered (Bands[62], XmlGridProps[14]).
+function igtbl_filterScope(g, band, img)
+{
+	var b = g.Bands[band] || g.Bands[0], table = igtbl_climb(g, img, function (e) { return e.getAttribute("bandNo") != null; });
+	var sibling = b[65] == "2" && table, key = sibling ? table.id : "band" + band, i, j, f;
+	g.Filters = g.Filters || {};
+	var scope = { tables: sibling ? [table] : igtbl_bandTables(g, band), table: sibling ? table : null, filters: g.Filters[key] };
+	if (!scope.filters)
+	{
+		scope.filters = g.Filters[key] = {};
+		if (sibling)
+			for (i = 0, f = g.XmlProps[14] || []; i < f.length; i++)
+			{
+				if (f[i] && f[i][0] == table.id)
+					scope.filters[igtbl_idPath(g, f[i][1]).split("_")[1]] = [f[i][2], f[i][3]];
+			}
+		else
+			for (i = 0, f = b[62] || []; i < f.length; i++)
+				for (j = 0; j < f[i][1].length; j++)
+					scope.filters[igtbl_idPath(g, f[i][0]).split("_")[1]] = [f[i][1][j][0], decodeURIComponent(f[i][1][j][1].replace(/\+/g, " "))];
+	}
+	return scope;
+}
+
+// Opens the filter list under a column's filter image: the All, Empty and NonEmpty entries the band shows, then the
+// distinct values of the column in the rows the filter applies to (B20).
+function igtbl_showFilterOptions(colId, evt)
+{
+	var g = igtbl_grids[colId.split("_")[0]], img = igtbl_srcElement(evt);
+	if (!g || !img)
+		return;
+	igtbl_closeFilterList(g);
+	var bc = igtbl_idPath(g, colId).split("_"), band = parseInt(bc[0], 10), col = parseInt(bc[1], 10);
+	var b = g.Bands[band] || g.Bands[0], scope = igtbl_filterScope(g, band, img), rows = igtbl_tableRows(g, scope.tables);
+	if (igtbl_fireEvent(g, 57, colId))
+		return;
+	igtbl_fireEvent(g, 58, colId);
+	var entries = [], values = [], seen = {}, i;
+	if (b[56] == 1)
+		entries.push([0, "", b[59] || "(All)"]);
+	if (b[57] == 1)
+		entries.push([9, "", b[60] || "(Empty)"]);
+	if (b[58] == 1)
+		entries.push([10, "", b[61] || "(NonEmpty)"]);
+	for (i = 0; i < rows.length; i++)
+	{
+		var td = igtbl_getCellByColumn(g, rows[i].row, col), v = td ? igtbl_cellValue(td) : "";
+		if (v !== "" && !seen["$" + v])
+		{
+			seen["$" + v] = true;
+			values.push([1, v, (td.textContent || td.innerText).replace(/^[\s\u00a0]+|[\s\u00a0]+$/g, "")]);
+		}
+	}
+	values.sort(function (x, y) { return igtbl_compareValues(x[1], y[1]); });
+	entries = entries.concat(values);
+	var list = document.createElement("div"), r = img.getBoundingClientRect();
+	list.id = g.Id + "_filterList";
+	list.className = g.GridProps[62] || "";
+	list.style.cssText = "position:absolute;z-index:10000;background:window;color:windowtext;border:1px solid;cursor:default;padding:1px;white-space:nowrap;";
+	list.style.left = (r.left + window.pageXOffset) + "px";
+	list.style.top = (r.bottom + window.pageYOffset) + "px";
+	for (i = 0; i < entries.length; i++)
+	{
+		var item = document.createElement("div");
+		item.appendChild(document.createTextNode(entries[i][2] || "\u00a0"));
+		item.style.padding = "1px 4px";
+		item.onmouseover = function () { this.style.background = "highlight"; this.style.color = "highlighttext"; };
+		item.onmouseout = function () { this.style.background = this.style.color = ""; };
+		item.onclick = igtbl_filterChoice(g, colId, img, scope, rows, entries[i]);
+		list.appendChild(item);
+	}
+	igtbl_fireEvent(g, 61, colId);
+	document.body.appendChild(list);
+	g.FilterList = { el: list, colId: colId, close: function (e)
+	{
+		if (!list.contains(igtbl_srcElement(e)))
+			igtbl_closeFilterList(g);
+	} };
+	document.addEventListener("mousedown", g.FilterList.close, false);
+	igtbl_fireEvent(g, 60, colId);
+}
+
+// Closes the open filter list, calling BeforeFilterClosed and AfterFilterClosed.
+function igtbl_closeFilterList(g)
+{
+	var fl = g.FilterList;
+	if (!fl)
+		return;
+	igtbl_fireEvent(g, 59, fl.colId);
+	g.FilterList = null;
+	document.removeEventListener("mousedown", fl.close, false);
+	fl.el.parentNode.removeChild(fl.el);
+	igtbl_fireEvent(g, 62, fl.colId);
+}
+
+// The click handler of a filter list entry [operator, value, text]: between BeforeRowFilterApplied and AfterRowFilterApplied,
+// hides the rows that do not pass the scope's filters, shows the filter-applied image while a filter is set and records
+// FilterColumn with the client marker; a column that filters on the server (Columns[20] 3) submits it.
+function igtbl_filterChoice(g, colId, img, scope, rows, entry)
+{
+	return function ()
+	{
+		igtbl_closeFilterList(g);
+		if (igtbl_fireEvent(g, 63, colId))
+			return;
+		var bc = igtbl_idPath(g, colId), band = parseInt(bc.split("_")[0], 10), col = parseInt(bc.split("_")[1], 10), i;
+		if (entry[0])
+			scope.filters[col] = entry;
+		else
+			delete scope.filters[col];
+		for (i = 0; i < rows.length; i++)
+		{
+			var show = true, row = rows[i].row, rh = rows[i].rh;
+			for (var c in scope.filters)
+			{
+				var td = igtbl_getCellByColumn(g, row, parseInt(c, 10));
+				if (td && !igtbl_filterMatch(scope.filters[c], igtbl_cellValue(td)))
+					show = false;
+			}
+			row.style.display = show ? "" : "none";
+			if (rh && !show && rh.style.display != "none")
+			{
+				rh.setAttribute("igtblFiltered", "1");
+				rh.style.display = "none";
+			}
+			else if (rh && show && rh.getAttribute("igtblFiltered"))
+			{
+				rh.removeAttribute("igtblFiltered");
+				rh.style.display = "";
+			}
+		}
+		img.src = entry[0] ? g.GridProps[65] : g.GridProps[64];
+		var parent = scope.table && scope.table.id != "G_" + g.Id ? document.getElementById(g.Id + "_r" + scope.table.id.substr(g.Id.length + 2)) : null;
+		igtbl_recordChange(g, "FilterColumn", bc, igtbl_encode(entry[0] + "\x01" + entry[1] + "\x01" + (parent ? igtbl_rowLevel(g, parent) : "") + "\x01\x01client"));
+		igtbl_layoutFixed(g);
+		igtbl_fireEvent(g, 64, colId);
+		var props = igtbl_colProps(g, band, col);
+		if (props && props[20] == 3)
+		{
+			igtbl_needPostBack(g);
+			igtbl_postBackIfNeeded(g);
+		}
+	};
+}
+
 // #endregion
 
 // #region Fixed headers and the fixed and virtual layout (B6, B21)
+
+// The pin image of a column header: posts Unfix for a pinned column (the image GridProps[55]), else Fix (B21).
+function igtbl_fixedClick(evt)
+{
+	var img = igtbl_srcElement(evt), th = img;
+	while (th && !(th.tagName == "TH" && /_c_\d+_\d+$/.test(th.id)))
+		th = th.parentNode;
+	var g = th ? igtbl_grids[th.id.split("_")[0]] : null;
+	if (!g)
+		return;
+	var bc = igtbl_idPath(g, th.id).split("_");
+	igtbl_needPostBack(g, (img.getAttribute("src") == g.GridProps[55] ? "Unfix:" : "Fix:") + bc[0] + ":" + bc[1]);
+	igtbl_postBackIfNeeded(g);
+	return igtbl_cancelEvent(evt);
+}
+
+// The G_drs divs of the fixed layout: the non-fixed part of the header and of each row.
+function igtbl_drsDivs(g)
+{
+	var divs = document.getElementById(g.Id + "_div").getElementsByTagName("div"), list = [];
+	for (var i = 0; i < divs.length; i++)
+		if (divs[i].id == g.Id + "_drs")
+			list.push(divs[i]);
+	return list;
+}
+
+// Gives the columns of the G_drs tables, which the server renders with fixed layout, the widths it left empty: that of the
+// same column in another table of the band, else the widest cell, so that each row's table lines up with the header's.
+function igtbl_fixedColumnWidths(g, drs)
+{
+	var bands = {}, band, i, j, t;
+	for (i = 0; i < drs.length; i++)
+		if ((t = drs[i].getElementsByTagName("table")[0]) && t.firstElementChild && t.firstElementChild.tagName == "COLGROUP")
+			(bands[igtbl_bandNo(g, t)] = bands[igtbl_bandNo(g, t)] || []).push(t);
+	for (band in bands)
+	{
+		var tables = bands[band], widths = [], measure = false;
+		for (i = 0; i < tables.length; i++)
+			for (j = 0; j < tables[i].firstElementChild.children.length; j++)
+				widths[j] = widths[j] || tables[i].firstElementChild.children[j].getAttribute("width") || "";
+		for (j = 0; j < widths.length; j++)
+			measure = measure || !widths[j];
+		for (i = 0; measure && i < tables.length; i++)
+		{
+			tables[i].style.tableLayout = "auto";
+			tables[i].style.width = "max-content";
+		}
+		for (i = 0; measure && i < tables.length; i++)
+			for (j = 0; j < widths.length && tables[i].rows.length; j++)
+				if (typeof widths[j] == "number" || !widths[j])
+					widths[j] = Math.max(widths[j] || 0, tables[i].rows[0].cells[j] ? Math.ceil(tables[i].rows[0].cells[j].getBoundingClientRect().width) : 0);
+		for (i = 0; i < tables.length; i++)
+		{
+			tables[i].style.tableLayout = "fixed";
+			tables[i].style.width = "";
+			for (j = 0; j < widths.length; j++)
+			{
+				var col = tables[i].firstElementChild.children[j];
+				if (col && !col.getAttribute("width"))
+					col.setAttribute("width", typeof widths[j] == "number" ? widths[j] + "px" : widths[j]);
+			}
+		}
+	}
+}
+
+// Lays out a fixed-header or virtual grid, whose table sits in a 0x0 G_div: the spacer in the scroll area G_divscr takes the
+// content's size (placed absolutely, so that it does not widen the grid), the scroll area the grid's size (the content's
+// where the grid sets none), and G_div covers the scroll
+// area's client part, with each G_drs as wide as what it shows of the non-fixed columns and, where its percent height
+// left it shorter than its table (the header's, in a page without a doctype), as high as its table (B6).
+function igtbl_layoutFixed(g)
+{
+	var scr = document.getElementById(g.Id + "_divscr"), div = document.getElementById(g.Id + "_div");
+	var table = document.getElementById("G_" + g.Id), main = document.getElementById(g.Id + "_main");
+	if (!scr || !div || !table)
+		return;
+	var spacer = scr.firstChild, drs = igtbl_drsDivs(g), i;
+	igtbl_fixedColumnWidths(g, drs);
+	for (i = 0; i < drs.length; i++)
+	{
+		drs[i].style.width = "100%";
+		if (drs[i].clientHeight < drs[i].scrollHeight)
+			drs[i].style.height = "auto";
+	}
+	if (g.FixedHeight == null)
+		g.FixedHeight = scr.style.height;
+	spacer.style.position = "absolute";
+	div.style.width = div.style.height = "0px";
+	table.style.width = "max-content";
+	spacer.style.width = table.offsetWidth + "px";
+	scr.style.width = main.style.width ? "100%" : spacer.style.width;
+	table.style.width = "100%";
+	for (i = 0; i < 2; i++)
+	{
+		div.style.width = scr.clientWidth + "px";
+		spacer.style.height = table.offsetHeight + "px";
+		if (!g.FixedHeight)
+			scr.style.height = table.offsetHeight + scr.offsetHeight - scr.clientHeight + "px";
+	}
+	div.style.height = scr.clientHeight + "px";
+	div.style.marginTop = -scr.offsetHeight + "px";
+	div.style.marginBottom = scr.offsetHeight - scr.clientHeight + "px";
+	var right = div.getBoundingClientRect().left + scr.clientWidth;
+	for (i = 0; i < drs.length; i++)
+		drs[i].style.width = Math.max(0, right - drs[i].getBoundingClientRect().left) + "px";
+	igtbl_scrollFixed(g, scr);
+}
+
+// Lays out the fixed or virtual grid at startup, again when the window is resized, and restores its scroll position (B6).
+function igtbl_initFixed(g)
+{
+	var scr = document.getElementById(g.Id + "_divscr");
+	igtbl_layoutFixed(g);
+	if (scr && (g.XmlProps[9] || g.XmlProps[10]))
+	{
+		scr.scrollLeft = g.XmlProps[9];
+		scr.scrollTop = g.XmlProps[10];
+	}
+	window.addEventListener("resize", function () { igtbl_layoutFixed(g); }, false);
+}
+
+// Shows the part of the content that the scroll area's position points at: the table moves up by its scrollTop, and each
+// G_drs (or, without fixed columns, the table) scrolls left by its scrollLeft.
+function igtbl_scrollFixed(g, div)
+{
+	var table = document.getElementById("G_" + g.Id), drs = igtbl_drsDivs(g);
+	if (!table)
+		return;
+	table.style.top = -div.scrollTop + "px";
+	table.style.left = drs.length ? "0px" : -div.scrollLeft + "px";
+	for (var i = 0; i < drs.length; i++)
+		drs[i].scrollLeft = div.scrollLeft;
+}
+
+// Keeps the wrapper of the scroll area and the spacer at scroll 0.
+function igtbl_onScrollFixed(evt, gn)
+{
+	var el = igtbl_srcElement(evt);
+	if (el && (el.scrollLeft || el.scrollTop))
+		el.scrollLeft = el.scrollTop = 0;
+}
+
+// Lays out the fixed or virtual grid again.
+function igtbl_onResizeFixed(evt, gn)
+{
+	var g = igtbl_grids[gn];
+	if (g)
+		igtbl_layoutFixed(g);
+}
+
+// The mouse wheel over the table, which covers the scroll area: scrolls the scroll area.
+function igtbl_mouseWheel(evt, gn)
+{
+	var scr = document.getElementById(gn + "_divscr");
+	if (!scr)
+		return;
+	var top = scr.scrollTop, d = evt.deltaY != null ? evt.deltaY * (evt.deltaMode == 1 ? 16 : 1) : -(evt.wheelDelta || 0) / 3;
+	scr.scrollTop += d;
+	if (scr.scrollTop != top)
+		return igtbl_cancelEvent(evt);
+}
 
 // #endregion

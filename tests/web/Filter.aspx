@@ -9,7 +9,8 @@
 	{
 		bool cancel = Request.QueryString["cancel"] == "1";
 		grid = TestGrid.Create("Grid1");
-		grid.DisplayLayout.AllowRowFilteringDefault = RowFiltering.OnServer;
+		// ?client=1 filters on the client.
+		grid.DisplayLayout.AllowRowFilteringDefault = Request.QueryString["client"] == "1" ? RowFiltering.OnClient : RowFiltering.OnServer;
 		grid.InitializeDataSource += delegate { grid.DataSource = Orders(); };
 		grid.RowFilterApplying += delegate(object s, FilterEventArgs a) { Log("Applying:" + a.ColumnFilter.Column.Key + "=" + a.FilterCondition.CompareValue); a.Cancel = cancel; };
 		grid.RowFilterApplied += delegate(object s, FilterEventArgs a) { Log("Applied:" + a.ColumnFilter.Column.Key); };

@@ -10,6 +10,9 @@
 		bool cancel = Request.QueryString["cancel"] == "1";
 		grid = TestGrid.Create("Grid1");
 		grid.DisplayLayout.UseFixedHeaders = true;
+		// ?move=1 moves columns on the client.
+		if (Request.QueryString["move"] == "1")
+			grid.DisplayLayout.AllowColumnMovingDefault = AllowColumnMoving.OnClient;
 		grid.ColumnSizeChange += delegate(object s, ColumnEventArgs a) { Log("Size:" + a.Column.Key + "=" + a.Column.Width); a.Cancel = cancel; };
 		grid.RowSizeChange += delegate(object s, RowEventArgs a) { Log("RowSize:" + a.Row.Cells[0].Text + "=" + a.Row.Height); a.Cancel = cancel; };
 		grid.ColumnMove += delegate(object s, ColumnEventArgs a) { Log("Move:" + a.Column.Key + "=" + a.Data); a.Cancel = cancel; };

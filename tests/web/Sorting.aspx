@@ -4,7 +4,8 @@
 <%@ Import Namespace="Pelvalio.WebUI.UltraWebGrid.Tests" %>
 <script runat="server">
 	// ?multi=1 lets a header click add to the sort; ?cancel=1 cancels every sort; ?cache=key binds
-	// on every request a table kept between requests, with an unbound column "Note".
+	// on every request a table kept between requests, with an unbound column "Note"; ?client=1 sorts on the
+	// client and handles SortColumn only on postbacks, so that the page it renders does not submit a sort.
 	static readonly Hashtable cache = new Hashtable();
 	Infragistics.WebUI.UltraWebGrid.UltraWebGrid grid;
 
@@ -14,10 +15,13 @@
 		grid.DisplayLayout.ImageUrls.SortAscending = "asc.gif";
 		grid.DisplayLayout.ImageUrls.SortDescending = "desc.gif";
 		grid.DisplayLayout.HeaderClickActionDefault = Request.QueryString["multi"] != null ? HeaderClickAction.SortMulti : HeaderClickAction.SortSingle;
-		grid.SortColumn += (s, a) => {
-			Response.Write("[Sort " + a.BandNo + "_" + a.ColumnNo + "]");
-			a.Cancel = Request.QueryString["cancel"] != null;
-		};
+		if (Request.QueryString["client"] != null)
+			grid.DisplayLayout.AllowSortingDefault = AllowSorting.OnClient;
+		if (Request.QueryString["client"] == null || IsPostBack)
+			grid.SortColumn += (s, a) => {
+				Response.Write("[Sort " + a.BandNo + "_" + a.ColumnNo + "]");
+				a.Cancel = Request.QueryString["cancel"] != null;
+			};
 		grid.InitializeLayout += (s, a) => {
 			if (Request.QueryString["cache"] != null && grid.Bands[0].Columns.FromKey("Note") == null)
 				grid.Bands[0].Columns.Add(new UltraGridColumn("Note", "Note", ColumnType.NotSet, null));

@@ -1,0 +1,95 @@
+using System.Linq;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Interactions;
+using Xunit;
+
+namespace Pelvalio.WebUI.UltraWebGrid.Tests
+{
+	/// <summary>The client script's layout and view features in a browser: client sorting, header drags, filtering, fixed headers.</summary>
+	[Collection("Browser")]
+	public class LayoutBrowserTests
+	{
+		readonly Browser b;
+
+		public LayoutBrowserTests(Browser browser) { b = browser; }
+
+		/// <summary>Submits the grid's state, as a pager link would, and waits for the new page.</summary>
+		void Submit()
+		{
+			b.MarkPage();
+			b.Script("__doPostBack('Grid1', '');");
+			b.WaitForNewPage();
+		}
+
+		/// <summary>Drags an element with the mouse and drops it on another, x pixels right of its centre.</summary>
+		void Drag(IWebElement from, IWebElement to, int x = 0)
+		{
+			new Actions(b.Driver).ClickAndHold(from).MoveByOffset(10, 5).MoveToElement(to, x, 0).Release().Perform();
+		}
+
+		/// <summary>The texts of a cell of the shown top-level rows.</summary>
+		string Shown(int cell)
+		{
+			return string.Join(" ", b.Driver.FindElements(By.CssSelector("#G_Grid1 > tbody > tr")).Where(r => r.Displayed)
+				.Select(r => r.FindElements(By.TagName("td"))[cell].Text));
+		}
+
+		[Fact]
+		public void AClientSortReordersTheRowsWithoutARequestAndTheNextSubmitTellsTheServer()
+		{
+			b.Open("Sorting.aspx?client=1");
+			b.Script("window.posts = 0; var post = __doPostBack; __doPostBack = function (t, a) { posts++; post(t, a); };");
+			b.Find("#Grid1_c_0_0").Click();
+			Assert.Equal("Alfreds Berglunds Chop-suey Ernst", Shown(1));
+			Assert.EndsWith("asc.gif", b.Find("#Grid1_c_0_0 img").GetAttribute("src"));
+			Assert.Equal(0L, b.Script("return posts;"));
+			Submit();
+			Assert.Contains("[Sort 0_0]", b.Text);
+			Assert.Equal("Alfreds Berglunds Chop-suey Ernst", Shown(1));
+		}
+
+		[Fact]
+		public void AHeaderDroppedOnTheGroupByBoxGroupsTheRows()
+		{
+			b.Open("GroupBy.aspx");
+			b.MarkPage();
+			Drag(b.Find("#Grid1_c_0_1"), b.Find("#Grid1_groupBox"));
+			b.WaitForNewPage();
+			Assert.Contains("[Group:Customer]", b.Text);
+			Assert.Equal(2, b.Driver.FindElements(By.CssSelector("tr[id^='Grid1_sgr']")).Count);
+			Assert.Contains("Customer : Bottom (2 items)", b.Text);
+		}
+
+		[Fact]
+		public void AHeaderDroppedOnAnotherMovesTheColumnAndTheServerHearsIt()
+		{
+			b.Open("Layout.aspx?move=1");
+			IWebElement city = b.Find("#Grid1_c_0_2");
+			Drag(b.Find("#Grid1_c_0_0"), city, city.Size.Width / 4);
+			Assert.Equal("Customer City OrderID", city.FindElement(By.XPath("..")).Text);
+			Assert.Equal("Alfreds Berlin 1", b.Find("#Grid1_nfr_0").Text);
+			Submit();
+			Assert.Contains("[Move:OrderID=2][Col:Customer,][Col:City,][Col:OrderID,]", b.Text);
+		}
+
+		[Fact]
+		public void AFilterChoiceLeavesTheMatchingRowsAndTheServerAppliesIt()
+		{
+			b.Open("Filter.aspx?client=1");
+			b.Find("#Grid1_c_0_1 img[imgType=filter]").Click();
+			b.Driver.FindElements(By.CssSelector("#Grid1_filterList div")).First(d => d.Text == "Bottom").Click();
+			Assert.Equal("1 3", Shown(1));
+			Submit();
+			Assert.Contains("[Applying:Customer=Bottom][Applied:Customer]", b.Text);
+			Assert.Equal("1 3", Shown(1));
+		}
+
+		[Fact]
+		public void AGridWithFixedHeadersShowsItsRowsUnderTheirHeaders()
+		{
+			b.Open("Layout.aspx");
+			Assert.Contains("Chop-suey", b.Find("#Grid1_main").Text);
+			Assert.Equal(b.Find("#Grid1_c_0_2").Location.X, b.Find("#Grid1_nfr_2").FindElements(By.TagName("td"))[2].Location.X);
+		}
+	}
+}
