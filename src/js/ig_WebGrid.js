@@ -939,7 +939,7 @@ function igtbl_filterScope(g, band, img)
 		else
 			for (i = 0, f = b[62] || []; i < f.length; i++)
 				for (j = 0; j < f[i][1].length; j++)
-					scope.filters[igtbl_idPath(g, f[i][0]).split("_")[1]] = [f[i][1][j][0], decodeURIComponent(f[i][1][j][1].replace(/\+/g, " "))];
+					scope.filters[igtbl_idPath(g, f[i][0]).split("_")[1]] = [f[i][1][j][0], unescape(f[i][1][j][1].replace(/\+/g, " "))];
 	}
 	return scope;
 }
@@ -1052,7 +1052,8 @@ function igtbl_filterChoice(g, colId, img, scope, rows, entry)
 			}
 		}
 		img.src = entry[0] ? g.GridProps[65] : g.GridProps[64];
-		var parent = scope.table && scope.table.id != "G_" + g.Id ? document.getElementById(g.Id + "_r" + scope.table.id.substr(g.Id.length + 2)) : null;
+		var path = scope.table && scope.table.id != "G_" + g.Id ? scope.table.id.substr(g.Id.length + 2) : null;
+		var parent = path ? document.getElementById(g.Id + "_r" + path) || document.getElementById(g.Id + "_sgr" + path) : null;
 		igtbl_recordChange(g, "FilterColumn", bc, igtbl_encode(entry[0] + "\x01" + entry[1] + "\x01" + (parent ? igtbl_rowLevel(g, parent) : "") + "\x01\x01client"));
 		igtbl_layoutFixed(g);
 		igtbl_fireEvent(g, 64, colId);
@@ -1104,40 +1105,45 @@ function igtbl_fixedColumnWidths(g, drs)
 			(bands[igtbl_bandNo(g, t)] = bands[igtbl_bandNo(g, t)] || []).push(t);
 	for (band in bands)
 	{
-		var tables = bands[band], widths = [], measure = false;
+		var tables = bands[band], widths = [], open = [], cols;
 		for (i = 0; i < tables.length; i++)
-			for (j = 0; j < tables[i].firstElementChild.children.length; j++)
-				widths[j] = widths[j] || tables[i].firstElementChild.children[j].getAttribute("width") || "";
+			for (j = 0, cols = tables[i].firstElementChild.children; j < cols.length; j++)
+				widths[j] = widths[j] || cols[j].getAttribute("width");
 		for (j = 0; j < widths.length; j++)
-			measure = measure || !widths[j];
-		for (i = 0; measure && i < tables.length; i++)
+			if (!widths[j])
+				open.push(j);
+		for (i = 0; open.length && i < tables.length; i++)
 		{
 			tables[i].style.tableLayout = "auto";
 			tables[i].style.width = "max-content";
 		}
-		for (i = 0; measure && i < tables.length; i++)
-			for (j = 0; j < widths.length && tables[i].rows.length; j++)
-				if (typeof widths[j] == "number" || !widths[j])
-					widths[j] = Math.max(widths[j] || 0, tables[i].rows[0].cells[j] ? Math.ceil(tables[i].rows[0].cells[j].getBoundingClientRect().width) : 0);
+		for (j = 0; j < open.length; j++)
+		{
+			var w = 0;
+			for (i = 0; i < tables.length; i++)
+			{
+				var cell = tables[i].rows.length ? tables[i].rows[0].cells[open[j]] : null;
+				if (cell)
+					w = Math.max(w, Math.ceil(cell.getBoundingClientRect().width));
+			}
+			widths[open[j]] = w + "px";
+		}
 		for (i = 0; i < tables.length; i++)
 		{
 			tables[i].style.tableLayout = "fixed";
 			tables[i].style.width = "";
-			for (j = 0; j < widths.length; j++)
-			{
-				var col = tables[i].firstElementChild.children[j];
-				if (col && !col.getAttribute("width"))
-					col.setAttribute("width", typeof widths[j] == "number" ? widths[j] + "px" : widths[j]);
-			}
+			for (j = 0, cols = tables[i].firstElementChild.children; j < cols.length; j++)
+				if (!cols[j].getAttribute("width"))
+					cols[j].setAttribute("width", widths[j]);
 		}
 	}
 }
 
-// Lays out a fixed-header or virtual grid, whose table sits in a 0x0 G_div: the spacer in the scroll area G_divscr takes the
-// content's size (placed absolutely, so that it does not widen the grid), the scroll area the grid's size (the content's
-// where the grid sets none), and G_div covers the scroll
-// area's client part, with each G_drs as wide as what it shows of the non-fixed columns and, where its percent height
-// left it shorter than its table (the header's, in a page without a doctype), as high as its table (B6).
+// Lays out a fixed-header or virtual grid, whose table sits in a 0x0 G_div: the spacer in the scroll area G_divscr takes
+// the content's size (placed absolutely, so that it does not widen the grid), the scroll area the grid's size (the
+// content's where the grid sets none), and G_div covers the scroll area's client part. Each G_drs is as wide as what it
+// shows of the non-fixed columns and, where its percent height left it lower than its table (the header's, in a page
+// without a doctype), as high as its table (B6).
 function igtbl_layoutFixed(g)
 {
 	var scr = document.getElementById(g.Id + "_divscr"), div = document.getElementById(g.Id + "_div");

@@ -80,7 +80,7 @@ function igtbl_showDropArrows(g, t)
 	}
 	var r = (t.th || t.el).getBoundingClientRect(), x = t.th && t.after ? r.right : r.left;
 	up.style.position = dn.style.position = "fixed";
-	up.style.left = dn.style.left = (x - up.offsetWidth / 2 - 5) + "px";
+	up.style.left = dn.style.left = (x - 5) + "px";
 	dn.style.top = (r.top - 12) + "px";
 	up.style.top = r.bottom + "px";
 	up.style.display = dn.style.display = "";
