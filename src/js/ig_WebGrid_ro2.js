@@ -1,1 +1,19 @@
-// ig_WebGrid_ro2.js: not yet written.
+// The script of the read-only LevelTwo (CLIENT.md §7, B27): the stationary header and footer follow the rows.
+
+// Keeps the stationary header and footer (G_hdiv, G_fdiv) in line with the rows: the same horizontal scroll and
+// the column widths of the first row.
+function igtblro_onScrollResize(gn)
+{
+	var div = document.getElementById(gn + "_div"), body = document.getElementById("G_" + gn);
+	var first = body && body.tBodies[0] ? body.tBodies[0].rows[0] : null;
+	var margins = [document.getElementById(gn + "_hdiv"), document.getElementById(gn + "_fdiv")];
+	for (var i = 0; i < margins.length; i++)
+	{
+		if (!margins[i] || !div)
+			continue;
+		var group = margins[i].getElementsByTagName("colgroup")[0], cols = group ? group.getElementsByTagName("col") : [];
+		for (var c = 0; first && c < cols.length && c < first.cells.length; c++)
+			cols[c].width = first.cells[c].offsetWidth;
+		margins[i].scrollLeft = div.scrollLeft;
+	}
+}

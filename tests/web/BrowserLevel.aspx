@@ -4,12 +4,23 @@
 <%@ Import Namespace="Pelvalio.WebUI.UltraWebGrid.Tests" %>
 <script runat="server">
 	// The grid's Browser level comes from the query, e.g. "level=DownLevel". Order 2 is expanded.
+	// "ro=LevelOne" (or LevelTwo, with a stationary header) makes it read-only, with sorting and
+	// free column sizing; the page notes SortColumn.
 	UltraWebGrid grid;
 
 	protected void Page_Init(object sender, EventArgs e)
 	{
 		grid = TestGrid.Create("Grid1");
 		grid.Browser = (BrowserLevel)Enum.Parse(typeof(BrowserLevel), Request.QueryString["level"]);
+		if (Request.QueryString["ro"] != null)
+		{
+			grid.DisplayLayout.ReadOnly = (ReadOnly)Enum.Parse(typeof(ReadOnly), Request.QueryString["ro"]);
+			grid.DisplayLayout.HeaderClickActionDefault = HeaderClickAction.SortSingle;
+			grid.DisplayLayout.AllowColSizingDefault = AllowSizing.Free;
+			grid.DisplayLayout.StationaryMargins = StationaryMargins.Header;
+			grid.Height = Unit.Pixel(80);
+			grid.SortColumn += (s, a) => Response.Write("[Sort " + a.BandNo + "_" + a.ColumnNo + "]");
+		}
 		form1.Controls.Add(grid);
 	}
 

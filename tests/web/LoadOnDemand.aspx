@@ -5,13 +5,20 @@
 <script runat="server">
 	// Xml load on demand. "ds" binds orders through a data source control, otherwise orders with
 	// their lines come from InitializeDataSource; "cancel" cancels DeleteRow. The events and the
-	// data source writes are noted in the callback answer's tag.
+	// data source writes are noted in the callback answer's tag. "virtual" loads two rows at a time
+	// by scrolling; "edit" allows updates; "client" logs each callback answer's row and tag in #log.
 	UltraWebGrid grid;
 
 	protected void Page_Init(object sender, EventArgs e)
 	{
 		grid = TestGrid.Create("Grid1");
 		grid.DisplayLayout.LoadOnDemand = LoadOnDemand.Xml;
+		if (Request.QueryString["virtual"] != null)
+		{
+			grid.DisplayLayout.XmlLoadOnDemandType = XmlLoadOnDemandType.Virtual;
+			grid.DisplayLayout.RowsRange = 2;
+			grid.Height = Unit.Pixel(40);
+		}
 		if (Request.QueryString["ds"] != null)
 		{
 			ObjectDataSource source = new ObjectDataSource(typeof(LodOrders).FullName, "Select");
@@ -25,6 +32,14 @@
 		}
 		else
 			grid.InitializeDataSource += delegate { grid.DataSource = Data(); };
+		if (Request.QueryString["edit"] != null)
+			grid.DisplayLayout.AllowUpdateDefault = AllowUpdate.Yes;
+		if (Request.QueryString["client"] != null)
+		{
+			grid.DisplayLayout.ClientSideEvents.XmlHTTPResponseHandler = "xmlLog";
+			form1.Controls.Add(new LiteralControl("<pre id='log'></pre><script>function xmlLog(gn, rowId, response) { " +
+				"document.getElementById('log').textContent += rowId + ' ' + response.Tag + '\\n'; }</scr" + "ipt>"));
+		}
 		grid.XmlHTTPRequest += delegate(object s, XmlHTTPRequestEventArgs a) { Note("Xml:" + a.Type); };
 		grid.UpdateCell += delegate(object s, CellEventArgs a) { Note("Cell:" + a.Cell.Text); };
 		grid.DeleteRow += delegate(object s, RowEventArgs a) { Note("Del:" + a.Row.Cells[0].Text); a.Cancel = Request.QueryString["cancel"] != null; };
