@@ -84,8 +84,10 @@ function igtblro_tableMouseMove(evt, gn)
 		}
 }
 
-// Ends sizing a column.
+// Ends sizing a column; at LevelTwo the stationary header then takes the widths the rows took.
 function igtblro_tableMouseUp(evt, gn)
 {
+	if (igtblro_drag && typeof igtblro_onScrollResize == "function")
+		igtblro_onScrollResize(gn);
 	igtblro_drag = null;
 }
