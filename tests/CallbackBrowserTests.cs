@@ -52,7 +52,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			b.Open("LoadOnDemand.aspx?ds=1&edit=1&client=1");
 			b.MarkPage();
 			new Actions(b.Driver).DoubleClick(b.Find("#Grid1_r_1 td:last-child")).Perform();
-			new Actions(b.Driver).SendKeys(Keys.Control + "a" + Keys.Null + "NewName" + Keys.Enter).Perform();
+			new Actions(b.Driver).SendKeys("NewName" + Keys.Enter).Perform();
 			WaitForLog("Grid1_r_1 Xml:UpdateCell;Cell:NewName;Update:2=NewName;");
 			Assert.Equal("NewName", b.Find("#Grid1_r_1 td:last-child").Text);
 			Assert.True(SamePage);

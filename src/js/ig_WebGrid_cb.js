@@ -138,9 +138,9 @@ function igtbl_answerElement(answer, tag, id)
 	return null;
 }
 
-// Renumbers the rows of an answer's element and the elements inside it: the row path "from" at the start of their
-// ids (and of the ids in their expansion handlers) becomes "to", a level "from" becomes toLevel (§5.4).
-function igtbl_renumber(g, el, from, to, toLevel)
+// Renumbers a row (of an answer, or after a delete) and the elements inside it: the row path "from" at the start of
+// their ids (and of the ids in their expansion handlers) becomes "to", and fromLevel at the start of a level toLevel.
+function igtbl_renumber(g, el, from, to, fromLevel, toLevel)
 {
 	var re = new RegExp("^(" + g.Id + "_(r|rh|t|l|rc|nfr|gr|sgr|grc|anr|anl|anc|anfr)_?)" + from + "(?=_|$)");
 	var els = [el].concat(Array.prototype.slice.call(el.getElementsByTagName("*")));
@@ -149,8 +149,8 @@ function igtbl_renumber(g, el, from, to, toLevel)
 		var e = els[i], level = e.getAttribute("level"), click = e.getAttribute("onclick");
 		if (e.id)
 			e.id = e.id.replace(re, "$1" + to);
-		if (level && (level == from || level.indexOf(from + "_") == 0))
-			e.setAttribute("level", toLevel + level.substr(from.length));
+		if (level && fromLevel && (level == fromLevel || level.indexOf(fromLevel + "_") == 0))
+			e.setAttribute("level", toLevel + level.substr(fromLevel.length));
 		if (click && click.indexOf("igtbl_toggleRow") >= 0)
 			e.setAttribute("onclick", click.replace(/'([^']*)'\)/, function (m, id) { return "'" + id.replace(re, "$1" + to) + "')"; }));
 	}
@@ -189,7 +189,7 @@ function igtbl_htmlChildRows(g, row, path, answer)
 {
 	var zeros = path.replace(/\d+/g, "0"), hidden = igtbl_answerElement(answer, "tr", g.Id + "_rh_" + zeros);
 	if (hidden)
-		igtbl_renumber(g, hidden, zeros, path, igtbl_rowLevel(g, row));
+		igtbl_renumber(g, hidden, zeros, path, zeros, igtbl_rowLevel(g, row));
 	return hidden;
 }
 
@@ -214,7 +214,8 @@ function igtbl_virtualScroll(g, div)
 			for (var i = 0; i < rows.length; i++)
 			{
 				var index = igtbl_idPath(g, rows[i].id).split("_")[0];
-				igtbl_renumber(g, rows[i], index, String(start + parseInt(index, 10)), String(start + parseInt(index, 10)));
+				var to = String(start + parseInt(index, 10));
+				igtbl_renumber(g, rows[i], index, to, index, to);
 				body.appendChild(rows[i]);
 				if (igtbl_idType(g, rows[i].id) == "r")
 					added++;
@@ -379,82 +380,121 @@ function igtbl_xmlCancelled(answer)
 	return answer != null && answer.response.Cancel == "true";
 }
 
+// Gives a row's cells the values of the server's echo of the row in an answer (the row of the HTML frame, or
+// Response/Row): the undo of an edit the server cancelled, since the editing code keeps no old value.
+function igtbl_xmlRefreshRow(g, row, answer)
+{
+	var cells = igtbl_rowCells(g, row), i, k, attrs = ["uV", "iDV"];
+	if (answer.xml)
+	{
+		var echo = igtbl_xmlChild(igtbl_xmlChild(answer.xml, "Response"), "Row");
+		for (var c = echo ? echo.firstChild : null; c; c = c.nextSibling)
+		{
+			var td = c.nodeName == "Cell" ? igtbl_getCellByColumn(g, row, parseInt(c.getAttribute("column"), 10)) : null;
+			if (!td)
+				continue;
+			td.innerHTML = "";
+			td.appendChild(document.createTextNode(c.textContent));
+			if (c.getAttribute("value") != null)
+				td.setAttribute("uV", c.getAttribute("value"));
+			else
+				td.removeAttribute("uV");
+		}
+		return;
+	}
+	var tr = igtbl_answerElement(answer, "tr", row.id), from = tr ? igtbl_rowCells(g, tr) : [];
+	for (i = 0; i < cells.length && i < from.length; i++)
+	{
+		if (igtbl_getCellFromElement(g, cells[i]) != cells[i])
+			continue;
+		cells[i].innerHTML = from[i].innerHTML;
+		for (k = 0; k < attrs.length; k++)
+			if (from[i].getAttribute(attrs[k]) != null)
+				cells[i].setAttribute(attrs[k], from[i].getAttribute(attrs[k]));
+			else
+				cells[i].removeAttribute(attrs[k]);
+	}
+}
+
 // Sends an edited cell as UpdateCell (band, column, row, keys, value, cell path, value for a new cell); a cancel in
-// the answer puts the cell's text back. A cell of a row added in the page goes with that row's UpdateRow.
+// the answer gives the row the server's values back.
 function igtbl_xmlUpdateCell(g, td, value)
 {
-	var info = igtbl_cellInfo(g, td), row = info.row, added = g.XmlAddedRows ? g.XmlAddedRows[row.id] : null;
-	if (added)
-	{
-		added[info.column] = value;
-		return true;
-	}
-	var old = { html: td.innerHTML, uV: td.getAttribute("uV"), iDV: td.getAttribute("iDV") };
+	var info = igtbl_cellInfo(g, td), row = info.row;
 	var fields = [info.band, info.column, igtbl_xmlRowIndex(g, row), igtbl_xmlKeys(row), value, info.path, value];
 	return igtbl_sendXml(g, "UpdateCell\x01" + fields.join("\x02"), row.id, function (g, answer)
 	{
-		if (!igtbl_xmlCancelled(answer))
-			return;
-		td.innerHTML = old.html;
-		for (var k in { uV: 1, iDV: 1 })
-			if (old[k] == null)
-				td.removeAttribute(k);
-			else
-				td.setAttribute(k, old[k]);
+		if (igtbl_xmlCancelled(answer))
+			igtbl_xmlRefreshRow(g, row, answer);
 	});
 }
 
-// Sends an added row as AddNewRow (band, row); its cells are kept until UpdateRow inserts it. A cancel removes it.
-function igtbl_xmlAddRow(g, row)
-{
-	if (!g.XmlAddedRows)
-		g.XmlAddedRows = {};
-	g.XmlAddedRows[row.id] = {};
-	return igtbl_sendXml(g, "AddNewRow\x01" + igtbl_bandNo(g, row) + "\x02" + igtbl_xmlRowIndex(g, row), row.id, function (g, answer)
-	{
-		if (igtbl_xmlCancelled(answer) && row.parentNode)
-		{
-			delete g.XmlAddedRows[row.id];
-			row.parentNode.removeChild(row);
-		}
-	});
-}
-
-// Sends a row the user left as UpdateRow: for a row added in the page, mode 1 with its parent and its cells (the
-// server inserts it), else mode 0 with its path. A cancel removes an added row.
+// Sends an edited row the user left as UpdateRow (mode 0: band, path, keys, the rows to read); a cancel gives the row
+// the server's values back.
 function igtbl_xmlUpdateRow(g, row)
 {
-	var band = igtbl_bandNo(g, row), added = g.XmlAddedRows ? g.XmlAddedRows[row.id] : null;
-	var head = [added ? 1 : 0, band, igtbl_rowLevel(g, row), igtbl_xmlKeys(row), g.XmlProps[2]].join("\x02"), parts = [head];
-	if (added)
+	var head = [0, igtbl_bandNo(g, row), igtbl_rowLevel(g, row), igtbl_xmlKeys(row), g.XmlProps[2]];
+	return igtbl_sendXml(g, "UpdateRow\x01" + head.join("\x02"), row.id, function (g, answer)
 	{
-		var table = row.parentNode.parentNode;
-		var parent = igtbl_idType(g, table.id) == "t" ? document.getElementById(g.Id + "_r_" + igtbl_idPath(g, table.id)) : null;
-		parts.push("AddNewRow\x06" + (parent ? igtbl_rowLevel(g, parent) : "") + "\x02" + igtbl_xmlKeys(parent));
-		for (var col in added)
-			parts.push("UpdateCell\x06" + g.Columns[band][col][0] + "\x02" + igtbl_encode(added[col]));
-		delete g.XmlAddedRows[row.id];
+		if (igtbl_xmlCancelled(answer))
+			igtbl_xmlRefreshRow(g, row, answer);
+	});
+}
+
+// Sends a row added in the page, once it is left, as UpdateRow in mode 1 with its parent row and the cells recorded
+// for it (the server adds and inserts it); a cancel takes the row out of the page.
+function igtbl_xmlAddRow(g, row)
+{
+	var band = igtbl_bandNo(g, row), level = igtbl_rowLevel(g, row), table = row.parentNode.parentNode;
+	var parent = igtbl_idType(g, table.id) == "t" ? document.getElementById(g.Id + "_r_" + igtbl_idPath(g, table.id)) : null;
+	var parts = [[1, band, level, "", g.XmlProps[2]].join("\x02"), "AddNewRow\x06" + (parent ? igtbl_rowLevel(g, parent) : "") + "\x02" + igtbl_xmlKeys(parent)];
+	for (var i = 0; i < g.StateChanges.length; i++)
+	{
+		var c = g.StateChanges[i], col = c.Level.substr(c.Level.lastIndexOf("_") + 1);
+		if (c.Type == "ChangedCells" && c.Level == level + "_" + col)
+			parts.push("UpdateCell\x06" + igtbl_colProps(g, band, col)[0] + "\x02" + (c.Value == "%01" ? "" : c.Value));
 	}
 	return igtbl_sendXml(g, "UpdateRow\x01" + parts.join("\x04"), row.id, function (g, answer)
 	{
-		if (added && igtbl_xmlCancelled(answer) && row.parentNode)
+		if (igtbl_xmlCancelled(answer) && row.parentNode)
 			row.parentNode.removeChild(row);
 	});
 }
 
-// Sends a deleted row as DeleteRow (band, row, keys, path); a cancel puts the row (and its child rows) back.
+// Sends a row deleted in the page (the editing code hid it) as DeleteRow (band, row, keys, path). Once the server
+// deleted it, the row leaves the page and the rows after it move up one, as they did on the server; a cancel shows
+// the row again.
 function igtbl_xmlDeleteRow(g, row)
 {
-	var hidden = document.getElementById(g.Id + "_rh" + row.id.substr(g.Id.length + 2));
-	var parent = row.parentNode, next = hidden ? hidden.nextSibling : row.nextSibling;
 	var fields = [igtbl_bandNo(g, row), igtbl_xmlRowIndex(g, row), igtbl_xmlKeys(row), igtbl_rowLevel(g, row)];
 	return igtbl_sendXml(g, "DeleteRow\x01" + fields.join("\x02"), row.id, function (g, answer)
 	{
-		if (!igtbl_xmlCancelled(answer) || !parent || row.parentNode)
+		if (!answer || !row.parentNode)
 			return;
-		parent.insertBefore(row, next && next.parentNode == parent ? next : null);
+		if (igtbl_xmlCancelled(answer))
+		{
+			row.style.display = "";
+			igtbl_setExpandImage(g, row, false);
+			return;
+		}
+		var path = igtbl_idPath(g, row.id), parent = path.substr(0, path.lastIndexOf("_") + 1);
+		var hidden = document.getElementById(g.Id + "_rh_" + path), next = (hidden || row).nextSibling;
+		row.parentNode.removeChild(row);
 		if (hidden)
-			parent.insertBefore(hidden, row.nextSibling);
+			hidden.parentNode.removeChild(hidden);
+		for (; next; next = next.nextSibling)
+		{
+			var type = igtbl_idType(g, next.id);
+			if (type != "r" && type != "rh")
+				continue;
+			var at = parseInt(igtbl_xmlRowIndex(g, next), 10), level = next.getAttribute("level");
+			igtbl_renumber(g, next, parent + at, parent + (at - 1), level, level ? level.replace(/\d+$/, function (n) { return n - 1; }) : null);
+		}
+		if (!parent && g.XmlProps[0] > 0)
+		{
+			g.XmlProps[0]--;
+			g.XmlProps[2]--;
+		}
 	});
 }
 
