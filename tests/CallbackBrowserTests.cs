@@ -34,14 +34,21 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.True(SamePage);
 		}
 
+		/// <summary>Turns the mouse wheel down over the grid's scroll area.</summary>
+		void Wheel()
+		{
+			new Actions(b.Driver).ScrollFromOrigin(new WheelInputDevice.ScrollOrigin { Element = b.Find("#Grid1_divscr") }, 0, 500).Perform();
+		}
+
 		[Fact]
 		public void ScrollingAVirtualGridToTheEndFetchesTheNextRows()
 		{
 			b.Open("LoadOnDemand.aspx?virtual=1&client=1");
 			b.MarkPage();
 			Assert.Empty(b.Driver.FindElements(By.Id("Grid1_r_2")));
-			new Actions(b.Driver).ScrollFromOrigin(new WheelInputDevice.ScrollOrigin { Element = b.Find("#Grid1_divscr") }, 0, 500).Perform();
+			Wheel();
 			WaitForLog("Xml:LoadMoreRows;");
+			Wheel();
 			Assert.Contains("Customer-3", b.Find("#Grid1_r_2").Text);
 			Assert.True(SamePage);
 		}
