@@ -43,6 +43,17 @@ public class Serve : MarshalByRefObject
 					host = null;
 				}
 			}
+			// The response goes out on a thread of its own, so that a browser that drops or stalls a connection holds up
+			// only that connection.
+			System.Threading.ThreadPool.QueueUserWorkItem(delegate { Send(context, status, headers, page); });
+		}
+	}
+
+	/// <summary>Writes a response as ASP.NET wrote it; a browser that went away gets nothing.</summary>
+	static void Send(HttpListenerContext context, int status, string[] headers, byte[] page)
+	{
+		try
+		{
 			context.Response.StatusCode = status;
 			for (int i = 0; i < headers.Length; i += 2)
 			{
@@ -51,9 +62,14 @@ public class Serve : MarshalByRefObject
 				else if (headers[i] != "Content-Length" && headers[i] != "Transfer-Encoding" && headers[i] != "Connection")
 					context.Response.AddHeader(headers[i], headers[i + 1]);
 			}
+			context.Response.KeepAlive = false;
 			context.Response.ContentLength64 = page.Length;
 			context.Response.OutputStream.Write(page, 0, page.Length);
 			context.Response.Close();
+		}
+		catch (Exception)
+		{
+			// The browser went away before its answer.
 		}
 	}
 

@@ -65,8 +65,17 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		{
 			new WebDriverWait(Driver, TimeSpan.FromSeconds(10)).Until(d =>
 			{
-				object o = condition(d);
-				return o is bool b ? b : o != null;
+				try
+				{
+					object o = condition(d);
+					return o is bool b ? b : o != null;
+				}
+				catch (UnhandledAlertException)
+				{
+					// The trial notice's alert opened while the condition was asked: it is accepted, and the condition asked again.
+					try { d.SwitchTo().Alert().Accept(); } catch (NoAlertPresentException) { }
+					return false;
+				}
 			});
 		}
 

@@ -12,20 +12,11 @@ function igtbl_srcElement(evt)
 	return el;
 }
 
-// Stops an event's default action and its bubbling; returns false for inline handlers.
+// Stops an event's default action and its bubbling; returns false for inline handlers (the shared script's helper,
+// registered before the grid's files).
 function igtbl_cancelEvent(evt)
 {
-	if (!evt)
-		evt = window.event;
-	if (!evt)
-		return false;
-	if (evt.preventDefault)
-		evt.preventDefault();
-	if (evt.stopPropagation)
-		evt.stopPropagation();
-	evt.cancelBubble = true;
-	evt.returnValue = false;
-	return false;
+	return ig_cancelEvent(evt);
 }
 
 // The type part of a grid element's id ("r", "rh", "anr", "nfr", "sgr", "l", "c", ...), or "".
