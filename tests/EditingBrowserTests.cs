@@ -63,10 +63,10 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		{
 			b.Open("Edit.aspx?client=1");
 			new Actions(b.Driver).DoubleClick(Cell(1, 2)).Perform();
-			Submit(() => Type("Bert"));
-			Assert.Contains("UpdateCell Customer=Bert", b.Find("#log").Text);
-			Assert.Contains("db update 2/1 Bert", b.Find("#log").Text);
-			Assert.Equal("Bert", Cell(1, 2).Text);
+			Submit(() => Type("B&ert+é"));
+			Assert.Contains("UpdateCell Customer=B&ert+é", b.Find("#log").Text);
+			Assert.Contains("db update 2/1 B&ert+é", b.Find("#log").Text);
+			Assert.Equal("B&ert+é", Cell(1, 2).Text);
 		}
 
 		[Fact]

@@ -44,7 +44,7 @@
 		log.Text = "<pre id='log'>" + string.Join("|", EditStore.Log) + "</pre>";
 	}
 </script>
-<html><body><form id="form1" runat="server">
+<html><head><meta charset="utf-8" /></head><body><form id="form1" runat="server">
 <asp:ObjectDataSource ID="Orders" runat="server" TypeName="Pelvalio.WebUI.UltraWebGrid.Tests.EditStore"
 	SelectMethod="Select" UpdateMethod="Update" InsertMethod="Insert" DeleteMethod="Delete" />
 <asp:Literal ID="log" runat="server" />
