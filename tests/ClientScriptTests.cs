@@ -62,6 +62,16 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.EndsWith("desc.gif", b.Find("#Grid1_c_0_0 img").GetAttribute("src"));
 		}
 
+		[Fact]
+		public void WithoutViewStateThePageChangeIsPostedAgainByTheStartupScript()
+		{
+			b.Open("Paging.aspx?viewstate=0");
+			ClickAndWait(b.Driver.FindElement(By.LinkText("2")));
+			ClickAndWait(b.Find("#refresh"));
+			Assert.Contains("[Page 2 from 1]", b.Text);
+			Assert.Equal("Chop-suey Du-monde", string.Join(" ", b.Driver.FindElements(By.CssSelector("#G_Grid1 tbody tr")).Select(r => r.FindElements(By.TagName("td"))[1].Text)));
+		}
+
 		string Names()
 		{
 			return string.Join(" ", b.Driver.FindElements(By.CssSelector("#G_Grid1 tbody tr")).Select(r => r.FindElements(By.TagName("td"))[1].Text));
