@@ -49,6 +49,18 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		}
 
 		[Fact]
+		public void AHeaderBorderDraggedSizesTheColumnAndTheServerHearsIt()
+		{
+			b.Open("Layout.aspx?size=1");
+			IWebElement th = b.Find("#Grid1_c_0_1");
+			int width = th.Size.Width;
+			new Actions(b.Driver).MoveToElement(th, width / 2 - 2, 0).ClickAndHold().MoveByOffset(30, 0).Release().Perform();
+			Assert.Equal(width + 30, th.Size.Width);
+			Submit();
+			Assert.Contains("[Size:Customer=" + (width + 30) + "px]", b.Text);
+		}
+
+		[Fact]
 		public void AHeaderDroppedOnTheGroupByBoxGroupsTheRows()
 		{
 			b.Open("GroupBy.aspx");

@@ -10,9 +10,11 @@
 		bool cancel = Request.QueryString["cancel"] == "1";
 		grid = TestGrid.Create("Grid1");
 		grid.DisplayLayout.UseFixedHeaders = true;
-		// ?move=1 moves columns on the client.
+		// ?move=1 moves columns on the client; ?size=1 lets them be sized by drag.
 		if (Request.QueryString["move"] == "1")
 			grid.DisplayLayout.AllowColumnMovingDefault = AllowColumnMoving.OnClient;
+		if (Request.QueryString["size"] == "1")
+			grid.DisplayLayout.AllowColSizingDefault = AllowSizing.Free;
 		grid.ColumnSizeChange += delegate(object s, ColumnEventArgs a) { Log("Size:" + a.Column.Key + "=" + a.Column.Width); a.Cancel = cancel; };
 		grid.RowSizeChange += delegate(object s, RowEventArgs a) { Log("RowSize:" + a.Row.Cells[0].Text + "=" + a.Row.Height); a.Cancel = cancel; };
 		grid.ColumnMove += delegate(object s, ColumnEventArgs a) { Log("Move:" + a.Column.Key + "=" + a.Data); a.Cancel = cancel; };
