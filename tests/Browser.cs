@@ -82,6 +82,14 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		/// <summary>Marks the page, so that a test can wait for the next one.</summary>
 		public void MarkPage() { Script("window.igtblTestOldPage = true;"); }
 
+		/// <summary>Runs a user action that submits the page, and waits for the new page.</summary>
+		public void Submit(Action action)
+		{
+			MarkPage();
+			action();
+			WaitForNewPage();
+		}
+
 		/// <summary>Waits until a submit brought a new page.</summary>
 		public void WaitForNewPage()
 		{

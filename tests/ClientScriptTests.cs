@@ -18,12 +18,10 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		/// <summary>Clicks an element and waits for the page that the click submitted.</summary>
 		void ClickAndWait(IWebElement element, bool ctrl = false)
 		{
-			b.MarkPage();
 			if (ctrl)
-				new Actions(b.Driver).KeyDown(Keys.Control).Click(element).KeyUp(Keys.Control).Perform();
+				b.Submit(() => new Actions(b.Driver).KeyDown(Keys.Control).Click(element).KeyUp(Keys.Control).Perform());
 			else
-				element.Click();
-			b.WaitForNewPage();
+				b.Submit(element.Click);
 		}
 
 		[Fact]

@@ -51,19 +51,12 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			b.Driver.SwitchTo().ActiveElement().SendKeys(text + Keys.Enter);
 		}
 
-		void Submit(System.Action action)
-		{
-			b.MarkPage();
-			action();
-			b.WaitForNewPage();
-		}
-
 		[Fact]
 		public void ADoubleClickedCellTakesTheTypedValueAndTheDataSourceUpdatesIt()
 		{
 			b.Open("Edit.aspx?client=1");
 			new Actions(b.Driver).DoubleClick(Cell(1, 2)).Perform();
-			Submit(() => Type("B&ert+é"));
+			b.Submit(() => Type("B&ert+é"));
 			Assert.Contains("UpdateCell Customer=B&ert+é", b.Find("#log").Text);
 			Assert.Contains("db update 2/1 B&ert+é", b.Find("#log").Text);
 			Assert.Equal("B&ert+é", Cell(1, 2).Text);
@@ -79,7 +72,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Type("1");
 			new Actions(b.Driver).DoubleClick(Cell(3, 2)).Perform();
 			Type("Dora");
-			Submit(() => Cell(0, 2).Click());
+			b.Submit(() => Cell(0, 2).Click());
 			Assert.Contains("AddRow 4", b.Find("#log").Text);
 			Assert.Contains("db insert 4/1 Dora", b.Find("#log").Text);
 			Assert.Equal("Dora", Cell(3, 2).Text);
@@ -90,7 +83,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		{
 			b.Open("Edit.aspx?client=1");
 			b.Find("#Grid1_l_2").Click();
-			Submit(() => new Actions(b.Driver).SendKeys(Keys.Delete).Perform());
+			b.Submit(() => new Actions(b.Driver).SendKeys(Keys.Delete).Perform());
 			Assert.Contains("db delete 3/1", b.Find("#log").Text);
 			Assert.DoesNotContain("Chop-suey", b.Text);
 		}
@@ -99,10 +92,10 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		public void ACheckBoxPostsItsValueAndACellButtonRaisesClickCellButton()
 		{
 			b.Open("Cells.aspx");
-			Submit(() => Cell(0, 1).FindElement(By.TagName("input")).Click());
+			b.Submit(() => Cell(0, 1).FindElement(By.TagName("input")).Click());
 			Assert.Equal("UpdateCell Done=True|db update 1 True", b.Find("#log").Text);
 			Assert.True(Cell(0, 1).FindElement(By.TagName("input")).Selected);
-			Submit(() => Cell(1, 2).FindElement(By.TagName("input")).Click());
+			b.Submit(() => Cell(1, 2).FindElement(By.TagName("input")).Click());
 			Assert.EndsWith("ClickCellButton 1/Name=Bravo", b.Find("#log").Text);
 		}
 	}

@@ -16,9 +16,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		/// <summary>Submits the grid's state, as a pager link would, and waits for the new page.</summary>
 		void Submit()
 		{
-			b.MarkPage();
-			b.Script("__doPostBack('Grid1', '');");
-			b.WaitForNewPage();
+			b.Submit(() => b.Script("__doPostBack('Grid1', '');"));
 		}
 
 		/// <summary>Drags an element with the mouse and drops it on another, x pixels right of its centre.</summary>
@@ -64,9 +62,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		public void AHeaderDroppedOnTheGroupByBoxGroupsTheRows()
 		{
 			b.Open("GroupBy.aspx");
-			b.MarkPage();
-			Drag(b.Find("#Grid1_c_0_1"), b.Find("#Grid1_groupBox"));
-			b.WaitForNewPage();
+			b.Submit(() => Drag(b.Find("#Grid1_c_0_1"), b.Find("#Grid1_groupBox")));
 			Assert.Contains("[Group:Customer]", b.Text);
 			Assert.Equal(2, b.Driver.FindElements(By.CssSelector("tr[id^='Grid1_sgr']")).Count);
 			Assert.Contains("Customer : Bottom (2 items)", b.Text);
