@@ -1148,7 +1148,7 @@ function igtbl_resizeCursor(g, evt)
 function igtbl_cellValue(td)
 {
 	var v = td.getAttribute("uV");
-	return v != null ? v : (td.textContent || td.innerText || "").replace(/^[\s\u00a0]+|[\s\u00a0]+$/g, "");
+	return v != null ? v : igtbl_cellText(td).replace(/^\s+|\s+$/g, "");
 }
 
 // The tables (G_G, G_t<path>) that hold a band's rows.
@@ -1246,7 +1246,7 @@ function igtbl_showFilterOptions(colId, evt)
 		if (v !== "" && !seen["$" + v])
 		{
 			seen["$" + v] = true;
-			values.push([1, v, (td.textContent || td.innerText).replace(/^[\s\u00a0]+|[\s\u00a0]+$/g, "")]);
+			values.push([1, v, igtbl_cellText(td)]);
 		}
 	}
 	values.sort(function (x, y) { return igtbl_compareValues(x[1], y[1]); });
