@@ -1505,8 +1505,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		}
 
 		/// <summary>
-		/// The band's client column array "igtbl_{Name}_Columns_{band}": per column (server-only
-		/// ones left out) its key, caption, hidden, update, type, multiline, case, field length,
+		/// The band's client column array "igtbl_{Name}_Columns_{band}": per column, at its index
+		/// (server-only ones included), its key, caption, hidden, update, type, multiline, case, field length,
 		/// data type, null text, format, group-by, sort indicator, width, sizing, header click,
 		/// button display, null allowed, editor id, value list as [value, text] pairs, and row filtering.
 		/// </summary>
@@ -1520,8 +1520,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 			bool first = true;
 			foreach (UltraGridColumn c in band.Columns)
 			{
-				if (c.ServerOnly)
-					continue;
 				StringBuilder items = new StringBuilder();
 				if (c.Type == ColumnType.DropDownList)
 					for (int i = 0; i < c.ValueList.ValueListItems.Count; i++)

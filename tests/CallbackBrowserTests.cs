@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Interactions;
 using Xunit;
@@ -63,6 +64,25 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			WaitForLog("Grid1_r_1 Xml:UpdateCell;Cell:NewName;Update:2=NewName;");
 			Assert.Equal("NewName", b.Find("#Grid1_r_1 td:last-child").Text);
 			Assert.True(SamePage);
+		}
+
+		[Fact]
+		public void TheFilterListOffersTheValuesTheServerFilledIn()
+		{
+			// Chromium's own agent gets the XML answer, which carries the conditions; a Firefox agent gets HTML without them.
+			b.Driver.ExecuteCdpCommand("Network.setUserAgentOverride", new Dictionary<string, object> {
+				{ "userAgent", "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/156.0.0.0 Safari/537.36" } });
+			try
+			{
+				b.Open("LoadOnDemand.aspx?filter=1");
+				b.Find("#Grid1_c_0_1 img[imgType=filter]").Click();
+				b.Wait(d => d.FindElements(By.Id("Grid1_filterList")).Count > 0);
+				Assert.Contains("Added", b.Find("#Grid1_filterList").Text);
+			}
+			finally
+			{
+				b.Driver.ExecuteCdpCommand("Network.setUserAgentOverride", new Dictionary<string, object> { { "userAgent", WebHost.UserAgent } });
+			}
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Interactions;
 using Xunit;
@@ -20,6 +21,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Table.Columns.Add("Name", typeof(string));
 			Table.Rows.Add(1, false, "Alpha");
 			Table.Rows.Add(2, true, "Bravo");
+			Table.Rows.Add(3, false, "Charlie");
 			Log.Clear();
 		}
 
@@ -60,6 +62,37 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.Contains("UpdateCell Customer=B&ert+é", b.Find("#log").Text);
 			Assert.Contains("db update 2/1 B&ert+é", b.Find("#log").Text);
 			Assert.Equal("B&ert+é", Cell(1, 2).Text);
+		}
+
+		[Fact]
+		public void AfterAClientSortAndColumnMoveAnEditReachesTheRowAndColumnShown()
+		{
+			b.Open("Edit.aspx?client=1&sort=1");
+			b.Find("#Grid1_c_0_2").Click();
+			b.Find("#Grid1_c_0_2").Click();
+			Assert.Equal("Chop-suey", Cell(0, 2).Text);
+			new Actions(b.Driver).ClickAndHold(b.Find("#Grid1_c_0_2")).MoveByOffset(10, 5).MoveToElement(b.Find("#Grid1_c_0_0"), -5, 0).Release().Perform();
+			new Actions(b.Driver).DoubleClick(Cell(0, 0)).Perform();
+			b.Submit(() => Type("Edited"));
+			Assert.Contains("UpdateCell Customer=Edited", b.Find("#log").Text);
+			Assert.Contains("db update 3/1 Edited", b.Find("#log").Text);
+		}
+
+		[Fact]
+		public void ACellAfterAServerOnlyColumnIsEditedAsItsOwnColumn()
+		{
+			b.Open("Edit.aspx?client=1&serverOnly=1");
+			new Actions(b.Driver).DoubleClick(Cell(1, 1)).Perform();
+			b.Submit(() => Type("Bert"));
+			Assert.Contains("UpdateCell Customer=Bert", b.Find("#log").Text);
+		}
+
+		[Fact]
+		public void AClientSortOnACheckBoxColumnPutsTheUncheckedRowsFirst()
+		{
+			b.Open("Cells.aspx?sort=1");
+			b.Find("#Grid1_c_0_1").Click();
+			Assert.Equal("False False True", string.Join(" ", b.Driver.FindElements(By.CssSelector("#G_Grid1 input[type=checkbox]")).Select(i => i.Selected)));
 		}
 
 		[Fact]

@@ -420,6 +420,31 @@ function igtbl_clearSelection(g)
 			igtbl_setSelected(g, lists[i], lists[i][k].el, lists[i][k].level, false);
 }
 
+// Runs renumber, which gives rows or columns of the page the numbers the server will give them (a client sort or column
+// move), then reads the ids of the active row and cell and the paths of the selected items again from their elements.
+function igtbl_renewPaths(g, renumber)
+{
+	var row = g.ActiveRow ? document.getElementById(g.ActiveRow) : null, cell = g.ActiveCell ? igtbl_getCellById(g, g.ActiveCell) : null;
+	renumber();
+	g.ActiveRow = row ? row.id : g.ActiveRow;
+	g.ActiveCell = cell ? igtbl_cellInfo(g, cell).id : g.ActiveCell;
+	var lists = [g.SelectedRows, g.SelectedCells, g.SelectedColumns];
+	for (var i = 0; i < lists.length; i++)
+	{
+		var els = [], k;
+		for (k in lists[i])
+		{
+			els.push(lists[i][k].el);
+			delete lists[i][k];
+		}
+		for (k = 0; k < els.length; k++)
+		{
+			var level = i == 0 ? igtbl_rowLevel(g, els[k]) : i == 1 ? igtbl_cellInfo(g, els[k]).path : igtbl_idPath(g, els[k].id);
+			lists[i][els[k].id || level] = { el: els[k], level: level };
+		}
+	}
+}
+
 // Selects an item by a click per the select type (1 none, 2 single, 3 extended: Ctrl adds or removes, Shift adds
 // the range from the last one) (B9, B10); kind is 1 cells, 2 rows, 4 columns, as in the AfterSelectChange flag.
 function igtbl_select(g, kind, el, level, evt, selectType)
@@ -1144,10 +1169,12 @@ function igtbl_resizeCursor(g, evt)
 
 // #region Filtering (B20)
 
-// A cell's value: its raw value (uV) where the server wrote one, else its text.
+// A cell's value: its raw value (uV) where the server wrote one, a check box's state as the server writes a bool, else its text.
 function igtbl_cellValue(td)
 {
-	var v = td.getAttribute("uV");
+	var v = td.getAttribute("uV"), box = td.getElementsByTagName("input")[0];
+	if (v == null && box && box.type == "checkbox")
+		return box.checked ? "True" : "False";
 	return v != null ? v : igtbl_cellText(td).replace(/^\s+|\s+$/g, "");
 }
 
@@ -1221,7 +1248,8 @@ function igtbl_filterScope(g, band, img)
 }
 
 // Opens the filter list under a column's filter image: the All, Empty and NonEmpty entries the band shows, then the
-// distinct values of the column in the rows the filter applies to (B20).
+// distinct values of the column in the rows the filter applies to (B20). Under LoadOnDemand.Xml the server fills it
+// (FilterDropFill, with the parent row for a SiblingRowsOnly child band) where its answer holds values.
 function igtbl_showFilterOptions(colId, evt)
 {
 	var g = igtbl_grids[colId.split("_")[0]], img = igtbl_srcElement(evt);
@@ -1246,18 +1274,35 @@ function igtbl_showFilterOptions(colId, evt)
 		if (v !== "" && !seen["$" + v])
 		{
 			seen["$" + v] = true;
-			values.push([1, v, igtbl_cellText(td)]);
+			values.push([1, v, igtbl_cellText(td) || v]);
 		}
 	}
 	values.sort(function (x, y) { return igtbl_compareValues(x[1], y[1]); });
-	entries = entries.concat(values);
+	var parent = igtbl_filterParent(g, scope), fill = [bc.join("_")];
+	if (parent && band > 0)
+		fill.push(igtbl_xmlKeys(parent), parent.id, "", igtbl_rowLevel(g, parent));
+	if (g.GridProps[47] == 3 && typeof igtbl_sendXml == "function" && igtbl_sendXml(g, "FilterDropFill\x01" + fill.join("\x01"), null, function (g, answer)
+	{
+		// The answer lists the entries the band shows first, then the values.
+		var fc = answer && answer.xml ? igtbl_xmlChild(answer.xml, "FilterConditions") : null, conditions = fc ? fc.getElementsByTagName("Condition") : [], filled = [];
+		for (var i = entries.length; i < conditions.length; i++)
+			filled.push([1, conditions[i].textContent, conditions[i].textContent]);
+		igtbl_openFilterList(g, colId, img, scope, rows, entries.concat(filled.length ? filled : values));
+	}))
+		return;
+	igtbl_openFilterList(g, colId, img, scope, rows, entries.concat(values));
+}
+
+// Shows the entries of a filter list under the column's filter image.
+function igtbl_openFilterList(g, colId, img, scope, rows, entries)
+{
 	var list = document.createElement("div"), r = img.getBoundingClientRect();
 	list.id = g.Id + "_filterList";
 	list.className = g.GridProps[62] || "";
 	list.style.cssText = "position:absolute;z-index:10000;background:window;color:windowtext;border:1px solid;cursor:default;padding:1px;white-space:nowrap;";
 	list.style.left = (r.left + window.pageXOffset) + "px";
 	list.style.top = (r.bottom + window.pageYOffset) + "px";
-	for (i = 0; i < entries.length; i++)
+	for (var i = 0; i < entries.length; i++)
 	{
 		var item = document.createElement("div");
 		item.appendChild(document.createTextNode(entries[i][2] || "\u00a0"));
@@ -1276,6 +1321,13 @@ function igtbl_showFilterOptions(colId, evt)
 	} };
 	document.addEventListener("mousedown", g.FilterList.close, false);
 	igtbl_fireEvent(g, 60, colId);
+}
+
+// The row whose child rows a SiblingRowsOnly filter applies to, or null.
+function igtbl_filterParent(g, scope)
+{
+	var path = scope.table && scope.table.id != "G_" + g.Id ? scope.table.id.substr(g.Id.length + 2) : null;
+	return path ? document.getElementById(g.Id + "_r" + path) || document.getElementById(g.Id + "_sgr" + path) : null;
 }
 
 // Closes the open filter list, calling BeforeFilterClosed and AfterFilterClosed.
@@ -1328,8 +1380,7 @@ function igtbl_filterChoice(g, colId, img, scope, rows, entry)
 			}
 		}
 		img.src = entry[0] ? g.GridProps[65] : g.GridProps[64];
-		var path = scope.table && scope.table.id != "G_" + g.Id ? scope.table.id.substr(g.Id.length + 2) : null;
-		var parent = path ? document.getElementById(g.Id + "_r" + path) || document.getElementById(g.Id + "_sgr" + path) : null;
+		var parent = igtbl_filterParent(g, scope);
 		igtbl_recordChange(g, "FilterColumn", bc, igtbl_encode(entry[0] + "\x01" + entry[1] + "\x01" + (parent ? igtbl_rowLevel(g, parent) : "") + "\x01\x01client"));
 		igtbl_layoutFixed(g);
 		igtbl_fireEvent(g, 64, colId);

@@ -5,7 +5,7 @@
 // #region Sending and answers
 
 // The server's XmlHTTPRequestType of each command, for BeforeXmlHttpRequest.
-var igtbl_xmlTypes = { LODXml: 0, NeedMoreRows: 2, UpdateCell: 4, UpdateRow: 5, AddNewRow: 6, DeleteRow: 7 };
+var igtbl_xmlTypes = { LODXml: 0, NeedMoreRows: 2, UpdateCell: 4, UpdateRow: 5, AddNewRow: 6, DeleteRow: 7, FilterDropFill: 9 };
 
 // Queues a command for the server (§5.2); apply(g, answer) gets the answer (null when the request failed).
 // False when BeforeXmlHttpRequest stopped it. One request is out at a time, so answers come in order.
@@ -136,24 +136,6 @@ function igtbl_answerElement(answer, tag, id)
 		if (els[i].id == id)
 			return els[i];
 	return null;
-}
-
-// Renumbers a row (of an answer, or after a delete) and the elements inside it: the row path "from" at the start of
-// their ids (and of the ids in their expansion handlers) becomes "to", and fromLevel at the start of a level toLevel.
-function igtbl_renumber(g, el, from, to, fromLevel, toLevel)
-{
-	var re = new RegExp("^(" + g.Id + "_(r|rh|t|l|rc|nfr|gr|sgr|grc|anr|anl|anc|anfr)_?)" + from + "(?=_|$)");
-	var els = [el].concat(Array.prototype.slice.call(el.getElementsByTagName("*")));
-	for (var i = 0; i < els.length; i++)
-	{
-		var e = els[i], level = e.getAttribute("level"), click = e.getAttribute("onclick");
-		if (e.id)
-			e.id = e.id.replace(re, "$1" + to);
-		if (level && fromLevel && (level == fromLevel || level.indexOf(fromLevel + "_") == 0))
-			e.setAttribute("level", toLevel + level.substr(fromLevel.length));
-		if (click && click.indexOf("igtbl_toggleRow") >= 0)
-			e.setAttribute("onclick", click.replace(/'([^']*)'\)/, function (m, id) { return "'" + id.replace(re, "$1" + to) + "')"; }));
-	}
 }
 
 // #endregion

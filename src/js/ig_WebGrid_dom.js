@@ -210,3 +210,22 @@ function igtbl_colProps(g, band, col)
 	var cols = g.Columns[band];
 	return cols ? cols[col] : null;
 }
+
+// Renumbers a row (of a callback answer, after a delete by callback or a client sort) and the elements inside it: the row
+// path "from" at the start of their ids (and of the ids in their expansion handlers) becomes "to", and fromLevel at the
+// start of a level toLevel.
+function igtbl_renumber(g, el, from, to, fromLevel, toLevel)
+{
+	var re = new RegExp("^(" + g.Id + "_(r|rh|t|l|rc|nfr|gr|sgr|grc|anr|anl|anc|anfr)_?)" + from + "(?=_|$)");
+	var els = [el].concat(Array.prototype.slice.call(el.getElementsByTagName("*")));
+	for (var i = 0; i < els.length; i++)
+	{
+		var e = els[i], level = e.getAttribute("level"), click = e.getAttribute("onclick");
+		if (e.id)
+			e.id = e.id.replace(re, "$1" + to);
+		if (level && fromLevel && (level == fromLevel || level.indexOf(fromLevel + "_") == 0))
+			e.setAttribute("level", toLevel + level.substr(fromLevel.length));
+		if (click && click.indexOf("igtbl_toggleRow") >= 0)
+			e.setAttribute("onclick", click.replace(/'([^']*)'\)/, function (m, id) { return "'" + id.replace(re, "$1" + to) + "')"; }));
+	}
+}

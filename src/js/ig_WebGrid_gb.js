@@ -91,44 +91,32 @@ function igtbl_showDropArrows(g, t)
 function igtbl_moveColumn(g, th, target, after)
 {
 	var bc = igtbl_idPath(g, th.id).split("_"), band = parseInt(bc[0], 10), from = parseInt(bc[1], 10);
-	var to = parseInt(igtbl_idPath(g, target.id).split("_")[1], 10), order = igtbl_columnOrder(g, band);
-	var p = order.indexOf(from), rest = order.slice(0, p).concat(order.slice(p + 1)), q = rest.indexOf(to) + (after ? 1 : 0);
-	if (p == q || igtbl_fireEvent(g, 17, th.id))
+	var to = parseInt(igtbl_idPath(g, target.id).split("_")[1], 10), order = [];
+	while (order.length < g.Columns[band].length)
+		order.push(order.length);
+	order.splice(from, 1);
+	var q = order.indexOf(to) + (after ? 1 : 0);
+	if (from == q || igtbl_fireEvent(g, 17, th.id))
 		return;
-	rest.splice(q, 0, from);
-	g.ColumnOrder[band] = rest;
+	order.splice(q, 0, from);
+	igtbl_recordChange(g, "ColumnMove", band + "_" + from, q);
 	if ((g.Bands[band] || g.Bands[0])[39] == 2)
+	{
 		igtbl_moveCells(g, band, from, to, after);
+		igtbl_renewPaths(g, function () { igtbl_renumberColumns(g, band, order); });
+	}
 	else
 		igtbl_needPostBack(g);
-	igtbl_recordChange(g, "ColumnMove", band + "_" + p, q);
 	igtbl_fireEvent(g, 1, th.id);
 }
 
-// The server's order of a band's columns as the page's column numbers, changed by the moves made so far.
-function igtbl_columnOrder(g, band)
+// The header, footer and data rows of every table of a band.
+function igtbl_bandRows(g, band)
 {
-	g.ColumnOrder = g.ColumnOrder || {};
-	if (!g.ColumnOrder[band])
-	{
-		var ths = document.getElementById(g.Id + "_main").getElementsByTagName("th"), n = 0, order = g.ColumnOrder[band] = [];
-		for (var i = 0; i < ths.length; i++)
-			if (ths[i].id.indexOf(g.Id + "_c_" + band + "_") == 0)
-				n = Math.max(n, parseInt(ths[i].getAttribute("columnNo"), 10) + 1);
-		while (order.length < n)
-			order.push(order.length);
-	}
-	return g.ColumnOrder[band];
-}
-
-// Moves the cells of a column before or after those of another, with their col elements, in the header, footer and data
-// rows of every table of the band.
-function igtbl_moveCells(g, band, from, to, after)
-{
-	var tables = igtbl_bandTables(g, band), pairs = [], moved = [], i, j;
+	var tables = igtbl_bandTables(g, band), rows = [], i, j;
 	for (i = 0; i < tables.length; i++)
 	{
-		var t = tables[i], rows = [];
+		var t = tables[i];
 		if (t.tHead && t.tHead.rows.length)
 			rows.push(t.tHead.rows[t.tHead.rows.length - 1]);
 		if (t.tFoot)
@@ -138,12 +126,20 @@ function igtbl_moveCells(g, band, from, to, after)
 			for (var k = 0; k < t.tBodies[j].rows.length; k++)
 				if (/^(r|anr)$/.test(igtbl_idType(g, t.tBodies[j].rows[k].id)))
 					rows.push(t.tBodies[j].rows[k]);
-		for (j = 0; j < rows.length; j++)
-		{
-			var a = igtbl_getCellByColumn(g, rows[j], from), b = igtbl_getCellByColumn(g, rows[j], to);
-			if (a && b && a.parentNode == b.parentNode)
-				pairs.push([a, b]);
-		}
+	}
+	return rows;
+}
+
+// Moves the cells of a column before or after those of another, with their col elements, in the header, footer and data
+// rows of every table of the band.
+function igtbl_moveCells(g, band, from, to, after)
+{
+	var rows = igtbl_bandRows(g, band), pairs = [], moved = [], i;
+	for (i = 0; i < rows.length; i++)
+	{
+		var a = igtbl_getCellByColumn(g, rows[i], from), b = igtbl_getCellByColumn(g, rows[i], to);
+		if (a && b && a.parentNode == b.parentNode)
+			pairs.push([a, b]);
 	}
 	for (i = 0; i < pairs.length; i++)
 	{
@@ -159,4 +155,31 @@ function igtbl_moveCells(g, band, from, to, after)
 		cell.parentNode.insertBefore(cell, after ? other.nextSibling : other);
 	}
 	igtbl_layoutFixed(g);
+}
+
+// Numbers a band's columns in the page as the server does once it moved one: order holds the old numbers in their new
+// order. The headers' columnNo, the number at the end of the ids of headers, footers and cells and of the cells' levels,
+// the column array and the sort keys follow.
+function igtbl_renumberColumns(g, band, order)
+{
+	var keys = typeof igtbl_sortKeys == "function" ? igtbl_sortKeys(g, band) : [], cols = g.Columns[band].slice(), rows = igtbl_bandRows(g, band), i;
+	function renumber(s)
+	{
+		return s.replace(/\d+$/, function (c) { return order.indexOf(parseInt(c, 10)); });
+	}
+	for (i = 0; i < order.length; i++)
+		g.Columns[band][i] = cols[order[i]];
+	for (i = 0; i < keys.length; i++)
+		keys[i].col = order.indexOf(keys[i].col);
+	for (i = 0; i < rows.length; i++)
+		for (var cells = igtbl_rowCells(g, rows[i]), j = 0; j < cells.length; j++)
+		{
+			var c = cells[j], no = c.getAttribute("columnNo"), level = c.getAttribute("level");
+			if (no != null)
+				c.setAttribute("columnNo", renumber(no));
+			if (/^(c|f|rc|anc)$/.test(igtbl_idType(g, c.id)))
+				c.id = renumber(c.id);
+			if (level)
+				c.setAttribute("level", renumber(level));
+		}
 }

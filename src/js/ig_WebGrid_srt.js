@@ -1,8 +1,8 @@
 // Sorting on the client (CLIENT.md §6 "Headers", B11): loaded when a band sorts OnClient. A header click reorders the
 // rows of the band in the page; the next submit tells the server, which sorts its rows the same way.
 
-// Sorts the rows of each table of a band by a column (added to the band's sort with add), shows the sort image and records
-// SortedColumns. The caller calls BeforeSortColumn and AfterSortColumn and submits when the server handles SortColumn.
+// Sorts the rows of each table of a band by a column (added to the band's sort with add), numbers them by their new places,
+// shows the sort image and records SortedColumns. The caller calls BeforeSortColumn and AfterSortColumn and submits when the server handles SortColumn.
 function igtbl_sortColumnClient(g, th, band, col, add)
 {
 	var props = igtbl_colProps(g, band, col), ind = props[12] == 1 ? 2 : 1, keys = igtbl_sortKeys(g, band), i;
@@ -24,36 +24,47 @@ function igtbl_sortColumnClient(g, th, band, col, add)
 	igtbl_recordChange(g, "SortedColumns", band + "_" + col, igtbl_encode((add ? "false:" : "true:") + ind));
 
 	var tables = igtbl_bandTables(g, band);
-	for (i = 0; i < tables.length; i++)
+	igtbl_renewPaths(g, function ()
 	{
-		var items = igtbl_tableRows(g, [tables[i]]);
-		if (items.length < 2)
-			continue;
-		var last = items[items.length - 1], next = (last.rh || last.row).nextSibling, parent = last.row.parentNode;
-		for (var j = 0; j < items.length; j++)
+		for (i = 0; i < tables.length; i++)
 		{
-			items[j].index = j;
-			items[j].values = [];
-			for (var k = 0; k < keys.length; k++)
-				items[j].values.push(igtbl_sortValue(g, band, keys[k].col, items[j].row));
-		}
-		items.sort(function (a, b)
-		{
-			for (var k = 0; k < keys.length; k++)
+			var items = igtbl_tableRows(g, [tables[i]]), paths = [], levels = [];
+			if (items.length < 2)
+				continue;
+			var last = items[items.length - 1], next = (last.rh || last.row).nextSibling, parent = last.row.parentNode;
+			for (var j = 0; j < items.length; j++)
 			{
-				var c = igtbl_compareValues(a.values[k], b.values[k]);
-				if (c)
-					return keys[k].ind == 2 ? -c : c;
+				items[j].index = j;
+				items[j].values = [];
+				paths.push(igtbl_idPath(g, items[j].row.id));
+				levels.push(items[j].row.getAttribute("level"));
+				for (var k = 0; k < keys.length; k++)
+					items[j].values.push(igtbl_sortValue(g, band, keys[k].col, items[j].row));
 			}
-			return a.index - b.index;
-		});
-		for (j = 0; j < items.length; j++)
-		{
-			parent.insertBefore(items[j].row, next);
-			if (items[j].rh)
-				parent.insertBefore(items[j].rh, next);
+			items.sort(function (a, b)
+			{
+				for (var k = 0; k < keys.length; k++)
+				{
+					var c = igtbl_compareValues(a.values[k], b.values[k]);
+					if (c)
+						return keys[k].ind == 2 ? -c : c;
+				}
+				return a.index - b.index;
+			});
+			// The server sorts its rows before it reads what the page posts later, so each row takes the path of the place it
+			// moved to.
+			for (j = 0; j < items.length; j++)
+			{
+				var from = items[j].index, els = items[j].rh ? [items[j].row, items[j].rh] : [items[j].row];
+				for (k = 0; k < els.length; k++)
+				{
+					parent.insertBefore(els[k], next);
+					if (from != j)
+						igtbl_renumber(g, els[k], paths[from], paths[j], levels[from], levels[j]);
+				}
+			}
 		}
-	}
+	});
 	igtbl_layoutFixed(g);
 }
 

@@ -3,6 +3,7 @@
 <%@ Import Namespace="Pelvalio.WebUI.UltraWebGrid.Tests" %>
 <script runat="server">
 	// A check box column and a button column over CellStore's ObjectDataSource; the log shows the server events and writes.
+	// ?sort=1 sorts on the client by a header click.
 	protected void Page_Init(object sender, EventArgs e)
 	{
 		if (!IsPostBack)
@@ -10,6 +11,11 @@
 		UltraWebGrid grid = TestGrid.Create("Grid1");
 		grid.DataSourceID = "Tasks";
 		grid.DisplayLayout.AllowUpdateDefault = AllowUpdate.Yes;
+		if (Request.QueryString["sort"] != null)
+		{
+			grid.DisplayLayout.AllowSortingDefault = AllowSorting.OnClient;
+			grid.DisplayLayout.HeaderClickActionDefault = HeaderClickAction.SortSingle;
+		}
 		grid.InitializeLayout += (s, a) =>
 		{
 			a.Layout.Bands[0].DataKeyField = "ID";

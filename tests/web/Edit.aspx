@@ -30,6 +30,15 @@
 			grid.DisplayLayout.AllowDeleteDefault = AllowDelete.Yes;
 			grid.DisplayLayout.SelectTypeRowDefault = SelectType.Single;
 		}
+		// ?sort=1 sorts by a header click and moves columns on the client; ?serverOnly=1 keeps OrderID on the server.
+		if (Request.QueryString["sort"] != null)
+		{
+			grid.DisplayLayout.AllowSortingDefault = AllowSorting.OnClient;
+			grid.DisplayLayout.HeaderClickActionDefault = HeaderClickAction.SortSingle;
+			grid.DisplayLayout.AllowColumnMovingDefault = AllowColumnMoving.OnClient;
+		}
+		if (Request.QueryString["serverOnly"] != null)
+			grid.InitializeLayout += (s, a) => a.Layout.Bands[0].Columns.FromKey("OrderID").ServerOnly = true;
 		form1.Controls.Add(grid);
 	}
 

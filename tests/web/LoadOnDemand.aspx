@@ -6,12 +6,19 @@
 	// Xml load on demand. "ds" binds orders through a data source control, otherwise orders with
 	// their lines come from InitializeDataSource; "cancel" cancels DeleteRow. The events and the
 	// data source writes are noted in the callback answer's tag. "virtual" loads two rows at a time
-	// by scrolling; "edit" allows updates; "client" logs each callback answer's row and tag in #log.
+	// by scrolling; "edit" allows updates; "client" logs each callback answer's row and tag in #log; "filter" filters
+	// on the client at the UpLevel browser level, and FilterPopulating adds "Added" to the filter list.
 	UltraWebGrid grid;
 
 	protected void Page_Init(object sender, EventArgs e)
 	{
 		grid = TestGrid.Create("Grid1");
+		if (Request.QueryString["filter"] != null)
+		{
+			grid.Browser = BrowserLevel.UpLevel;
+			grid.DisplayLayout.AllowRowFilteringDefault = RowFiltering.OnClient;
+			grid.FilterPopulating += delegate(object s, FilterDropDownEventArgs a) { a.FilterList.Add("Added"); };
+		}
 		grid.DisplayLayout.LoadOnDemand = LoadOnDemand.Xml;
 		if (Request.QueryString["virtual"] != null)
 		{
