@@ -269,13 +269,6 @@ function igtbl_xmlColumns(g, el, band)
 	return [];
 }
 
-// How many label cells (expansion, selector) lead a row of the page.
-function igtbl_leadCount(g, row)
-{
-	var head = igtbl_headerCells(g, row);
-	return head ? head.lead : igtbl_rowCells(g, row).length - g.Columns[igtbl_bandNo(g, row)].length;
-}
-
 // Appends the Row elements of a Rows element to a tbody as page rows "tr G_r<path>" (ids from the parent path and
 // each row's index), with the children they hold; returns how many rows it added.
 function igtbl_xmlAddRows(g, body, rowsEl, parentPath, lead)

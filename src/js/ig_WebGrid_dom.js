@@ -128,6 +128,13 @@ function igtbl_headerCells(g, row)
 	return { cols: cols, lead: lead };
 }
 
+// How many label cells (expansion, selector) lead a row of the page.
+function igtbl_leadCount(g, row)
+{
+	var head = igtbl_headerCells(g, row);
+	return head ? head.lead : igtbl_rowCells(g, row).length - g.Columns[igtbl_bandNo(g, row)].length;
+}
+
 // The data cell (td) at or above el, or null for label cells, group rows and anything else.
 function igtbl_getCellFromElement(g, el)
 {
@@ -140,9 +147,7 @@ function igtbl_getCellFromElement(g, el)
 	var cells = igtbl_rowCells(g, row), i = 0;
 	while (i < cells.length && cells[i] != td)
 		i++;
-	var head = igtbl_headerCells(g, row);
-	var lead = head ? head.lead : cells.length - g.Columns[igtbl_bandNo(g, row)].length;
-	return i < cells.length && i >= lead ? td : null;
+	return i < cells.length && i >= igtbl_leadCount(g, row) ? td : null;
 }
 
 // What a cell is: its row, band, server column index, path (for state changes) and id (for postbacks and events).
@@ -152,14 +157,8 @@ function igtbl_cellInfo(g, td)
 	var cells = igtbl_rowCells(g, row), i = 0;
 	while (cells[i] != td)
 		i++;
-	var head = igtbl_headerCells(g, row), col;
-	if (head)
-		col = parseInt(head.cols[i - head.lead].getAttribute("columnNo"), 10);
-	else
-	{
-		var band = igtbl_bandNo(g, row);
-		col = i - (cells.length - g.Columns[band].length);
-	}
+	var head = igtbl_headerCells(g, row);
+	var col = head ? parseInt(head.cols[i - head.lead].getAttribute("columnNo"), 10) : i - igtbl_leadCount(g, row);
 	var level = td.getAttribute("level");
 	var rowPath = igtbl_idPath(g, row.id);
 	return {
@@ -176,7 +175,7 @@ function igtbl_getCellByColumn(g, row, col)
 {
 	var cells = igtbl_rowCells(g, row), head = igtbl_headerCells(g, row);
 	if (!head)
-		return cells[cells.length - g.Columns[igtbl_bandNo(g, row)].length + col];
+		return cells[igtbl_leadCount(g, row) + col];
 	for (var i = 0; i < head.cols.length; i++)
 		if (parseInt(head.cols[i].getAttribute("columnNo"), 10) == col)
 			return cells[head.lead + i];
