@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Threading;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Chrome;
+using OpenQA.Selenium.Interactions;
 using OpenQA.Selenium.Support.UI;
 using Xunit;
 
@@ -95,6 +96,12 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		{
 			Wait(d => Script("return window.igtblTestOldPage == null;"));
 			WaitForGrid();
+		}
+
+		/// <summary>Drags an element with the mouse and drops it on another, x pixels right of its centre.</summary>
+		public void Drag(IWebElement from, IWebElement to, int x = 0)
+		{
+			new Actions(Driver).ClickAndHold(from).MoveByOffset(10, 5).MoveToElement(to, x, 0).Release().Perform();
 		}
 
 		public object Script(string script, params object[] args) { return Driver.ExecuteScript(script, args); }

@@ -71,7 +71,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			b.Find("#Grid1_c_0_2").Click();
 			b.Find("#Grid1_c_0_2").Click();
 			Assert.Equal("Chop-suey", Cell(0, 2).Text);
-			new Actions(b.Driver).ClickAndHold(b.Find("#Grid1_c_0_2")).MoveByOffset(10, 5).MoveToElement(b.Find("#Grid1_c_0_0"), -5, 0).Release().Perform();
+			b.Drag(b.Find("#Grid1_c_0_2"), b.Find("#Grid1_c_0_0"), -5);
 			new Actions(b.Driver).DoubleClick(Cell(0, 0)).Perform();
 			b.Submit(() => Type("Edited"));
 			Assert.Contains("UpdateCell Customer=Edited", b.Find("#log").Text);

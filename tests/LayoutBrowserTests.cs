@@ -19,12 +19,6 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			b.Submit(() => b.Script("__doPostBack('Grid1', '');"));
 		}
 
-		/// <summary>Drags an element with the mouse and drops it on another, x pixels right of its centre.</summary>
-		void Drag(IWebElement from, IWebElement to, int x = 0)
-		{
-			new Actions(b.Driver).ClickAndHold(from).MoveByOffset(10, 5).MoveToElement(to, x, 0).Release().Perform();
-		}
-
 		/// <summary>The texts of a cell of the shown top-level rows.</summary>
 		string Shown(int cell)
 		{
@@ -62,7 +56,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		public void AHeaderDroppedOnTheGroupByBoxGroupsTheRows()
 		{
 			b.Open("GroupBy.aspx");
-			b.Submit(() => Drag(b.Find("#Grid1_c_0_1"), b.Find("#Grid1_groupBox")));
+			b.Submit(() => b.Drag(b.Find("#Grid1_c_0_1"), b.Find("#Grid1_groupBox")));
 			Assert.Contains("[Group:Customer]", b.Text);
 			Assert.Equal(2, b.Driver.FindElements(By.CssSelector("tr[id^='Grid1_sgr']")).Count);
 			Assert.Contains("Customer : Bottom (2 items)", b.Text);
@@ -73,7 +67,7 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		{
 			b.Open("Layout.aspx?move=1");
 			IWebElement city = b.Find("#Grid1_c_0_2");
-			Drag(b.Find("#Grid1_c_0_0"), city, city.Size.Width / 4);
+			b.Drag(b.Find("#Grid1_c_0_0"), city, city.Size.Width / 4);
 			Assert.Equal("Customer City OrderID", city.FindElement(By.XPath("..")).Text);
 			Assert.Equal("Alfreds Berlin 1", b.Find("#Grid1_nfr_0").Text);
 			Submit();
