@@ -391,29 +391,29 @@ function igtbl_xmlRefreshRow(g, row, answer)
 	}
 }
 
-// Sends an edited cell as UpdateCell (band, column, row, keys, value, cell path, value for a new cell); a cancel in
-// the answer gives the row the server's values back.
-function igtbl_xmlUpdateCell(g, td, value)
+// Sends an edit of a row's values; a cancel in the answer gives the row the server's values back.
+function igtbl_xmlSendEdit(g, row, command)
 {
-	var info = igtbl_cellInfo(g, td), row = info.row;
-	var fields = [info.band, info.column, igtbl_xmlRowIndex(g, row), igtbl_xmlKeys(row), value, info.path, value];
-	return igtbl_sendXml(g, "UpdateCell\x01" + fields.join("\x02"), row.id, function (g, answer)
+	return igtbl_sendXml(g, command, row.id, function (g, answer)
 	{
 		if (igtbl_xmlCancelled(answer))
 			igtbl_xmlRefreshRow(g, row, answer);
 	});
 }
 
-// Sends an edited row the user left as UpdateRow (mode 0: band, path, keys, the rows to read); a cancel gives the row
-// the server's values back.
+// Sends an edited cell as UpdateCell (band, column, row, keys, value, cell path, value for a new cell).
+function igtbl_xmlUpdateCell(g, td, value)
+{
+	var info = igtbl_cellInfo(g, td), row = info.row;
+	var fields = [info.band, info.column, igtbl_xmlRowIndex(g, row), igtbl_xmlKeys(row), value, info.path, value];
+	return igtbl_xmlSendEdit(g, row, "UpdateCell\x01" + fields.join("\x02"));
+}
+
+// Sends an edited row the user left as UpdateRow (mode 0: band, path, keys, the rows to read).
 function igtbl_xmlUpdateRow(g, row)
 {
 	var head = [0, igtbl_bandNo(g, row), igtbl_rowLevel(g, row), igtbl_xmlKeys(row), g.XmlProps[2]];
-	return igtbl_sendXml(g, "UpdateRow\x01" + head.join("\x02"), row.id, function (g, answer)
-	{
-		if (igtbl_xmlCancelled(answer))
-			igtbl_xmlRefreshRow(g, row, answer);
-	});
+	return igtbl_xmlSendEdit(g, row, "UpdateRow\x01" + head.join("\x02"));
 }
 
 // Sends a row added in the page, once it is left, as UpdateRow in mode 1 with its parent row and the cells recorded
