@@ -1169,7 +1169,8 @@ function igtbl_resizeCursor(g, evt)
 
 // #region Filtering (B20)
 
-// A cell's value: its raw value (uV) where the server wrote one, a check box's state as the server writes a bool, else its text.
+// A cell's value: its raw value (uV) where the server wrote one, a check box's state as the server writes a bool, else
+// its text.
 function igtbl_cellValue(td)
 {
 	var v = td.getAttribute("uV"), box = td.getElementsByTagName("input")[0];

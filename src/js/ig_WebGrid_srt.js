@@ -1,8 +1,9 @@
 // Sorting on the client (CLIENT.md §6 "Headers", B11): loaded when a band sorts OnClient. A header click reorders the
 // rows of the band in the page; the next submit tells the server, which sorts its rows the same way.
 
-// Sorts the rows of each table of a band by a column (added to the band's sort with add), numbers them by their new places,
-// shows the sort image and records SortedColumns. The caller calls BeforeSortColumn and AfterSortColumn and submits when the server handles SortColumn.
+// Sorts the rows of each table of a band by a column (added to the band's sort with add), numbers them by their new
+// places, shows the sort image and records SortedColumns. The caller calls BeforeSortColumn and AfterSortColumn and
+// submits when the server handles SortColumn.
 function igtbl_sortColumnClient(g, th, band, col, add)
 {
 	var props = igtbl_colProps(g, band, col), ind = props[12] == 1 ? 2 : 1, keys = igtbl_sortKeys(g, band), i;
