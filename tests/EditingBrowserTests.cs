@@ -79,6 +79,19 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		}
 
 		[Fact]
+		public void ARowDeletedBeforeAClientSortIsTheOneTheDataSourceDeletes()
+		{
+			b.Open("Edit.aspx?client=1&sort=1&wait=1");
+			b.Find("#Grid1_l_0").Click();
+			new Actions(b.Driver).SendKeys(Keys.Delete).Perform();
+			b.Find("#Grid1_c_0_2").Click();
+			b.Find("#Grid1_c_0_2").Click();
+			b.Submit(() => b.Find("#send").Click());
+			Assert.Contains("db delete 1/1", b.Find("#log").Text);
+			Assert.Contains("Chop-suey", b.Text);
+		}
+
+		[Fact]
 		public void ACellAfterAServerOnlyColumnIsEditedAsItsOwnColumn()
 		{
 			b.Open("Edit.aspx?client=1&serverOnly=1");

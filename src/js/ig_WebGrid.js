@@ -94,7 +94,8 @@ function igtbl_encode(s)
 	});
 }
 
-// Appends a state change and writes the state field. Active and scroll changes replace their earlier entry.
+// Appends a state change, writes the state field and returns the change. Active and scroll changes replace their earlier
+// entry.
 function igtbl_recordChange(g, type, level, value)
 {
 	var list = g.StateChanges;
@@ -102,8 +103,10 @@ function igtbl_recordChange(g, type, level, value)
 		for (var i = list.length - 1; i >= 0; i--)
 			if (list[i].Type == type || (type.indexOf("Active") == 0 && list[i].Type.indexOf("Active") == 0))
 				list.splice(i, 1);
-	list.push({ Type: type, Level: level == null ? "" : String(level), Value: value == null ? "" : String(value) });
+	var change = { Type: type, Level: level == null ? "" : String(level), Value: value == null ? "" : String(value) };
+	list.push(change);
 	igtbl_writeState(g);
+	return change;
 }
 
 // Writes the state field: the changes in order, the whole selection when anything is posted, then the deleted rows, last first.
@@ -421,7 +424,8 @@ function igtbl_clearSelection(g)
 }
 
 // Runs renumber, which gives rows or columns of the page the numbers the server will give them (a client sort or column
-// move), then reads the ids of the active row and cell and the paths of the selected items again from their elements.
+// move), then reads the ids of the active row and cell, the paths of the selected items and those of the deleted rows,
+// which stay hidden in the page, again from their elements.
 function igtbl_renewPaths(g, renumber)
 {
 	var row = g.ActiveRow ? document.getElementById(g.ActiveRow) : null, cell = g.ActiveCell ? igtbl_getCellById(g, g.ActiveCell) : null;
@@ -443,6 +447,10 @@ function igtbl_renewPaths(g, renumber)
 			lists[i][els[k].id || level] = { el: els[k], level: level };
 		}
 	}
+	for (i = 0; i < g.StateChanges.length; i++)
+		if (g.StateChanges[i].Row)
+			g.StateChanges[i].Level = igtbl_rowLevel(g, g.StateChanges[i].Row);
+	igtbl_writeState(g);
 }
 
 // Selects an item by a click per the select type (1 none, 2 single, 3 extended: Ctrl adds or removes, Shift adds

@@ -120,7 +120,7 @@ function igtbl_deleteRows(g)
 			children.style.display = "none";
 		if (g.GridProps[47] != 3 || typeof igtbl_xmlDeleteRow != "function" || !igtbl_xmlDeleteRow(g, row))
 		{
-			igtbl_recordChange(g, "DeletedRows", list[i].level, "");
+			igtbl_recordChange(g, "DeletedRows", list[i].level, "").Row = row;
 			if (igtbl_eventFlag(g, 7))
 				igtbl_needPostBack(g);
 		}

@@ -19,8 +19,12 @@
 		grid.UpdateRowBatch += (s, a) => Log("UpdateRowBatch " + a.Row.Cells[0].Value, a);
 		grid.AddRow += (s, a) => Log("AddRow " + a.Row.Cells[0].Value, a);
 		grid.AddRowBatch += (s, a) => Log("AddRowBatch " + a.Row.Cells[0].Value, a);
-		grid.DeleteRow += (s, a) => Log("DeleteRow " + a.Row.Cells[0].Value, a);
-		grid.DeleteRowBatch += (s, a) => Log("DeleteRowBatch " + a.Row.Cells[0].Value, a);
+		// ?wait=1 handles no deletes, so that a deletion waits for the next submit.
+		if (Request.QueryString["wait"] == null)
+		{
+			grid.DeleteRow += (s, a) => Log("DeleteRow " + a.Row.Cells[0].Value, a);
+			grid.DeleteRowBatch += (s, a) => Log("DeleteRowBatch " + a.Row.Cells[0].Value, a);
+		}
 		grid.UpdateGrid += (s, a) => EditStore.Log.Add("UpdateGrid");
 		// ?client=1 lets a browser user edit, add and delete rows.
 		if (Request.QueryString["client"] != null)
@@ -57,4 +61,5 @@
 <asp:ObjectDataSource ID="Orders" runat="server" TypeName="Pelvalio.WebUI.UltraWebGrid.Tests.EditStore"
 	SelectMethod="Select" UpdateMethod="Update" InsertMethod="Insert" DeleteMethod="Delete" />
 <asp:Literal ID="log" runat="server" />
+<input type="submit" id="send" value="Submit" />
 </form></body></html>
