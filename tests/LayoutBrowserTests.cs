@@ -87,6 +87,20 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		}
 
 		[Fact]
+		public void AfterAClientColumnMoveTheFilterImageAndTheFilterKeepTheirColumn()
+		{
+			b.Open("Filter.aspx?client=1&move=1");
+			b.Find("#Grid1_c_0_1 img[imgType=filter]").Click();
+			b.Driver.FindElements(By.CssSelector("#Grid1_filterList div")).First(d => d.Text == "Bottom").Click();
+			b.Drag(b.Find("#Grid1_c_0_1"), b.Find("#Grid1_c_0_0"), -5);
+			b.Find("#Grid1_c_0_1 img[imgType=filter]").Click();
+			b.Find("#Grid1_filterList div").Click();
+			Assert.Equal("1 3", Shown(2));
+			b.Find("#Grid1_c_0_0 img[imgType=filter]").Click();
+			Assert.Contains("Alfreds", b.Find("#Grid1_filterList").Text);
+		}
+
+		[Fact]
 		public void AGridWithFixedHeadersShowsItsRowsUnderTheirHeaders()
 		{
 			b.Open("Layout.aspx");

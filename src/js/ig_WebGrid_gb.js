@@ -158,15 +158,37 @@ function igtbl_moveCells(g, band, from, to, after)
 }
 
 // Numbers a band's columns in the page as the server does once it moved one: order holds the old numbers in their new
-// order. The headers' columnNo, the number at the end of the ids of headers, footers and cells and of the cells' levels,
-// the column array and the sort keys follow.
+// order. The headers' columnNo, the number at the end of the ids of headers, footers, cells and group-by box items and of
+// the cells' levels, the filter images' handlers, the column array, the sort keys and the filters follow: the client's
+// and those the server rendered that the page has not read yet (Bands[62], XmlGridProps[14]).
 function igtbl_renumberColumns(g, band, order)
 {
-	var keys = typeof igtbl_sortKeys == "function" ? igtbl_sortKeys(g, band) : [], cols = g.Columns[band].slice(), rows = igtbl_bandRows(g, band), i;
+	var keys = typeof igtbl_sortKeys == "function" ? igtbl_sortKeys(g, band) : [], cols = g.Columns[band].slice(), rows = igtbl_bandRows(g, band), i, f;
+	var box = document.getElementById(g.Id + "_groupBox"), items = box ? box.querySelectorAll("[id^='" + g.Id + "_cg_" + band + "_']") : [];
 	function renumber(s)
 	{
 		return s.replace(/\d+$/, function (c) { return order.indexOf(parseInt(c, 10)); });
 	}
+	function renumberId(id)
+	{
+		return igtbl_idPath(g, id).split("_")[0] == String(band) ? renumber(id) : id;
+	}
+	for (i = 0; i < items.length; i++)
+		items[i].id = renumber(items[i].id);
+	for (var key in g.Filters || {})
+	{
+		var t = document.getElementById(key), old = g.Filters[key], col;
+		if (key != "band" + band && !(t && t.getAttribute("bandNo") == String(band)))
+			continue;
+		g.Filters[key] = {};
+		for (col in old)
+			g.Filters[key][order.indexOf(parseInt(col, 10))] = old[col];
+	}
+	for (i = 0, f = (g.Bands[band] || [])[62] || []; i < f.length; i++)
+		f[i][0] = renumberId(f[i][0]);
+	for (i = 0, f = g.XmlProps[14] || []; i < f.length; i++)
+		if (f[i])
+			f[i][1] = renumberId(f[i][1]);
 	for (i = 0; i < order.length; i++)
 		g.Columns[band][i] = cols[order[i]];
 	for (i = 0; i < keys.length; i++)
@@ -177,9 +199,11 @@ function igtbl_renumberColumns(g, band, order)
 			var c = cells[j], no = c.getAttribute("columnNo"), level = c.getAttribute("level");
 			if (no != null)
 				c.setAttribute("columnNo", renumber(no));
-			if (/^(c|f|rc|anc)$/.test(igtbl_idType(g, c.id)))
+			if (/^(c|cg|f|rc|anc)$/.test(igtbl_idType(g, c.id)))
 				c.id = renumber(c.id);
 			if (level)
 				c.setAttribute("level", renumber(level));
+			for (var imgs = c.querySelectorAll("img[imgType=filter]"), k = 0; k < imgs.length; k++)
+				imgs[k].setAttribute("onmouseup", imgs[k].getAttribute("onmouseup").replace(/"[^"]*"/, "\"" + c.id + "\""));
 		}
 }

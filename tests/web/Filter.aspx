@@ -9,8 +9,10 @@
 	{
 		bool cancel = Request.QueryString["cancel"] == "1";
 		grid = TestGrid.Create("Grid1");
-		// ?client=1 filters on the client.
+		// ?client=1 filters on the client; ?move=1 moves columns on the client.
 		grid.DisplayLayout.AllowRowFilteringDefault = Request.QueryString["client"] == "1" ? RowFiltering.OnClient : RowFiltering.OnServer;
+		if (Request.QueryString["move"] != null)
+			grid.DisplayLayout.AllowColumnMovingDefault = AllowColumnMoving.OnClient;
 		grid.InitializeDataSource += delegate { grid.DataSource = Orders(); };
 		grid.RowFilterApplying += delegate(object s, FilterEventArgs a) { Log("Applying:" + a.ColumnFilter.Column.Key + "=" + a.FilterCondition.CompareValue); a.Cancel = cancel; };
 		grid.RowFilterApplied += delegate(object s, FilterEventArgs a) { Log("Applied:" + a.ColumnFilter.Column.Key); };
