@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -102,6 +103,21 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		public void Drag(IWebElement from, IWebElement to, int x = 0)
 		{
 			new Actions(Driver).ClickAndHold(from).MoveByOffset(10, 5).MoveToElement(to, x, 0).Release().Perform();
+		}
+
+		/// <summary>Runs a user action with Chromium's own agent, which gets the XML answers to callbacks that a Firefox agent gets as HTML.</summary>
+		public void AsChromium(Action action)
+		{
+			Driver.ExecuteCdpCommand("Network.setUserAgentOverride", new Dictionary<string, object> {
+				{ "userAgent", "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/156.0.0.0 Safari/537.36" } });
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Driver.ExecuteCdpCommand("Network.setUserAgentOverride", new Dictionary<string, object> { { "userAgent", WebHost.UserAgent } });
+			}
 		}
 
 		public object Script(string script, params object[] args) { return Driver.ExecuteScript(script, args); }

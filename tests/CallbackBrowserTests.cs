@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Linq;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Interactions;
 using Xunit;
@@ -70,19 +70,29 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		public void TheFilterListOffersTheValuesTheServerFilledIn()
 		{
 			// Chromium's own agent gets the XML answer, which carries the conditions; a Firefox agent gets HTML without them.
-			b.Driver.ExecuteCdpCommand("Network.setUserAgentOverride", new Dictionary<string, object> {
-				{ "userAgent", "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/156.0.0.0 Safari/537.36" } });
-			try
+			b.AsChromium(() =>
 			{
 				b.Open("LoadOnDemand.aspx?filter=1");
 				b.Find("#Grid1_c_0_1 img[imgType=filter]").Click();
 				b.Wait(d => d.FindElements(By.Id("Grid1_filterList")).Count > 0);
 				Assert.Contains("Added", b.Find("#Grid1_filterList").Text);
-			}
-			finally
+			});
+		}
+
+		[Fact]
+		public void AChildBandBuiltFromAnXmlAnswerFiltersByItsHeadersFilterImage()
+		{
+			b.AsChromium(() =>
 			{
-				b.Driver.ExecuteCdpCommand("Network.setUserAgentOverride", new Dictionary<string, object> { { "userAgent", WebHost.UserAgent } });
-			}
+				b.Open("LoadOnDemand.aspx?filter=1");
+				b.Find("#Grid1_r_0 img").Click();
+				b.Wait(d => d.FindElements(By.CssSelector("#Grid1_t_0 #Grid1_c_1_1 img[imgType=filter]")).Count > 0);
+				b.Find("#Grid1_t_0 #Grid1_c_1_1 img[imgType=filter]").Click();
+				b.Wait(d => d.FindElements(By.Id("Grid1_filterList")).Count > 0);
+				b.Driver.FindElements(By.CssSelector("#Grid1_filterList div")).First(d => d.Text == "Item-1a").Click();
+				Assert.True(b.Find("#Grid1_r_0_0").Displayed);
+				Assert.False(b.Find("#Grid1_r_0_1").Displayed);
+			});
 		}
 
 		[Fact]

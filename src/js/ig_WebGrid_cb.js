@@ -252,6 +252,18 @@ function igtbl_xmlHiddenRow(g, row, rowsEl)
 		th.id = g.Id + "_c_" + band + "_" + cols[i].getAttribute("index");
 		th.setAttribute("columnNo", cols[i].getAttribute("index"));
 		th.appendChild(document.createTextNode(cols[i].getAttribute("caption")));
+		// The filter image the server writes for a column that filters rows (UltraGridColumn.FilterImageHTMLCode).
+		var props = igtbl_colProps(g, band, cols[i].getAttribute("index"));
+		if (props && (props[20] == 2 || props[20] == 3))
+		{
+			th.appendChild(document.createTextNode("\u00a0"));
+			var img = th.appendChild(document.createElement("img"));
+			img.src = g.GridProps[64];
+			img.style.cssText = "vertical-align:middle;border:0px;";
+			img.setAttribute("imgType", "filter");
+			img.setAttribute("onmousedown", "javascript:ig_cancelEvent(event);");
+			img.setAttribute("onmouseup", "javascript:igtbl_showFilterOptions(\"" + th.id + "\",event);");
+		}
 		if (cols[i].getAttribute("hidden"))
 			th.style.display = "none";
 	}
