@@ -1139,7 +1139,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						}
 					}
 					if (dataView.Sort.Length > 0)
-						dataView.Sort = dataView.Sort + "," + sort.ToString();
+						dataView.Sort = dataView.Sort + (sort.Length > 0 ? "," : "") + sort.ToString();
 					else
 						dataView.Sort = sort.ToString();
 				}

@@ -7,7 +7,7 @@ namespace Infragistics.WebUI.UltraWebGrid {
     public partial class UltraWebGrid : System.Web.UI.WebControls.BaseDataList, System.Web.UI.IPostBackDataHandler, System.Web.UI.IPostBackEventHandler, Infragistics.WebUI.Shared.IUltraLicensedComponent, System.Web.UI.INamingContainer, Infragistics.WebUI.Design.IGetClientSideEvents, Infragistics.WebUI.UltraWebGrid.IPlugInConsumer, Infragistics.WebUI.Design.IProvideDesignTimeHtml, Infragistics.WebUI.UltraWebGrid.ICanEditNavBar, Infragistics.WebUI.Util.Serialization.ISupportPresetSerialization, Infragistics.WebUI.CalcEngine.IUltraCalcParticipant, System.Web.UI.ICallbackEventHandler, Infragistics.WebUI.UltraWebGrid.IResolveStyles, Infragistics.WebUI.WebControls.IProvideImageDirectoryResolution, Infragistics.WebUI.UltraWebGrid.IXPathDataNavigable, System.Xml.XPath.IXPathNavigable, Infragistics.WebUI.Shared.ISmartCallbackRender {
 
         /// <summary>
-        ///     Updates the values of the given row. If any exceptions occur then they will be handled in the UpdateError event that can be handled at the grid level.
+        ///     Updates the values of the given row. An exception that DataSourceViewOperationCallback does not handle reaches the caller.
         /// </summary>
         /// <param name="row">The row that should be updated into the database.</param>
 public virtual bool UpdateDBRow(UltraGridRow row) {
@@ -64,13 +64,9 @@ public virtual bool UpdateDBRow(UltraGridRow row) {
                             oldValues[cell.Column.Key] = cell.Value;
                         }
                     }
-                    try {
-                        // Any exception thrown by the update is caught here, and the method still
-                        // returns true once the keys have matched.
-                        view.Update(keys, values, oldValues, new System.Web.UI.DataSourceViewOperationCallback(this.DataSourceViewOperationCallback));
-                    }
-                    catch (System.Exception) {
-                    }
+                    // As with Insert and Delete, an exception that DataSourceViewOperationCallback
+                    // leaves unhandled reaches the caller.
+                    view.Update(keys, values, oldValues, new System.Web.UI.DataSourceViewOperationCallback(this.DataSourceViewOperationCallback));
                     // True means an update was issued to the view, not that any record changed.
                     // The affected-record count only reaches DataSourceViewOperationCallback.
                     return true;

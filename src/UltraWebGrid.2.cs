@@ -277,12 +277,16 @@ namespace Infragistics.WebUI.UltraWebGrid{
 						{
 							// A custom editor control whose first child is a grid is taken as the
 							// column's web combo, unless one is already assigned. Every editor
-							// control found is hidden, because the grid shows it on the client.
+							// control found with a style of its own is hidden, because the grid
+							// shows it on the client.
 							if ( c.Controls != null && c.Controls.Count > 0 && c.Controls[0] is UltraWebGrid )
 								if ( DisplayLayout.Bands[i].Columns[j].ValueList.WebCombo == null )
 									DisplayLayout.Bands[i].Columns[j].ValueList.WebCombo = (WebControl)c;
 
-							((WebControl)c).Style.Add( "display", "none" );
+							if ( c is WebControl )
+								((WebControl)c).Style.Add( "display", "none" );
+							else if ( c is HtmlControl )
+								((HtmlControl)c).Style.Add( "display", "none" );
 						}
 					}
 
@@ -890,13 +894,7 @@ namespace Infragistics.WebUI.UltraWebGrid{
 								dsArguments.StartRowIndex = rowToStart;
 							}
 						}
-						try
-						{
-							dv.Select(dsArguments, new DataSourceViewSelectCallback(DataSourceViewSelectCallBack)); 
-						}
-						catch(Exception)
-						{
-						}
+						dv.Select(dsArguments, new DataSourceViewSelectCallback(DataSourceViewSelectCallBack)); 
 					}
 					else
 					{

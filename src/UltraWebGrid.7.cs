@@ -1314,7 +1314,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					case "FilterColumn" :
 					{
 						// Fields are separated by char 1: operator, compare value, row level for
-						// per-collection filters, and the marker saved in OldValue.
+						// per-collection filters, an unused field, and the marker saved in OldValue.
 						string[] values = RenderDHTMLGrid.UrlDecode(stateChange.Value).Split((char)1);
 							
 						ColumnFilter filter = null;

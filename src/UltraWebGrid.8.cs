@@ -580,7 +580,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if ( rows[ idx ] != newRow )
 				{
 					this.addedRowsLevels.Clear( );
-					newRow = rows[ idx ];
 				}
 			}
 			return newRow;
@@ -627,25 +626,29 @@ namespace Infragistics.WebUI.UltraWebGrid
 		// Cancel the selection changes when the selection change event is cancelled
 		// in the server.
 		// 
+		// Without an earlier selection, a cancel just clears the new one.
 		if ( this.selColsChanged && OnSelectedColumnsChange( this.DisplayLayout.SelectedColumns ) )
 		{
 			this.DisplayLayout.SelectedColumns.Clear( );
-			foreach ( UltraGridColumn col in this.oldSelCols )
-				col.Selected = true;
+			if ( this.oldSelCols != null )
+				foreach ( UltraGridColumn col in this.oldSelCols )
+					col.Selected = true;
 		}
 
 		if ( this.selCellsChanged && OnSelectedCellsChange( this.DisplayLayout.SelectedCells ) )
 		{
 			this.DisplayLayout.SelectedCells.Clear( );
-			foreach ( UltraGridCell cell in this.oldSelCells )
-				cell.Selected = true;
+			if ( this.oldSelCells != null )
+				foreach ( UltraGridCell cell in this.oldSelCells )
+					cell.Selected = true;
 		}
 
 		if ( this.selRowsChanged && OnSelectedRowsChange( this.DisplayLayout.SelectedRows ) )
 		{
 			this.DisplayLayout.SelectedRows.Clear( );
-			foreach ( UltraGridRow row in this.oldSelRows )
-				row.Selected = true;
+			if ( this.oldSelRows != null )
+				foreach ( UltraGridRow row in this.oldSelRows )
+					row.Selected = true;
 		}
 			
 

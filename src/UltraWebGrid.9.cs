@@ -281,6 +281,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				//Working Around Bug on design-time serialization on initial drag-drop - urls cannot be resolved as virtual root is not set
 				//Should only replicate this on a live site - and not just in the design-time environment
 				//Don't see this bug if we serialize once and then try generating additional design-time html
+				this.DisplayLayout.Position = null;
 			}
 
 			// Whatever was written before a NullReferenceException is still read back and

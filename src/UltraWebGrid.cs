@@ -287,12 +287,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 			: this()
 		{
 			// Unlike the parameterless constructor, this one initializes straight away, so the
-			// layout, bands and document type are set up before the Init event. Initialize is
-			// guarded, so the later call from Control_Init does nothing.
+			// layout and bands are set up before the Init event. The guard is lifted again, so
+			// that Control_Init works out the name, data source ID and document type once the
+			// grid is in its page.
 			this.ID = id;
 			this.license = LicenseManager.Validate(typeof(UltraWebGrid), this) as UltraLicense;
 			this.mRendererConsumer = new RendererConsumerBase();
 			Initialize();
+			bInitialized = false;
 		}
 
 		#endregion //Constructor
@@ -313,8 +315,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal void Initialize()
 		{
-			// Runs only once per instance. Both the id constructor and Control_Init call this
-			// method.
+			// Runs once, from Control_Init. The id constructor runs it earlier too and lifts the
+			// guard again.
 			if (bInitialized)
 				return;
 

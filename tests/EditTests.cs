@@ -98,5 +98,25 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.Contains("Bottom-Dollar", page[1]);
 			Assert.DoesNotContain("Bert", page[1]);
 		}
+
+		[Fact]
+		public void DataSourceFailuresReachThePage()
+		{
+			// A write that breaks the store's unique customers, or a select that fails, is an error, not a success.
+			string html = WebHost.PostBack("Edit.aspx", WebHost.Get("Edit.aspx"), new Dictionary<string, string> { { "Grid1", Uri.EscapeDataString(Edit.Replace("Bert", "Alfreds")) } }, "unique=1");
+			Assert.Contains("ConstraintException", html);
+			Assert.DoesNotContain("UpdateGrid", html);
+			Assert.Contains("SyntaxErrorException", WebHost.Get("Edit.aspx", "filter=" + Uri.EscapeDataString("Customer = ")));
+		}
+
+		[Fact]
+		public void PendingInsertionAndCustomEditor()
+		{
+			// ApplyPendingInsertion returns the added row wherever its AddRow handler moved it.
+			string html = WebHost.PostBack("Edit.aspx", WebHost.Get("Edit.aspx"), new Dictionary<string, string>(), "pending=1");
+			Assert.Contains("pending row at 0", html);
+			// A custom editor that is a plain HTML input is hidden until the grid shows it.
+			Assert.Matches("<input name=\"Editor\"[^>]* style=\"display:none;\"", WebHost.Get("Edit.aspx", "editor=1"));
+		}
 	}
 }

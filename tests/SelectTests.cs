@@ -54,6 +54,10 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			string log = Post(null, Change("SelectedRows", "2") + Change("ActiveRow", "2", ""), "SelectedRows.ActiveRow");
 			Assert.Contains("ActiveRowChange row 2", log);
 			Assert.EndsWith("selected row 1|active cell 1/Customer=Bottom-Dollar", log);
+
+			// With no earlier selection (an empty grid whose posted state starts with a sort), a cancel clears the new one.
+			html = WebHost.Get("Select.aspx", "empty=1");
+			Assert.EndsWith("SelectedColumnsChange 1|active none", Post(null, Change("SortedColumns", "0_0", "true:1") + Change("SelectedColumns", "0_1"), "SelectedColumns&empty=1"));
 		}
 	}
 }

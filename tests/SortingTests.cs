@@ -88,6 +88,11 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 
 			// A new visitor gets the table's own order.
 			Assert.Equal(Original, Names(WebHost.Get("Sorting.aspx", query)));
+
+			// Sorting by the unbound column alone keeps the order of a view sorted by City.
+			query += "&view=1";
+			html = Post(Post(WebHost.Get("Sorting.aspx", query), "Sort:0_2", query), "", query);
+			Assert.Equal("Alfreds,Chop-suey,Ernst,Berglunds", Names(html));
 		}
 	}
 }

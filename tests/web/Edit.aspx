@@ -43,7 +43,25 @@
 		}
 		if (Request.QueryString["serverOnly"] != null)
 			grid.InitializeLayout += (s, a) => a.Layout.Bands[0].Columns.FromKey("OrderID").ServerOnly = true;
+		// ?editor=1 edits Customer in a plain HTML input; ?filter=x sets the data source's filter expression; ?unique=1
+		// keeps the customers in the store unique.
+		EditStore.Table.Columns["Customer"].Unique = Request.QueryString["unique"] != null;
+		if (Request.QueryString["editor"] != null)
+		{
+			form1.Controls.Add(new HtmlInputText { ID = "Editor" });
+			grid.InitializeLayout += (s, a) => { a.Layout.Bands[0].Columns.FromKey("Customer").Type = ColumnType.Custom; a.Layout.Bands[0].Columns.FromKey("Customer").EditorControlID = "Editor"; };
+		}
+		Orders.FilterExpression = Request.QueryString["filter"];
 		form1.Controls.Add(grid);
+	}
+
+	// ?pending=1 adds a row on a postback through ApplyPendingInsertion; its AddRow handler moves it to the top.
+	protected void Page_Load(object sender, EventArgs e)
+	{
+		if (Request.QueryString["pending"] == null || !IsPostBack)
+			return;
+		grid.AddRow += (s, a) => { RowsCollection rows = a.Row.ParentCollection; rows.Remove(a.Row); rows.Insert(0, a.Row); };
+		EditStore.Log.Add("pending row at " + grid.ApplyPendingInsertion(null, false, -1).Index);
 	}
 
 	void Log(string text, System.ComponentModel.CancelEventArgs a)

@@ -42,9 +42,13 @@
 		DataTable table = new DataTable("Orders");
 		table.Columns.Add("OrderID", typeof(int));
 		table.Columns.Add("Customer", typeof(string));
-		table.Rows.Add(1, "Alfreds");
-		table.Rows.Add(2, "Bottom-Dollar");
-		table.Rows.Add(3, "Chop-suey");
+		// ?empty=1 binds no rows.
+		if (Request.QueryString["empty"] == null)
+		{
+			table.Rows.Add(1, "Alfreds");
+			table.Rows.Add(2, "Bottom-Dollar");
+			table.Rows.Add(3, "Chop-suey");
+		}
 		grid.DataSource = table;
 		grid.DataBind();
 	}

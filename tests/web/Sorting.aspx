@@ -5,7 +5,8 @@
 <script runat="server">
 	// ?multi=1 lets a header click add to the sort; ?cancel=1 cancels every sort; ?cache=key binds
 	// on every request a table kept between requests, with an unbound column "Note"; ?client=1 sorts on the
-	// client and handles SortColumn only on postbacks, so that the page it renders does not submit a sort.
+	// client and handles SortColumn only on postbacks, so that the page it renders does not submit a sort; ?view=1 binds
+	// a view sorted by City.
 	static readonly Hashtable cache = new Hashtable();
 	Infragistics.WebUI.UltraWebGrid.UltraWebGrid grid;
 
@@ -47,7 +48,7 @@
 			if (key != null)
 				cache[key] = table;
 		}
-		grid.DataSource = table;
+		grid.DataSource = Request.QueryString["view"] != null ? new DataView(table, "", "City", DataViewRowState.CurrentRows) : (object)table;
 		grid.DataBind();
 	}
 </script>
