@@ -407,9 +407,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		internal void Render(System.Text.StringBuilder res, GridRendererBase r , string indent)
 		{
             int[][] rm = this.CalculateRenderMatrix();
-            // Assumes at least one rendered column; rm[0] fails for a band whose columns are all
-            // server-only.
-            int height = 	rm[0].Length;	 
+            int height = 	this.GetHeight();	 
 			bool fc = this.Band.Layout.UseFixedHeaders;
 			int fcCount = 0;
 

@@ -15,5 +15,13 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.Contains("igtbl_Grid1_GridProps", html);
 			Assert.Contains("igtbl_Grid1_Bands", html);
 		}
+
+		[Fact]
+		public void ServerOnlyColumnsInAHeaderLayoutRenderNoCells()
+		{
+			string html = WebHost.Get("Bind.aspx", "serveronly=1");
+			Assert.Contains("igtbl_Grid1_Bands", html);
+			Assert.DoesNotContain("Alfreds", html);
+		}
 	}
 }

@@ -22,6 +22,13 @@
 		table.Rows.Add(3, "Chop-suey");
 		grid.DataSource = table;
 		grid.DataBind();
+		// ?serveronly=1: every column stays on the server, in a header layout of two rows.
+		if (Request.QueryString["serveronly"] == "1")
+		{
+			foreach (Infragistics.WebUI.UltraWebGrid.UltraGridColumn c in grid.Columns)
+				c.ServerOnly = true;
+			grid.Columns[0].Header.RowLayoutColumnInfo.SpanY = 2;
+		}
 	}
 </script>
 <html><body><form id="form1" runat="server"></form></body></html>
