@@ -490,7 +490,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// sbRender is a shared buffer, so it is emptied before reuse to keep earlier content
 			// out of the output.
 			sbRender.Remove( 0, sbRender.Length );
-			RenderColumnHeaderPreArea( sbRender, column );
+			RenderColumnFooterPreArea( sbRender, column );
 			w( sbRender.ToString() );
 		}
 		#endregion
