@@ -529,7 +529,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				UltraGridColumn column = (UltraGridColumn)obj;
 				if(lo.SelectedColumns.Contains(column))
 				{
-					if(column.HasSelectedCellStyle)
+					if(column.HasSelectedHeaderStyle)
 						s.CopyFrom(column.SelectedHeaderStyleMerged);
 					else if(column.Band.HasSelectedHeaderStyle)
 						s.CopyFrom(column.Band.SelectedHeaderStyleMerged);

@@ -589,7 +589,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if(lo.SelectedColumns.Contains(tcl))
 				{
 					style = lo.SelectedHeaderStyleMerged;
-					if(tcl.HasSelectedCellStyle)
+					if(tcl.HasSelectedHeaderStyle)
 						style = tcl.SelectedHeaderStyleMerged;
 					else if(tcl.Band.HasSelectedHeaderStyle)
 						style = tcl.Band.SelectedHeaderStyleMerged;
