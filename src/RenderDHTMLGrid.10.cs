@@ -190,9 +190,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 					// ServerOnly columns are never sent, since the client has no element for them.
 					if (!column.ServerOnly)
 					{
-						selColl_build.Append(QUOTE + lo.Name + "_c_" + column.Band.Index + "_" + column.Index + QUOTE);
-						if (i < lo.SelectedColumns.Count-1)
+						if (selColl_build.Length > 0)
 							selColl_build.Append(COMMA);
+						selColl_build.Append(QUOTE + lo.Name + "_c_" + column.Band.Index + "_" + column.Index + QUOTE);
 					}
 				}
 			}
