@@ -14,7 +14,7 @@ namespace Infragistics.WebUI.UltraWebGrid
     {
 		private bool UseCompactRendering()
 		{
-			return (lo.CompactRendering && (lo.Browser == BrowserTarget.IE6 || (lo.Browser == BrowserTarget.Auto && lo.Browser == BrowserTarget.IE5)));
+			return (lo.CompactRendering && (lo.Browser == BrowserTarget.IE6 || (lo.Browser == BrowserTarget.Auto || lo.Browser == BrowserTarget.IE5)));
 		}
         
 		protected void RenderFilterOptionClass()
