@@ -340,8 +340,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 					if (((Style)row.RowSelectorStyleMerged).CssClass.Length > 0)
 						styleStr.Append(" class='" + ((Style)row.RowSelectorStyleMerged).CssClass + "'");
 					GridItemStyle itemStyle=row.RowSelectorStyleMerged;
-					// text-align:center is appended whenever the alignment is not Center.
-					styleStr.Append(" style='" + writeStyles(itemStyle, "") + (itemStyle.HorizontalAlign != HorizontalAlign.Center? "text-align:center;" : string.Empty) + "'");
+					// text-align:center is appended only when the style sets no alignment of its own.
+					styleStr.Append(" style='" + writeStyles(itemStyle, "") + (itemStyle.HorizontalAlign == HorizontalAlign.NotSet? "text-align:center;" : string.Empty) + "'");
 					return styleStr.ToString();
 				}
 				else if (row.Band != null)
