@@ -435,9 +435,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 							// else draw whitespace
 							w(">");  
 						}
-							w("");
+							w("</td>");
 					}
-					swl("");
+					swl("</tr>");
 				}
 				outdent();
 					siwl("</table>");
