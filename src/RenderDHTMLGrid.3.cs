@@ -319,7 +319,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
                 if (frmWidth.Type != UnitType.Percentage)
                 {
-                    if (layout.Bands.Count > 0 && rows.Band.IndentationTypeResolved != IndentationType.Flat)
+                    if (layout.Bands.Count > 1 && rows.Band.IndentationTypeResolved != IndentationType.Flat)
                     {
                         grpWidth += 22;    // 1 indentation + 16 for expand/collapse image
                     }
