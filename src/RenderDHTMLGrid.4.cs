@@ -41,7 +41,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 						this.siw(@"<div id='" + this.lo.Name + "_drs" +
 							@"' style='overflow:hidden;" +
-							(this.lo.Grid.IsDesign ? rowHeight.ToString() : "height:100%;") +
+							(this.lo.Grid.IsDesign ? "height:" + rowHeight.ToString() + ";" : "height:100%;") +
 							(this.lo.Grid.DocumentType == RenderDtdType.Xhtml10Transitional ? "" : "width:100%;") +
 							"position:relative;" +
 							"'>");
