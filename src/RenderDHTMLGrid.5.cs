@@ -252,7 +252,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					}
 					
 					// print image cell narrowed by the header's paddings and borders
-					w("<img src='" + lo.ImageUrls.BlankImageResolved + "'" + ( this.lo.Section508Compliant ? " alt=''" : "" ) + " border='0'" + (innerDelta > 0 ? " width='" + ((!currentBand.RowSelectorStyleMerged.Width.IsEmpty && currentBand.RowSelectorStyleMerged.Width.Type == UnitType.Pixel && currentBand.RowSelectorStyleMerged.Width.Value > innerDelta) ? ((int) currentBand.RowSelectorStyleMerged.Width.Value - innerDelta) : (innerDelta > 22) ? 22 : 22 - innerDelta) + "px'" : "") + " imgType='blank' style='visibility:hidden;' />");
+					w("<img src='" + lo.ImageUrls.BlankImageResolved + "'" + ( this.lo.Section508Compliant ? " alt=''" : "" ) + " border='0'" + (innerDelta > 0 ? " width='" + ((!currentBand.RowSelectorStyleMerged.Width.IsEmpty && currentBand.RowSelectorStyleMerged.Width.Type == UnitType.Pixel && currentBand.RowSelectorStyleMerged.Width.Value > innerDelta) ? ((int) currentBand.RowSelectorStyleMerged.Width.Value - innerDelta) : (innerDelta > 22) ? 0 : 22 - innerDelta) + "px'" : "") + " imgType='blank' style='visibility:hidden;' />");
 				}
 				swl("");
 			}
