@@ -486,10 +486,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if(hasButtonCols)
 					siwl("<input type='button' id=\"" + lo.Name + "_bt\" style=\"overflow:hidden;position:absolute;left:0px;top:0px;display:none;\" onclick=\"igtbl_colButtonClick(event,'" + lo.Name + "');\" />");
 			}
-			siw("</div>");        
+			if(lo.ReadOnly != ReadOnly.PrintingFriendly)
+			{
+				siw("</div>");
 
-			if (useFixedHeaders || useXmlLoadOnDemandType)
-			siw("</div>");			
+				if (useFixedHeaders || useXmlLoadOnDemandType)
+					siw("</div>");
+			}
 		}
 	}
 }
