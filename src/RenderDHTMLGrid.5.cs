@@ -139,13 +139,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// height
 				Unit headerAdjustedPercentHeight = currentBand.HeaderStyleMerged.Height.IsEmpty ? currentBand.RowHeightResolved : currentBand.HeaderStyleMerged.Height;
 				
-				if (headerHeight > 1)
+				if (headerHeight > 1 && !headerAdjustedPercentHeight.IsEmpty)
 				{
-					switch(height.Type)
+					switch(headerAdjustedPercentHeight.Type)
 					{
-						case System.Web.UI.WebControls.UnitType.Pixel		: height = System.Web.UI.WebControls.Unit.Pixel((int) height.Value * headerHeight); break;
-						case System.Web.UI.WebControls.UnitType.Percentage	: height = System.Web.UI.WebControls.Unit.Percentage(height.Value * headerHeight); break;
-						case System.Web.UI.WebControls.UnitType.Point		: height = System.Web.UI.WebControls.Unit.Point((int) height.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Pixel		: headerAdjustedPercentHeight = System.Web.UI.WebControls.Unit.Pixel((int) headerAdjustedPercentHeight.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Percentage	: headerAdjustedPercentHeight = System.Web.UI.WebControls.Unit.Percentage(headerAdjustedPercentHeight.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Point		: headerAdjustedPercentHeight = System.Web.UI.WebControls.Unit.Point((int) headerAdjustedPercentHeight.Value * headerHeight); break;
 					}
 				}
 
@@ -207,13 +207,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 				
 				// height
 				Unit headerAdjustedPixelHeight = currentBand.HeaderStyleMerged.Height.IsEmpty ? currentBand.RowHeightResolved : currentBand.HeaderStyleMerged.Height;
-				if (headerHeight > 1)
+				if (headerHeight > 1 && !headerAdjustedPixelHeight.IsEmpty)
 				{
-					switch(height.Type)
+					switch(headerAdjustedPixelHeight.Type)
 					{
-						case System.Web.UI.WebControls.UnitType.Pixel		: height = System.Web.UI.WebControls.Unit.Pixel((int) height.Value * headerHeight); break;
-						case System.Web.UI.WebControls.UnitType.Percentage	: height = System.Web.UI.WebControls.Unit.Percentage(height.Value * headerHeight); break;
-						case System.Web.UI.WebControls.UnitType.Point		: height = System.Web.UI.WebControls.Unit.Point((int) height.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Pixel		: headerAdjustedPixelHeight = System.Web.UI.WebControls.Unit.Pixel((int) headerAdjustedPixelHeight.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Percentage	: headerAdjustedPixelHeight = System.Web.UI.WebControls.Unit.Percentage(headerAdjustedPixelHeight.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Point		: headerAdjustedPixelHeight = System.Web.UI.WebControls.Unit.Point((int) headerAdjustedPixelHeight.Value * headerHeight); break;
 					}
 				}
 
