@@ -60,7 +60,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							resStyle.Append(GetStyleName(lo.FixedCellStyleMerged, lo.Name + DASH + fixedCellClassStr));
 					}
 					if (calcError )
-						resStyle.Append(GetStyleName(column.FormulaErrorStyleMerged, lo.Name + DASH + cell.Row.Band.Index + DASH + cell.Column.Index + DASH + calcErrorClassStr));
+						resStyle.Append((resStyle.Length > 0 ? SPACE : "") + GetStyleName(column.FormulaErrorStyleMerged, lo.Name + DASH + cell.Row.Band.Index + DASH + cell.Column.Index + DASH + calcErrorClassStr));
 
 					// Row classes go on each cell only when OptSelectRow is off. With it on, the
 					// row classes are expected on the row element itself.
