@@ -139,13 +139,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// height
 				Unit headerAdjustedPercentHeight = currentBand.HeaderStyleMerged.Height.IsEmpty ? currentBand.RowHeightResolved : currentBand.HeaderStyleMerged.Height;
 				
-				if (headerHeight > 1)
+				if (headerHeight > 1 && !headerAdjustedPercentHeight.IsEmpty)
 				{
-					switch(height.Type)
+					switch(headerAdjustedPercentHeight.Type)
 					{
-						case System.Web.UI.WebControls.UnitType.Pixel		: height = System.Web.UI.WebControls.Unit.Pixel((int) height.Value * headerHeight); break;
-						case System.Web.UI.WebControls.UnitType.Percentage	: height = System.Web.UI.WebControls.Unit.Percentage(height.Value * headerHeight); break;
-						case System.Web.UI.WebControls.UnitType.Point		: height = System.Web.UI.WebControls.Unit.Point((int) height.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Pixel		: headerAdjustedPercentHeight = System.Web.UI.WebControls.Unit.Pixel((int) headerAdjustedPercentHeight.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Percentage	: headerAdjustedPercentHeight = System.Web.UI.WebControls.Unit.Percentage(headerAdjustedPercentHeight.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Point		: headerAdjustedPercentHeight = System.Web.UI.WebControls.Unit.Point((int) headerAdjustedPercentHeight.Value * headerHeight); break;
 					}
 				}
 
@@ -207,13 +207,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 				
 				// height
 				Unit headerAdjustedPixelHeight = currentBand.HeaderStyleMerged.Height.IsEmpty ? currentBand.RowHeightResolved : currentBand.HeaderStyleMerged.Height;
-				if (headerHeight > 1)
+				if (headerHeight > 1 && !headerAdjustedPixelHeight.IsEmpty)
 				{
-					switch(height.Type)
+					switch(headerAdjustedPixelHeight.Type)
 					{
-						case System.Web.UI.WebControls.UnitType.Pixel		: height = System.Web.UI.WebControls.Unit.Pixel((int) height.Value * headerHeight); break;
-						case System.Web.UI.WebControls.UnitType.Percentage	: height = System.Web.UI.WebControls.Unit.Percentage(height.Value * headerHeight); break;
-						case System.Web.UI.WebControls.UnitType.Point		: height = System.Web.UI.WebControls.Unit.Point((int) height.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Pixel		: headerAdjustedPixelHeight = System.Web.UI.WebControls.Unit.Pixel((int) headerAdjustedPixelHeight.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Percentage	: headerAdjustedPixelHeight = System.Web.UI.WebControls.Unit.Percentage(headerAdjustedPixelHeight.Value * headerHeight); break;
+						case System.Web.UI.WebControls.UnitType.Point		: headerAdjustedPixelHeight = System.Web.UI.WebControls.Unit.Point((int) headerAdjustedPixelHeight.Value * headerHeight); break;
 					}
 				}
 
@@ -252,7 +252,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					}
 					
 					// print image cell narrowed by the header's paddings and borders
-					w("<img src='" + lo.ImageUrls.BlankImageResolved + "'" + ( this.lo.Section508Compliant ? " alt=''" : "" ) + " border='0'" + (innerDelta > 0 ? " width='" + ((!currentBand.RowSelectorStyleMerged.Width.IsEmpty && currentBand.RowSelectorStyleMerged.Width.Type == UnitType.Pixel && currentBand.RowSelectorStyleMerged.Width.Value > innerDelta) ? ((int) currentBand.RowSelectorStyleMerged.Width.Value - innerDelta) : (innerDelta > 22) ? 22 : 22 - innerDelta) + "px'" : "") + " imgType='blank' style='visibility:hidden;' />");
+					w("<img src='" + lo.ImageUrls.BlankImageResolved + "'" + ( this.lo.Section508Compliant ? " alt=''" : "" ) + " border='0'" + (innerDelta > 0 ? " width='" + ((!currentBand.RowSelectorStyleMerged.Width.IsEmpty && currentBand.RowSelectorStyleMerged.Width.Type == UnitType.Pixel && currentBand.RowSelectorStyleMerged.Width.Value > innerDelta) ? ((int) currentBand.RowSelectorStyleMerged.Width.Value - innerDelta) : (innerDelta > 22) ? 0 : 22 - innerDelta) + "px'" : "") + " imgType='blank' style='visibility:hidden;' />");
 				}
 				swl("");
 			}
