@@ -2099,7 +2099,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                                     // in front of the suffix. For example, "1/2/2006 3:04:05 PM"
                                     // with 250 ms becomes "1/2/2006 3:04:05.250 PM". Strings
                                     // without that suffix keep no milliseconds.
-                                    dtString = dtString.Substring(0, dtString.Length - 3) + "." + dt.Millisecond + conv;
+                                    dtString = dtString.Substring(0, dtString.Length - 3) + "." + dt.Millisecond.ToString("000") + conv;
                                 }
                             }
                         }

@@ -1,3 +1,7 @@
+using System;
+using System.Data;
+using System.Globalization;
+using Infragistics.WebUI.UltraWebGrid;
 using Xunit;
 
 namespace Pelvalio.WebUI.UltraWebGrid.Tests
@@ -14,6 +18,36 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 				Assert.True(html.IndexOf(text, table) > table, text + " missing in:\n" + html);
 			Assert.Contains("igtbl_Grid1_GridProps", html);
 			Assert.Contains("igtbl_Grid1_Bands", html);
+		}
+
+		/// <summary>A grid bound in the test itself, to three customers and an order date.</summary>
+		static Infragistics.WebUI.UltraWebGrid.UltraWebGrid BoundGrid()
+		{
+			var grid = TestGrid.Create("Grid1");
+			DataTable table = new DataTable("Orders");
+			table.Columns.Add("Customer", typeof(string));
+			table.Columns.Add("Ordered", typeof(DateTime));
+			table.Rows.Add("Alfreds", new DateTime(2006, 1, 2, 15, 4, 5, 5));
+			table.Rows.Add("Bottom-Dollar", null);
+			table.Rows.Add("Alpha", null);
+			grid.DataSource = table;
+			grid.DataBind();
+			return grid;
+		}
+
+		[Fact]
+		public void DateCellTextKeepsItsMilliseconds()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			try
+			{
+				Assert.Equal("1/2/2006 3:04:05.005 PM", BoundGrid().Rows[0].Cells[1].Text);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 	}
 }
