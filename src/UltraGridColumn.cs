@@ -2358,12 +2358,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 				rowsEnum.MoveNext();
 				nextRow = rowsEnum.Current;
 				// The enumerator is walked from the start until it reaches the last match; the
-				// search then continues with the row after it.
-				while (nextRow != grid.lastSearchedCell.Row) 
+				// search then continues with the row after it. When that row has left the band,
+				// the search starts again from the first row.
+				while (nextRow != null && nextRow != grid.lastSearchedCell.Row) 
 				{
 					rowsEnum.MoveNext();
 					nextRow = rowsEnum.Current;
 				}
+				if (nextRow == null)
+					return this.Find(grid.lookingString, grid.backwardSearch, grid.findExact);
 
 				rowsEnum.MoveNext();
 				nextRow = rowsEnum.Current;
@@ -2398,20 +2401,20 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		public UltraGridCell FindNext(string lookingString)
 		{
-			Band.Layout.Grid.lookingString = lookingString;
+			Band.Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(System.Globalization.CultureInfo.CurrentCulture);
 			return this.FindNext();
 		}
 
 		public UltraGridCell FindNext(string lookingString, bool backward)
 		{
-			Band.Layout.Grid.lookingString = lookingString;
+			Band.Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(System.Globalization.CultureInfo.CurrentCulture);
 			this.Band.Layout.Grid.backwardSearch = backward;
 			return this.FindNext();
 		}
 
 		public UltraGridCell FindNext(string lookingString, bool backward, bool findExact)
 		{
-			Band.Layout.Grid.lookingString = lookingString;
+			Band.Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(System.Globalization.CultureInfo.CurrentCulture);
 			this.Band.Layout.Grid.backwardSearch = backward;
 			this.Band.Layout.Grid.findExact = findExact;
 			return this.FindNext();
@@ -2420,7 +2423,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>
 		/// This method recurses to the end of the rows first. It then checks rows while unwinding,
 		/// so the last matching row is found first; when a previous match exists, only the rows
-		/// before it are checked. The depth of the recursion grows with the row count.
+		/// before it are checked (all of them once its row has left the band). The depth of the
+		/// recursion grows with the row count.
 		/// </summary>
 		private bool FindRowsBck(UltraGridRowsEnumerator rowsEnum)
 		{
@@ -2443,7 +2447,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				rowsEnum.MoveNext();
 				row = rowsEnum.Current;
-				if (rowsEnum.Current != Band.Layout.Grid.lastSearchedCell.Row) 
+				if (rowsEnum.Current != null && rowsEnum.Current != Band.Layout.Grid.lastSearchedCell.Row) 
 				{
 					foundOnHigherLevel = FindRowsBck(rowsEnum);
 				} 

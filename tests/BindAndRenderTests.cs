@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Globalization;
+using System.Threading.Tasks;
 using Infragistics.WebUI.UltraWebGrid;
 using Xunit;
 
@@ -48,6 +49,21 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			{
 				CultureInfo.CurrentCulture = culture;
 			}
+		}
+
+		[Fact]
+		public void ColumnFindsTheNextMatchingCell()
+		{
+			var grid = BoundGrid();
+			UltraGridColumn customer = grid.Bands[0].Columns.FromKey("Customer");
+			Assert.Equal("Alfreds", customer.Find("al").Text);
+			UltraGridCell alpha = customer.FindNext("AL");
+			Assert.Equal("Alpha", alpha.Text);
+			// Once the last match's row is removed, the search starts again from the first row.
+			grid.Rows.Remove(alpha.Row);
+			Task<UltraGridCell> next = Task.Run(() => customer.FindNext());
+			Assert.True(next.Wait(10000), "FindNext did not end");
+			Assert.Equal("Alfreds", next.Result.Text);
 		}
 	}
 }
