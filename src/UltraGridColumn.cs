@@ -2530,9 +2530,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal string ConvertFromBrowserFriendly(String s)
 		{
-			// Decoding is skipped when HTMLEncodeContent is on, so the encoded text comes back
-			// unchanged.
-			if(s==null || HTMLEncodeContent) return s;
+			// Decoding is skipped when HTMLEncodeContent is off, as the text was then sent
+			// unencoded.
+			if(s==null || !HTMLEncodeContent) return s;
 			return System.Web.HttpUtility.HtmlDecode(s);
 		}
 

@@ -58,12 +58,12 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 		const string Delete = "<StateChange Type=\"DeletedRows\" Level=\"2\"/>";
 
 		/// <summary>Binds Edit.aspx afresh, posts the changes and returns the page's log and the grid's HTML.</summary>
-		static string[] Post(string changes, string cancel = "")
+		static string[] Post(string changes, string cancel = "", string query = "")
 		{
-			string html = WebHost.Get("Edit.aspx");
+			string html = WebHost.Get("Edit.aspx", query);
 			Assert.Contains("Chop-suey", html.Substring(html.IndexOf("<table")));
 			string state = "<WEBGRID><ScrollLeft value=\"0\"></ScrollLeft><ScrollTop value=\"0\"></ScrollTop></WEBGRID>" + changes;
-			html = WebHost.PostBack("Edit.aspx", html, new Dictionary<string, string> { { "Grid1", Uri.EscapeDataString(state) } }, "cancel=" + cancel);
+			html = WebHost.PostBack("Edit.aspx", html, new Dictionary<string, string> { { "Grid1", Uri.EscapeDataString(state) } }, "cancel=" + cancel + "&" + query);
 			Match m = Regex.Match(html, "<pre id='log'>(.*?)</pre>(.*)", RegexOptions.Singleline);
 			Assert.True(m.Success, html);
 			return new[] { m.Groups[1].Value, m.Groups[2].Value };
@@ -79,6 +79,10 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.Contains("Bert", page[1]);
 			Assert.Contains("Dora", page[1]);
 			Assert.DoesNotContain("Chop-suey", page[1]);
+
+			// A column that HTML-encodes its cells takes its posted text back from that form.
+			page = Post(Edit.Replace("Bert", Uri.EscapeDataString("AT&amp;T")), "", "encode=1");
+			Assert.Contains("db update 2/1 AT&T|", page[0]);
 		}
 
 		[Fact]

@@ -43,6 +43,9 @@
 		}
 		if (Request.QueryString["serverOnly"] != null)
 			grid.InitializeLayout += (s, a) => a.Layout.Bands[0].Columns.FromKey("OrderID").ServerOnly = true;
+		// ?encode=1 shows the customers HTML-encoded.
+		if (Request.QueryString["encode"] != null)
+			grid.InitializeLayout += (s, a) => a.Layout.Bands[0].Columns.FromKey("Customer").HTMLEncodeContent = true;
 		form1.Controls.Add(grid);
 	}
 
