@@ -28,7 +28,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// becomes System.String rather than failing.
 			if (value is string) // Convert from a string.
 			{
-				return ColumnDataType.FromString((string) value);		
+				return new ColumnDataType((string) value);		
 			}
 
 			return base.ConvertFrom(context, culture, value);

@@ -50,6 +50,8 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.True(converter.CanConvertTo(typeof(InstanceDescriptor)));
 			var descriptor = (InstanceDescriptor)converter.ConvertTo(new ColumnDataType("System.Int32"), typeof(InstanceDescriptor));
 			Assert.Equal(typeof(int), ((ColumnDataType)descriptor.Invoke()).DataType);
+			// A type name typed in the property grid becomes the property's own type.
+			Assert.Equal(typeof(int), ((ColumnDataType)converter.ConvertFrom("System.Int32")).DataType);
 		}
 	}
 }
