@@ -207,11 +207,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 				isAmPm = timeFormat.IndexOfAny(new char[2]{'t','T'}) >= 0;
 			}
 
-			// Always uses "hh", whatever the culture's hour pattern. Only seconds and the AM/PM
-			// designator are detected.
+			// Hours are "hh" with the AM/PM designator and "HH" without it. Only seconds and the
+			// AM/PM designator are detected.
 			string timeMask = hasSeconds? "hh:mm:ss" : "hh:mm";
 			if(isAmPm) 
 				timeMask += " tt";
+			else
+				timeMask = timeMask.Replace("hh", "HH");
 
 			return timeMask.Replace(':', this.GetCultureChar(':'));
 		}

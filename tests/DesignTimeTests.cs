@@ -1,7 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
+using System.Globalization;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using Infragistics.WebUI.Design;
 using Infragistics.WebUI.UltraWebGrid;
@@ -52,6 +54,16 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.Equal(typeof(int), ((ColumnDataType)descriptor.Invoke()).DataType);
 			// A type name typed in the property grid becomes the property's own type.
 			Assert.Equal(typeof(int), ((ColumnDataType)converter.ConvertFrom("System.Int32")).DataType);
+		}
+
+		[Fact]
+		public void MaskEditorTimeMaskFollowsTheCulturesClock()
+		{
+			// The editor's constructor builds its drop-down list, which needs a display; the masks do not.
+			Type type = typeof(UltraGridColumn).Assembly.GetType("Infragistics.WebUI.UltraWebGrid.MaskEditor");
+			object editor = FormatterServices.GetUninitializedObject(type);
+			type.GetProperty("CultureInfo").SetValue(editor, new CultureInfo("de-DE"));
+			Assert.Equal("HH:mm", type.GetMethod("GetInputMask", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { 5 }));
 		}
 	}
 }
