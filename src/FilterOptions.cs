@@ -545,11 +545,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.ShowEmptyCondition = source.ShowEmptyCondition;
 			this.ShowNonEmptyCondition = source.ShowNonEmptyCondition;
 			this.RowFilterMode = source.RowFilterMode;
+			this.DropDownRowCount = source.DropDownRowCount;
+			this.GatherFilterData = source.GatherFilterData;
 
-			// The existing drop-down style is reset first, so a source without that style leaves
-			// this one at plain reset values.
+			// The existing styles are reset first, so a source without a style leaves this one at
+			// plain reset values.
 			if ( this.HasFilterDropDownStyle )
 				this.FilterDropDownStyle.Reset();
+			
+			if ( this.HasFilterHighlightRowStyle )
+				this.FilterHighlightRowStyle.Reset();
 			
 			// Reading this.FilterDropDownStyle creates the target style with its defaults if
 			// missing, and CopyFrom then overlays the source's values.

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Infragistics.WebUI.Shared;
+using Infragistics.WebUI.UltraWebGrid;
 using Xunit;
 
 namespace Pelvalio.WebUI.UltraWebGrid.Tests
@@ -49,6 +51,17 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.Contains("[Applying:Customer=Bottom]", cancelled);
 			Assert.DoesNotContain("[Applied:", cancelled);
 			Assert.DoesNotContain("display:none", cancelled);
+		}
+
+		[Fact]
+		public void CopiedFilterOptionsTakeEveryValueOfTheSource()
+		{
+			var target = new FilterOptions();
+			target.FilterHighlightRowStyle.BackColor = System.Drawing.Color.Red;
+			target.CopyFrom(new FilterOptions { DropDownRowCount = 5, GatherFilterData = DefaultableBoolean.True });
+			Assert.Equal(5, target.DropDownRowCount);
+			Assert.Equal(DefaultableBoolean.True, target.GatherFilterData);
+			Assert.True(target.FilterHighlightRowStyle.BackColor.IsEmpty);
 		}
 	}
 }
