@@ -871,6 +871,9 @@ PermissionSetAttribute(SecurityAction.InheritanceDemand,Name="FullTrust")]
 			this.GridCornerImage = passin.GridCornerImage;
 			this.FixedHeaderOffImage = passin.FixedHeaderOffImage;
 			this.FixedHeaderOnImage = passin.FixedHeaderOnImage;
+			this.FilterImage = passin.FilterImage;
+			this.FilterAppliedImage = passin.FilterAppliedImage;
+			this.CurrentEditRowImage = passin.CurrentEditRowImage;
 
 			return this;
 		}

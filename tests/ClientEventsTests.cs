@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using Infragistics.WebUI.UltraWebGrid;
 using Xunit;
 
 namespace Pelvalio.WebUI.UltraWebGrid.Tests
@@ -21,6 +22,13 @@ namespace Pelvalio.WebUI.UltraWebGrid.Tests
 			Assert.Contains("<img src='/gridimages/ig_tblBlank.gif'", html);
 			Assert.Contains("\"/icons/up.gif\"", html);
 			Assert.Contains("<script src=\"/scripts/grid_dom.js\"", html);
+		}
+
+		[Fact]
+		public void ClonedImageUrlsKeepEveryImage()
+		{
+			ImageUrls urls = new ImageUrls { FilterImage = "/f.gif", FilterAppliedImage = "/fa.gif", CurrentEditRowImage = "/e.gif" }.Clone();
+			Assert.Equal(new[] { "/f.gif", "/fa.gif", "/e.gif" }, new[] { urls.FilterImage, urls.FilterAppliedImage, urls.CurrentEditRowImage });
 		}
 	}
 }
