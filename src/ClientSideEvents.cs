@@ -1317,10 +1317,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         
         /// <summary>
         /// Copies the handler names from passin into this instance and returns this, so calls can
-        /// be chained. Only the handlers assigned below are copied. The filter handlers,
-        /// AfterXmlHttpResponseProcessed, BeforeXmlHttpRequest, AfterSortColumnHandler and
-        /// BeforeSortColumnHandler keep their current values in this instance. A null passin throws
-        /// NullReferenceException on the first read.
+        /// be chained. A null passin throws NullReferenceException on the first read.
         /// </summary>
         public ClientSideEvents CopyFrom(ClientSideEvents passin)
         {
@@ -1345,6 +1342,13 @@ namespace Infragistics.WebUI.UltraWebGrid
             this.AfterRowInsertHandler = passin.AfterRowInsertHandler;
             this.AfterRowSizeChangeHandler = passin.AfterRowSizeChangeHandler;
             this.AfterSelectChangeHandler = passin.AfterSelectChangeHandler;
+            this.AfterFilterClosed = passin.AfterFilterClosed;
+            this.AfterFilterDroppedDown = passin.AfterFilterDroppedDown;
+            this.AfterFilterPopulated = passin.AfterFilterPopulated;
+            this.AfterRowFilterApplied = passin.AfterRowFilterApplied;
+            this.AfterRowUpdateHandler = passin.AfterRowUpdateHandler;
+            this.AfterSortColumnHandler = passin.AfterSortColumnHandler;
+            this.AfterXmlHttpResponseProcessed = passin.AfterXmlHttpResponseProcessed;
             this.BeforeCellChangeHandler = passin.BeforeCellChangeHandler;
             this.BeforeCellUpdateHandler = passin.BeforeCellUpdateHandler;
             this.BeforeColumnMoveHandler = passin.BeforeColumnMoveHandler;
@@ -1360,6 +1364,13 @@ namespace Infragistics.WebUI.UltraWebGrid
             this.BeforeRowInsertHandler = passin.BeforeRowInsertHandler;
             this.BeforeRowSizeChangeHandler = passin.BeforeRowSizeChangeHandler;
             this.BeforeSelectChangeHandler = passin.BeforeSelectChangeHandler;
+            this.BeforeFilterClosed = passin.BeforeFilterClosed;
+            this.BeforeFilterDroppedDown = passin.BeforeFilterDroppedDown;
+            this.BeforeFilterPopulated = passin.BeforeFilterPopulated;
+            this.BeforeRowFilterApplied = passin.BeforeRowFilterApplied;
+            this.BeforeRowUpdateHandler = passin.BeforeRowUpdateHandler;
+            this.BeforeSortColumnHandler = passin.BeforeSortColumnHandler;
+            this.BeforeXmlHttpRequest = passin.BeforeXmlHttpRequest;
             this.DblClickHandler = passin.DblClickHandler;
             this.EditKeyDownHandler = passin.EditKeyDownHandler;
             this.EditKeyUpHandler = passin.EditKeyUpHandler;
@@ -1382,6 +1393,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             this.TemplateUpdateControlsHandler = passin.TemplateUpdateControlsHandler;
             this.ValueListSelChangeHandler = passin.ValueListSelChangeHandler;
             this.XmlHTTPResponseHandler = passin.XmlHTTPResponseHandler;
+            this.XmlVirtualScrollHandler = passin.XmlVirtualScrollHandler;
             return this;
         }
     }
