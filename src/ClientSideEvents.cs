@@ -1318,9 +1318,8 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <summary>
         /// Copies the handler names from passin into this instance and returns this, so calls can
         /// be chained. Only the handlers assigned below are copied. The filter handlers,
-        /// AfterXmlHttpResponseProcessed, BeforeXmlHttpRequest, AfterSortColumnHandler and
-        /// BeforeSortColumnHandler keep their current values in this instance. A null passin throws
-        /// NullReferenceException on the first read.
+        /// AfterXmlHttpResponseProcessed and BeforeXmlHttpRequest keep their current values in this
+        /// instance. A null passin throws NullReferenceException on the first read.
         /// </summary>
         public ClientSideEvents CopyFrom(ClientSideEvents passin)
         {
@@ -1345,6 +1344,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             this.AfterRowInsertHandler = passin.AfterRowInsertHandler;
             this.AfterRowSizeChangeHandler = passin.AfterRowSizeChangeHandler;
             this.AfterSelectChangeHandler = passin.AfterSelectChangeHandler;
+            this.AfterSortColumnHandler = passin.AfterSortColumnHandler;
             this.BeforeCellChangeHandler = passin.BeforeCellChangeHandler;
             this.BeforeCellUpdateHandler = passin.BeforeCellUpdateHandler;
             this.BeforeColumnMoveHandler = passin.BeforeColumnMoveHandler;
@@ -1360,6 +1360,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             this.BeforeRowInsertHandler = passin.BeforeRowInsertHandler;
             this.BeforeRowSizeChangeHandler = passin.BeforeRowSizeChangeHandler;
             this.BeforeSelectChangeHandler = passin.BeforeSelectChangeHandler;
+            this.BeforeSortColumnHandler = passin.BeforeSortColumnHandler;
             this.DblClickHandler = passin.DblClickHandler;
             this.EditKeyDownHandler = passin.EditKeyDownHandler;
             this.EditKeyUpHandler = passin.EditKeyUpHandler;

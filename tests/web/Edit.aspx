@@ -52,6 +52,9 @@
 			grid.InitializeLayout += (s, a) => { a.Layout.Bands[0].Columns.FromKey("Customer").Type = ColumnType.Custom; a.Layout.Bands[0].Columns.FromKey("Customer").EditorControlID = "Editor"; };
 		}
 		Orders.FilterExpression = Request.QueryString["filter"];
+		// ?encode=1 shows the customers HTML-encoded.
+		if (Request.QueryString["encode"] != null)
+			grid.InitializeLayout += (s, a) => a.Layout.Bands[0].Columns.FromKey("Customer").HTMLEncodeContent = true;
 		form1.Controls.Add(grid);
 	}
 
