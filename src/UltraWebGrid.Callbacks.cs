@@ -28,7 +28,7 @@ namespace Infragistics.WebUI.UltraWebGrid
     /// using expandable rows, mixed scrolling, column templates, grouping and filtering, print and export capability, cell styling, 
     /// and more.</p>
     /// </summary>
-    public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBackEventHandler, IUltraLicensedComponent, INamingContainer, IGetClientSideEvents, IPlugInConsumer, IProvideDesignTimeHtml, ICanEditNavBar, ISupportPresetSerialization, IUltraCalcParticipant, ICallbackEventHandler, IResolveStyles, IProvideImageDirectoryResolution, IXPathDataNavigable, IXPathNavigable, ISmartCallbackRender
+    public partial class UltraWebGrid
     {
 
 		private void RaiseCallbackEventHandler(string eventArgument)

@@ -22,11 +22,7 @@ using Infragistics.WebUI.WebControls;
 
 using Infragistics.WebUI.UltraWebGrid;
 namespace Infragistics.WebUI.UltraWebGrid{
-	/// <summary>
-	/// Represents an UltraWebGrid Web Control. 
-	/// </summary>
-	public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBackEventHandler, IUltraLicensedComponent,
-								INamingContainer, IGetClientSideEvents, IPlugInConsumer, IProvideDesignTimeHtml, ICanEditNavBar, ISupportPresetSerialization, IUltraCalcParticipant,ICallbackEventHandler,  IResolveStyles, IProvideImageDirectoryResolution, IXPathNavigable, IXPathDataNavigable, ISmartCallbackRender
+	public partial class UltraWebGrid
 	{
 	
 		[LocalizedCategory("LC_Data"), LocalizedDescription("LD_UltraWebGrid_P_Columns")]

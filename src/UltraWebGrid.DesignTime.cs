@@ -37,11 +37,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// 
 	/// Displays tabular data and offers powerful navigation, editing and sorting features.
 	/// </summary>	
-	public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBackEventHandler, 
-		IUltraLicensedComponent, INamingContainer, Infragistics.WebUI.Design.IGetClientSideEvents, IPlugInConsumer,
-		IProvideDesignTimeHtml, ICanEditNavBar, ISupportPresetSerialization, 
-		IUltraCalcParticipant, ICallbackEventHandler, IResolveStyles,
-		IProvideImageDirectoryResolution, IXPathDataNavigable, System.Xml.XPath.IXPathNavigable, ISmartCallbackRender
+	public partial class UltraWebGrid
 	{
 		#region NavBar media type editor
 

@@ -13,9 +13,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 	using Infragistics.WebUI.Util;
 
 
-	/// <summary>
-	/// Infragistics UltraWebGrid.
-	/// </summary>
     public partial class UltraWebGrid
 	{
 

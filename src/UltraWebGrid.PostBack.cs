@@ -23,8 +23,7 @@ using Infragistics.WebUI.WebControls;
 using Infragistics.WebUI.CalcEngine;
 
 namespace Infragistics.WebUI.UltraWebGrid {
-public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBackEventHandler,
-			IUltraLicensedComponent, INamingContainer, IGetClientSideEvents, IPlugInConsumer, IProvideDesignTimeHtml, ICanEditNavBar, ISupportPresetSerialization, IUltraCalcParticipant, ICallbackEventHandler, IResolveStyles, IProvideImageDirectoryResolution, IXPathDataNavigable, ISmartCallbackRender {
+public partial class UltraWebGrid {
 
 	#region [Public/Private/Internal Methods and Properties]
 

@@ -1,10 +1,7 @@
 namespace Infragistics.WebUI.UltraWebGrid {
     
     
-    /// <summary>
-    ///     The main API For the UltraWebGrid.
-    /// </summary>
-    public partial class UltraWebGrid : System.Web.UI.WebControls.BaseDataList, System.Web.UI.IPostBackDataHandler, System.Web.UI.IPostBackEventHandler, Infragistics.WebUI.Shared.IUltraLicensedComponent, System.Web.UI.INamingContainer, Infragistics.WebUI.Design.IGetClientSideEvents, Infragistics.WebUI.UltraWebGrid.IPlugInConsumer, Infragistics.WebUI.Design.IProvideDesignTimeHtml, Infragistics.WebUI.UltraWebGrid.ICanEditNavBar, Infragistics.WebUI.Util.Serialization.ISupportPresetSerialization, Infragistics.WebUI.CalcEngine.IUltraCalcParticipant, System.Web.UI.ICallbackEventHandler, Infragistics.WebUI.UltraWebGrid.IResolveStyles, Infragistics.WebUI.WebControls.IProvideImageDirectoryResolution, Infragistics.WebUI.UltraWebGrid.IXPathDataNavigable, System.Xml.XPath.IXPathNavigable, Infragistics.WebUI.Shared.ISmartCallbackRender {
+    public partial class UltraWebGrid {
 
         /// <summary>
         ///     Updates the values of the given row. An exception that DataSourceViewOperationCallback does not handle reaches the caller.

@@ -16,22 +16,7 @@ using Infragistics.WebUI.Shared;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
-    public partial class UltraWebGrid : BaseDataList,
-        IPostBackDataHandler,
-        IPostBackEventHandler,
-        IUltraLicensedComponent,
-        INamingContainer,
-        Infragistics.WebUI.Design.IGetClientSideEvents,
-        IPlugInConsumer,
-        Infragistics.WebUI.Design.IProvideDesignTimeHtml,
-        ICanEditNavBar,
-        Infragistics.WebUI.Util.Serialization.ISupportPresetSerialization,
-        Infragistics.WebUI.CalcEngine.IUltraCalcParticipant,
-        System.Web.UI.ICallbackEventHandler,
-        IResolveStyles,
-        Infragistics.WebUI.WebControls.IProvideImageDirectoryResolution,
-        IXPathDataNavigable,
-        ISmartCallbackRender
+    public partial class UltraWebGrid
     {
         /// <summary>
         /// Converts posted-back key values to the data types of the columns named in DataKeyField.

@@ -11,11 +11,7 @@ using System.Drawing.Design;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
-    public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBackEventHandler, 
-        Infragistics.WebUI.Shared.IUltraLicensedComponent, INamingContainer, Infragistics.WebUI.Design.IGetClientSideEvents,
-        IPlugInConsumer, ICanEditNavBar, Infragistics.WebUI.Util.Serialization.ISupportPresetSerialization, Infragistics.WebUI.Design.IProvideDesignTimeHtml,
-        Infragistics.WebUI.CalcEngine.IUltraCalcParticipant, ICallbackEventHandler, IResolveStyles, Infragistics.WebUI.WebControls.IProvideImageDirectoryResolution, IXPathDataNavigable,
-        ISmartCallbackRender
+    public partial class UltraWebGrid
 	{
         /// <summary>
         /// Applies a list of client state changes in two passes. With fireEvents false each change

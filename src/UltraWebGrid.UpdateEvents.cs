@@ -31,10 +31,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <P>The UltraWebGrid automatically detects the capabilities of each client and adjusts the visual style and features supported. Users of the UltraWebGrid are shielded from the 
 	/// internal mechanics of distinguishing between browsers.  The UltraWebGrid has server-side events for working with actions that occur on the clients.</P>
 	/// </remarks>
-	public partial class UltraWebGrid : BaseDataList, IPostBackDataHandler, IPostBackEventHandler,
-		IUltraLicensedComponent,INamingContainer, IGetClientSideEvents, IPlugInConsumer, IProvideDesignTimeHtml,
-		ICanEditNavBar, ISupportPresetSerialization, IUltraCalcParticipant, System.Web.UI.ICallbackEventHandler, 
-		IResolveStyles, Infragistics.WebUI.WebControls.IProvideImageDirectoryResolution, IXPathDataNavigable, Infragistics.WebUI.Shared.ISmartCallbackRender
+	public partial class UltraWebGrid
 	{
 
 		/// <summary>

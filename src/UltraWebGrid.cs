@@ -30,7 +30,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	Infragistics.WebUI.Design.IntellisenseTargetNamespace("http://schemas.example/ASPNET/WebControls/UltraWebGrid")]
 	public partial class UltraWebGrid : System.Web.UI.WebControls.BaseDataList, IPostBackDataHandler, IPostBackEventHandler, IUltraLicensedComponent, INamingContainer, Infragistics.WebUI.Design.IGetClientSideEvents,
 		IPlugInConsumer, Infragistics.WebUI.Design.IProvideDesignTimeHtml, ICanEditNavBar, ISupportPresetSerialization, Infragistics.WebUI.CalcEngine.IUltraCalcParticipant, ICallbackEventHandler, IResolveStyles,
-		Infragistics.WebUI.WebControls.IProvideImageDirectoryResolution, IXPathDataNavigable, ISmartCallbackRender
+		Infragistics.WebUI.WebControls.IProvideImageDirectoryResolution, IXPathDataNavigable, IXPathNavigable, ISmartCallbackRender
 	{
 		#region Private Members
 
