@@ -2224,7 +2224,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 		}
 
-		private void RememberRowsSate()
+		private void RememberRowsState()
 		{
 			if (grid.DisplayLayout.SelectedRows != null &&
 				grid.DisplayLayout.SelectedRows.Count > 0)
@@ -2261,7 +2261,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 		}
 
-		private void RestoreRowsSate()
+		private void RestoreRowsState()
 		{
 			if (selectedRows != null)
 			{
@@ -2306,7 +2306,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 		}
 
-		private void ResetRowsSate()
+		private void ResetRowsState()
 		{
 			selectedRows = null;
 			selectedCells = null;

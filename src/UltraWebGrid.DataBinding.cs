@@ -1052,7 +1052,7 @@ namespace Infragistics.WebUI.UltraWebGrid{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove { filterPopulatingHandler = (FilterPopulatingEventHandler) Delegate.Remove(filterPopulatingHandler, value); }
 		}
-		internal bool HasFilterPopulatingHander()
+		internal bool HasFilterPopulatingHandler()
 		{
 			return filterPopulatingHandler != null;
 		}

@@ -42,7 +42,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>
 		/// This lets callers skip building filter data when no handler is attached.
 		/// </summary>
-		internal bool HasFilterPopulatedHander()
+		internal bool HasFilterPopulatedHandler()
 		{
 			return (this.filterPopulatedHandler != null);
 		}
@@ -82,7 +82,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				this.rowFilterApplyingHandler-=value;
 			}
 		}
-		internal bool HasRowFilterApplyingHander()
+		internal bool HasRowFilterApplyingHandler()
 		{
 			return (this.rowFilterApplyingHandler != null);
 		}
@@ -131,7 +131,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>
 		/// This is the same null-field check that OnRowFilterApplied uses before raising.
 		/// </summary>
-		internal bool HasRowFilterAppliedHander()
+		internal bool HasRowFilterAppliedHandler()
 		{
 			return (this.rowFilterAppliedHandler != null);
 		}

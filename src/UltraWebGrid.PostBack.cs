@@ -182,14 +182,14 @@ public partial class UltraWebGrid {
 
 			rowPath1 = values[1].Substring(1);
 			string[] cancelRowsIndex = rowPath1.Split('_');
-			int fistLevelCancel = Convert.ToInt16(cancelRowsIndex[0]);
-			UltraGridRow cancelRow = DisplayLayout.Grid.Rows[fistLevelCancel];
+			int firstLevelCancel = Convert.ToInt16(cancelRowsIndex[0]);
+			UltraGridRow cancelRow = DisplayLayout.Grid.Rows[firstLevelCancel];
 			if (cancelRow == null) return;
 
 			for (int k = 1; k < cancelRowsIndex.Length; k++) 
 			{
-				fistLevelCancel = Convert.ToInt16(cancelRowsIndex[k]);
-				cancelRow = cancelRow.Rows[fistLevelCancel];				
+				firstLevelCancel = Convert.ToInt16(cancelRowsIndex[k]);
+				cancelRow = cancelRow.Rows[firstLevelCancel];				
 			}			
 
 			// Only the change flags are reset here; the cell values are left as they are.

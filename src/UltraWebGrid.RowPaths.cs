@@ -262,11 +262,11 @@ namespace Infragistics.WebUI.UltraWebGrid
                 return null;
 			
 				// re sync rowTokens
-				string[] trveRowTokens = new string[ rowTokens.Length - 2 ];
+				string[] indexTokens = new string[ rowTokens.Length - 2 ];
 				// The first two tokens are dropped and only the index tokens are kept.
-				for ( int i = 0, count = trveRowTokens.Length; i < count; i++ )
-					trveRowTokens[ i ] = rowTokens[ i + 2 ];
-				rowTokens = trveRowTokens;
+				for ( int i = 0, count = indexTokens.Length; i < count; i++ )
+					indexTokens[ i ] = rowTokens[ i + 2 ];
+				rowTokens = indexTokens;
 			}
 
 			return rowTokens;

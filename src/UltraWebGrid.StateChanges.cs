@@ -731,11 +731,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 					case "SortedColumns" :
                     {
                         // The calc manager is detached while sorting and restored after this case.
-                        Infragistics.WebUI.CalcEngine.IUltraCalcManager calcManag = null;
+                        Infragistics.WebUI.CalcEngine.IUltraCalcManager detachedCalcManager = null;
 
                         if (this.DisplayLayout.HasCalcReference)
                         {
-                            calcManag = this.CalcManager;
+                            detachedCalcManager = this.CalcManager;
                             this.CalcManager = null;
 
                         }
@@ -936,8 +936,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 									this.PerformGroupRows();
 							}
 
-                        if ( calcManag != null )
-                            this.CalcManager = calcManag;
+                        if ( detachedCalcManager != null )
+                            this.CalcManager = detachedCalcManager;
 						break;
                     }
 
