@@ -1364,14 +1364,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 
 			bool simpleArray = false;
-			object o = e.Current;
+			object firstItem = e.Current;
 
 			PropertyDescriptorCollection propertyCollection =
-				TypeDescriptor.GetProperties(o);
+				TypeDescriptor.GetProperties(firstItem);
 
 			// Items with no properties, or strings, from an array or ArrayList on the root band
 			// become a single column that holds each item itself.
-			if ((propertyCollection.Count == 0 || o is string))
+			if ((propertyCollection.Count == 0 || firstItem is string))
 			{
 				if (datasource is System.Array ||
 					datasource is System.Collections.ArrayList)
@@ -1410,7 +1410,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					grid.DisplayLayout.Pager.PageSize - 1;
 			}
 
-			foreach (object o2 in datasource)
+			foreach (object item in datasource)
 			{
 				rowPlane++;
 				if (!(datasource is System.Data.DataView) && currentBand.Index == 0)
@@ -1463,7 +1463,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							else if (currentBand.ChildBandColumn.Length == 0 &&
 								currentBand.ChildBandColumn != noChildBand)
 							{
-								IEnumerable dataForColumn = (IEnumerable)propertyCollection[i].GetValue(o2);
+								IEnumerable dataForColumn = (IEnumerable)propertyCollection[i].GetValue(item);
 								IEnumerator enmr = dataForColumn.GetEnumerator();
 								enmr.Reset();
 
@@ -1523,7 +1523,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 							if (simpleArray)
 							{
-								cell.Value = o2;
+								cell.Value = item;
 								if (cell.Value is System.DBNull)
 								{
 									cell.Value = null;
@@ -1533,7 +1533,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							{
 								try
 								{
-									cell.Value = columnsCollection[i].propertyDescriptor.GetValue(o2);
+									cell.Value = columnsCollection[i].propertyDescriptor.GetValue(item);
 								}
 								catch (Exception ex)
 								{
@@ -1550,7 +1550,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 										try 
 										{
 											propertyCollection =
-												TypeDescriptor.GetProperties(o2);
+												TypeDescriptor.GetProperties(item);
 
 											for (int j = 0; j < propertyCollection.Count; j++)
 											{
@@ -1563,7 +1563,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 												}
 											}
 
-											cell.Value = currentBand.Columns[i].propertyDescriptor.GetValue(o2);
+											cell.Value = currentBand.Columns[i].propertyDescriptor.GetValue(item);
 										}
 										catch (Exception ex2)
 										{}
@@ -1644,13 +1644,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 					row = rows.GetRowPlane(rowPlane - startRange);					
 
-					if (dataKeys != null && !row.IsDataKeyEqual(o2, dataKeys))
+					if (dataKeys != null && !row.IsDataKeyEqual(item, dataKeys))
 					{
 						RowsCollection visibleRows = row.ParentCollection;
 
 						for (int i = 0; i < visibleRows.Count; i++)
 						{
-							if (visibleRows[i].IsDataKeyEqual(o2, dataKeys))
+							if (visibleRows[i].IsDataKeyEqual(item, dataKeys))
 							{
 								// The row at this plane holds a different data key, so the sibling
 								// whose key matches this item is used instead, keeping state
@@ -1668,13 +1668,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 					row.Expanded = true;
 				}
 
-				grid.OnInitializeRow(row, o2);
+				grid.OnInitializeRow(row, item);
 
 				DetectFilterDropDownValue(row);
 
 				if (grid.DisplayLayout.ViewType != ViewType.Flat && 
 					currentBand.NextLevelPropDescriptor != null &&
-					(currentBand.NextLevelPropDescriptor.GetValue(o2)) != null)
+					(currentBand.NextLevelPropDescriptor.GetValue(item)) != null)
 				{
 						PropertyDescriptor prop = currentBand.NextLevelPropDescriptor;
 						row.Rows.Band = grid.Bands[rows.Band.Index + 1];
@@ -1683,7 +1683,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						// than from a parameter.
 						currentBand = grid.Bands[currentBand.Index + 1];
 						FillRows(grid, row.Rows,
-							(IEnumerable)prop.GetValue(o2));
+							(IEnumerable)prop.GetValue(item));
 						currentBand = grid.Bands[currentBand.Index - 1];
 						// For a DataView the row is initialized a second time after its children
 						// are filled, and the loop ends once the root band reaches rowsRange.
@@ -1691,7 +1691,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						{
 							if (datasource is DataView)
 							{
-								grid.OnInitializeRow(row, o2);
+								grid.OnInitializeRow(row, item);
 								DetectFilterDropDownValue(row);
 								break;
 							}

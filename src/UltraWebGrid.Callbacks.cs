@@ -858,13 +858,13 @@ namespace Infragistics.WebUI.UltraWebGrid
                             this.BindingOption = BindingOption.Default;
                             if (hasAdditionalFilters)
                             {
-                                UltraGridRow row2 = this.Rows[0];
+                                UltraGridRow parentRow = this.Rows[0];
                                 for (int j = 1; j < this.rowToExpand.Length; j++)
                                 {
-                                    row2 = row2.Rows[0];
+                                    parentRow = parentRow.Rows[0];
                                 }
                                 if (colFilters != null)
-                                    row2.Rows.setColumnFilters(colFilters);
+                                    parentRow.Rows.setColumnFilters(colFilters);
                             }
 
                             this.OnRowFilterApplied(curFilter);

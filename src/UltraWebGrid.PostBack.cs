@@ -287,15 +287,15 @@ public partial class UltraWebGrid {
 
 			string[] sel = values[1].Split('_');
 
-			int b1 = Convert.ToInt16(sel[0]);
-			int col1 = Convert.ToInt16(sel[1]);
+			int selectBandIndex = Convert.ToInt16(sel[0]);
+			int selectColumnIndex = Convert.ToInt16(sel[1]);
 
 			DisplayLayout.SelectedColumns.Clear();
 
-       			Band = Bands[b1];
+       			Band = Bands[selectBandIndex];
        			if (Band == null) return;
 			
-			Column = Band.Columns[col1];
+			Column = Band.Columns[selectColumnIndex];
 			if (Column == null) return;
 
 			Column.Selected = true;
@@ -685,21 +685,21 @@ public partial class UltraWebGrid {
 			string[] rowPath2 = ExtractRowPath(values[1]);
 
 			int fCind = int.Parse(rowPath2[0]);
-			UltraGridRow r1 = DisplayLayout.Rows[fCind];
-			if (r1 == null)
+			UltraGridRow dblClickRow = DisplayLayout.Rows[fCind];
+			if (dblClickRow == null)
 				return;
 
 			for (int p = 1; p < rowPath2.Length; p++)
 			{
-				r1 = r1.Rows[int.Parse(rowPath2[p])];
-				if (r1 == null)
+				dblClickRow = dblClickRow.Rows[int.Parse(rowPath2[p])];
+				if (dblClickRow == null)
 					break;
 			}
 
-			if (r1 == null)
+			if (dblClickRow == null)
 				return;
 
-			OnDblClick(r1, null, null);
+			OnDblClick(dblClickRow, null, null);
 
 			break;
 

@@ -342,15 +342,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 				oGridRow = DisplayLayout.Rows[ nRow ];
 
 
-			int i2=1;
+			int pathIndex=1;
 			// With fParent the last index is left out, so the walk stops at the parent. For
 			// example, ["1","2","0"] with fParent resolves to Rows[1].Rows[2].
 			int len = pathLength - ( fParent ? 1 : 0 );
-			for ( ; i2 < len ; i2++ )
+			for ( ; pathIndex < len ; pathIndex++ )
 			{
 				if ( oGridRow == null )
 					break;
-				oGridRow		= oGridRow.Rows[ int.Parse ( rowPath[ i2 ] ) ];
+				oGridRow		= oGridRow.Rows[ int.Parse ( rowPath[ pathIndex ] ) ];
 			}
 			return oGridRow;
 
@@ -390,9 +390,9 @@ namespace Infragistics.WebUI.UltraWebGrid
                         // Nodes are ordered so that deeper paths come first and, among equal
                         // depths, higher indices come first. This puts a row after each sibling
                         // below it and after its own child rows.
-                        string[] b1 = ExtractRowPath( list[ i ].Name + ( list[ i ].Attributes[ "level" ] != null ? (( char )5).ToString () + list[ i ].Attributes[ "level" ].Value : string.Empty ) );
-                        string[] b2 = ExtractRowPath( list[ i + 1 ].Name + ( list[ i + 1 ].Attributes[ "level" ] != null ? (( char )5).ToString () + list[ i + 1 ].Attributes[ "level" ].Value : string.Empty ) );
-                        if ( b1.Length < b2.Length )
+                        string[] path = ExtractRowPath( list[ i ].Name + ( list[ i ].Attributes[ "level" ] != null ? (( char )5).ToString () + list[ i ].Attributes[ "level" ].Value : string.Empty ) );
+                        string[] nextPath = ExtractRowPath( list[ i + 1 ].Name + ( list[ i + 1 ].Attributes[ "level" ] != null ? (( char )5).ToString () + list[ i + 1 ].Attributes[ "level" ].Value : string.Empty ) );
+                        if ( path.Length < nextPath.Length )
                         {
                             didSwap = true;
                             XmlNode temp = varAr.RemoveChild( list[ i ] );
@@ -400,18 +400,18 @@ namespace Infragistics.WebUI.UltraWebGrid
                             // next node, so inserting after it swaps the pair.
                             varAr.InsertAfter( temp, list[ i ] );
                         }
-                        else if ( b1.Length == b2.Length )
+                        else if ( path.Length == nextPath.Length )
                         {
-                            for ( int j = 0; j <b1.Length;j++)
+                            for ( int j = 0; j <path.Length;j++)
                             {
-                                if ( int.Parse( b1[ j ]) < int.Parse( b2[ j ] ) )
+                                if ( int.Parse( path[ j ]) < int.Parse( nextPath[ j ] ) )
                                 {
                                     didSwap = true;
                                     XmlNode temp = varAr.RemoveChild( list[ i ] );
                                     varAr.InsertAfter( temp, list[ i ] );
                                     break;
                                 }
-                                else if ( int.Parse( b1[ j ]) > int.Parse( b2[ j ] ) )
+                                else if ( int.Parse( path[ j ]) > int.Parse( nextPath[ j ] ) )
                                     break;
                             }
                         }

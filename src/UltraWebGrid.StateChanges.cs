@@ -1509,39 +1509,39 @@ namespace Infragistics.WebUI.UltraWebGrid
 
                 for (ir = 0; ir < changedRows.Count; ir++)
                 {
-                    UltraGridRow oldRow = (UltraGridRow) changedRows[ir];
-                    UltraGridRow newRow = (UltraGridRow) oldRows[ir];
+                    UltraGridRow changedRow = (UltraGridRow) changedRows[ir];
+                    UltraGridRow oldRow = (UltraGridRow) oldRows[ir];
 
 					// If either update handler cancels, edited cells take back their snapshot
 					// values; otherwise an added row is inserted into the data source, and any
 					// other row is updated from the old and new rows.
-					if ( this.OnUpdateRow( oldRow, newRow ) == true || this.OnUpdateRowBatch(oldRow, newRow) == true )
+					if ( this.OnUpdateRow( changedRow, oldRow ) == true || this.OnUpdateRowBatch(changedRow, oldRow) == true )
 					{
-						for (int ic = 0; ic < oldRow.Cells.Count; ic++)
+						for (int ic = 0; ic < changedRow.Cells.Count; ic++)
 						{
-							if (oldRow.Cells[ic].DataChanged == true)
+							if (changedRow.Cells[ic].DataChanged == true)
 							{
 								if 
 								(
-									( oldRow.Cells[ic].Value == null  && newRow.Cells[ic].Value != null)
+									( changedRow.Cells[ic].Value == null  && oldRow.Cells[ic].Value != null)
 									|| (
-										(oldRow.Cells[ic].Value != null && newRow.Cells[ic].Value == null)
+										(changedRow.Cells[ic].Value != null && oldRow.Cells[ic].Value == null)
 										||(
-											oldRow.Cells[ic].Value != null   
-											&& newRow.Cells[ic].Value != null   
-											&& oldRow.Cells[ic].Value.Equals(newRow.Cells[ic].Value) == false  
+											changedRow.Cells[ic].Value != null   
+											&& oldRow.Cells[ic].Value != null   
+											&& changedRow.Cells[ic].Value.Equals(oldRow.Cells[ic].Value) == false  
 										    )
 										)
 								)
 									
-									oldRow.Cells[ic].Value = newRow.Cells[ic].Value;
+									changedRow.Cells[ic].Value = oldRow.Cells[ic].Value;
 							}
 						}
 					}
-                    else if (oldRow.DataChanged == DataChanged.Added)
-						this.InsertDBRow(oldRow);
+                    else if (changedRow.DataChanged == DataChanged.Added)
+						this.InsertDBRow(changedRow);
                     else
-                        this.UpdateDBRow(oldRow, newRow);
+                        this.UpdateDBRow(changedRow, oldRow);
 
                 }
             }
