@@ -140,8 +140,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			StringBuilder sb = new StringBuilder();
 			sb.Append("<tr><td id=\"").Append(layout.Name).Append(top ? "_pagerTop" : "_pagerBottom").Append("\" style=\"");
 			sb.Append(renderer.writeStyles(this.PagerStyleMerged, string.Empty)).Append("\"");
-			if (this.style != null && ((System.Web.UI.WebControls.Style)this.style).CssClass.Length > 0)
-				sb.Append(" class=\"").Append(((System.Web.UI.WebControls.Style)this.style).CssClass).Append("\"");
+			if (this.style != null && this.style.CssClass.Length > 0)
+				sb.Append(" class=\"").Append(this.style.CssClass).Append("\"");
 			sb.Append(">");
 			if (current > 1)
 				this.AppendLink(sb, layout, current - 1, "&lt;");

@@ -117,11 +117,11 @@ namespace Infragistics.WebUI.UltraWebGrid{
 		[ NotifyParentProperty(true) ]
 		public override System.Web.UI.WebControls.Unit Height
 		{
-			get { return ((System.Web.UI.WebControls.Style)DisplayLayout.FrameStyle).Height;  }
+			get { return DisplayLayout.FrameStyle.Height;  }
 			set {
 				  // While the layout is null the new value is discarded; the getter always reads
 				  // from the layout's frame style.
-				  if ( lo != null ) ((System.Web.UI.WebControls.Style)DisplayLayout.FrameStyle).Height = value;
+				  if ( lo != null ) DisplayLayout.FrameStyle.Height = value;
 				  if ( IsDesign ) RaiseComponentChanged();
 				}
 			
@@ -131,9 +131,9 @@ namespace Infragistics.WebUI.UltraWebGrid{
 		[ LocalizedCategory("LC_Layout") ]
 		public override System.Web.UI.WebControls.Unit Width
 		{
-			get { return ((System.Web.UI.WebControls.Style)DisplayLayout.FrameStyle).Width;  }
+			get { return DisplayLayout.FrameStyle.Width;  }
 			set {  
-				   if ( lo != null ) ((System.Web.UI.WebControls.Style)DisplayLayout.FrameStyle).Width = value;
+				   if ( lo != null ) DisplayLayout.FrameStyle.Width = value;
 				   if ( IsDesign ) RaiseComponentChanged();
 				}
 			

@@ -470,7 +470,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					imageDirectory = Infragistics.WebUI.Shared.Util.ClientScript.ResolveImageDirectory(imageDirectory, this);
 
-					originalUrl = (url as string).Replace("\\", "/");
+					originalUrl = url.Replace("\\", "/");
 
 					if (originalUrl[0] == '/')
 					{

@@ -143,9 +143,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			if(this.rowFilterAppliedHandler != null )
 			{				
-				// The cast fixes which FilterEventArgs constructor is chosen. After the filter is
-				// applied, handlers receive a null condition.
-				FilterEventArgs evArgs = new FilterEventArgs(cf, (FilterCondition)null);		
+				// After the filter is applied, handlers receive a null condition.
+				FilterEventArgs evArgs = new FilterEventArgs(cf, null);		
 				this.rowFilterAppliedHandler(this, evArgs);				
 			}
 		}

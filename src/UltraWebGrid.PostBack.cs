@@ -320,11 +320,11 @@ public partial class UltraWebGrid {
 					{
 						// Fields: [2] band index, [3] column index, [4] a flag, [5] target kind
 						// "col" or "band", [6] target band, [7] target column.
-						sourceBand = (UltraGridBand) DisplayLayout.Bands[int.Parse(values[2])];
+						sourceBand = DisplayLayout.Bands[int.Parse(values[2])];
 						if (sourceBand == null)
 							return;
 
-						sourceColumn = (UltraGridColumn) sourceBand.Columns[int.Parse(values[3])];
+						sourceColumn = sourceBand.Columns[int.Parse(values[3])];
 						if (sourceColumn == null)
 							return;
 
@@ -338,7 +338,7 @@ public partial class UltraWebGrid {
 						// grouped position. The old index is kept for the cancel path.
 						index = sourceBand.SortedColumns.IndexOf(sourceColumn);
 						if (index != -1)
-							sourceBand.SortedColumns.Remove((UltraGridColumn) sourceColumn);
+							sourceBand.SortedColumns.Remove(sourceColumn);
 
 						insertIndex = 0;
 
@@ -411,7 +411,7 @@ public partial class UltraWebGrid {
 								DisplayLayout.Pager.CurrentPageIndex = currentPage;
 
 							if (index != -1)
-								sourceBand.SortedColumns.Insert(index, (UltraGridColumn) sourceColumn);
+								sourceBand.SortedColumns.Insert(index, sourceColumn);
 
 							sourceColumn.HeaderClickAction = oldHeaderClickAction;
 							sourceColumn.SortIndicator = oldSortIndicator;
@@ -431,11 +431,11 @@ public partial class UltraWebGrid {
 					}
 					else
 					{
-						sourceBand = (UltraGridBand) DisplayLayout.Bands[int.Parse(values[2])];
+						sourceBand = DisplayLayout.Bands[int.Parse(values[2])];
 						if (sourceBand == null)
 							return;
 
-						sourceColumn = (UltraGridColumn) sourceBand.Columns[int.Parse(values[3])];
+						sourceColumn = sourceBand.Columns[int.Parse(values[3])];
 						if (sourceColumn == null)
 							return;
 
@@ -620,7 +620,7 @@ public partial class UltraWebGrid {
 				int pathIndex = cind + 1;
 				while (pathIndex < arr.Length - 1)
 				{
-					rowCB = (UltraGridRow) rowCB.Rows[int.Parse(arr[pathIndex])];
+					rowCB = rowCB.Rows[int.Parse(arr[pathIndex])];
 					if (rowCB == null)
 						break;
 

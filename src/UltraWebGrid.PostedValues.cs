@@ -10,7 +10,7 @@ namespace Infragistics.WebUI.UltraWebGrid {
 public virtual bool UpdateDBRow(UltraGridRow row) {
             // Without an old row, the data source receives no original values for concurrency
             // checks.
-            return UpdateDBRow(row, ((UltraGridRow)(null)));
+            return UpdateDBRow(row, null);
         }
         
         /// <summary>
@@ -320,7 +320,7 @@ public virtual bool DeleteDBRow(UltraGridRow row) {
                         if (((cell.Column.Type == ColumnType.CheckBox) 
                                     && ((cellValue.ToLower().Equals("true") 
                                     || cellValue.ToLower().Equals("false"))))) {
-                            cell.Value = ((System.Int32)(((cellValue.ToLower().Equals("true") ? 1 : 0))));
+                            cell.Value = ((cellValue.ToLower().Equals("true") ? 1 : 0));
                         }
                         else {
                             if (((((cellValue == null) 

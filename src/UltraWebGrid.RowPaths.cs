@@ -1050,7 +1050,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if ( null != node && null != DisplayLayout && null != DisplayLayout.CalcReference )
 			{
 				Infragistics.WebUI.CalcEngine.ReferenceNode layoutNode = new Infragistics.WebUI.CalcEngine.ReferenceNode( );
-				layoutNode.Reference = (Infragistics.WebUI.CalcEngine.IUltraCalcReference)this.DisplayLayout.CalcReference;
+				layoutNode.Reference = this.DisplayLayout.CalcReference;
 				layoutNode.ChildReferences = new Infragistics.WebUI.CalcEngine.ReferenceNode[] { node };
 				node = layoutNode;
 			}

@@ -545,7 +545,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 							UltraGridRow row_toAdd = (UltraGridRow)stateChange.OldValue;
 
-							if (row_toAdd == null || ((row_toAdd) as UltraGridRow) == null 
+							if (row_toAdd == null
 								|| row_toAdd.ParentCollection == null)
 								continue;
 
@@ -764,7 +764,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 									if (this.OnSortColumn(
 										FirstCol == null ? -1 : FirstCol.Band.Index, 
 										FirstCol == null ? -1 : FirstCol.Index, 
-										((string)RenderDHTMLGrid.UrlDecode(stateChange.Value)).StartsWith("false")))
+										RenderDHTMLGrid.UrlDecode(stateChange.Value).StartsWith("false")))
 									{
 										// Cancelling clears all sorting and restores the
 										// column/indicator pairs saved in the apply pass.
@@ -819,11 +819,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 								do
 								{
 									// Decode Value to retrieve information
-									string key = (string) RenderDHTMLGrid.UrlDecode(stateChange.Value);
+									string key = RenderDHTMLGrid.UrlDecode(stateChange.Value);
 
 									// The value has the form "cleared:indicator", for example
 									// "true:1".
-									string[] keys = key.Split((char)':');
+									string[] keys = key.Split(':');
 
 									bool cleared = bool.Parse(keys[0]);
 									int sortIndicatorClient = int.Parse(keys[1]);
@@ -1255,7 +1255,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 					case "ColumnMove" :
 					{
-						string[] values = RenderDHTMLGrid.UrlDecode(stateChange.Value).Split((char)':');
+						string[] values = RenderDHTMLGrid.UrlDecode(stateChange.Value).Split(':');
 						int newIndex;
 						// One field is a direct target index. Otherwise the move is relative to
 						// the column at values[5]: before or after it, depending on direction and
@@ -1462,7 +1462,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						if (row == null)
 							continue;
 
-						string[] values2 = RenderDHTMLGrid.UrlDecode(stateChange.Value).Split((char)':');
+						string[] values2 = RenderDHTMLGrid.UrlDecode(stateChange.Value).Split(':');
 
 						RowsCollection newRows = this.ResolveRowsCollection(values2[1]);
 
@@ -1475,7 +1475,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						stateChange.Tag = row;
 						stateChange.Applied = true;
 						
-						string[] parentLevel = values2[1].Split((char)'_');
+						string[] parentLevel = values2[1].Split('_');
 						int newIdx = int.Parse(parentLevel[parentLevel.Length - 1]);
 
 						if (((IStateManager) newRows).IsTrackingViewState)
