@@ -1446,12 +1446,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 							if (((IStateManager) rows).IsTrackingViewState)
 							{
 								rows.RecordChange(CreateCollectionChangeTriplet(2, 0, 0));
-								rows.RecordChange(CreateCollectionChangeTriplet(1, (uint)row.Index, 0));
+								rows.RecordChange(CreateCollectionChangeTriplet((ushort)TrackingCollectionChangeOperation.Remove, (uint)row.Index, 0));
 							}
 							rows.InternalRemove(row);
 							if (((IStateManager) rows).IsTrackingViewState)
 							{
-								rows.RecordChange(CreateCollectionChangeTriplet(0, (uint)newIdx2, 0));
+								rows.RecordChange(CreateCollectionChangeTriplet((ushort)TrackingCollectionChangeOperation.Add, (uint)newIdx2, 0));
 								row.SetDirty();
 							}
 							rows.InternalInsert(newIdx2, row);
@@ -1481,12 +1481,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 						if (((IStateManager) newRows).IsTrackingViewState)
 						{
 							newRows.RecordChange(CreateCollectionChangeTriplet(2, 0, 0));
-							newRows.RecordChange(CreateCollectionChangeTriplet(1, (uint)row.Index, 0));
+							newRows.RecordChange(CreateCollectionChangeTriplet((ushort)TrackingCollectionChangeOperation.Remove, (uint)row.Index, 0));
 						}
 						newRows.InternalRemove(row);
 						if (((IStateManager) newRows).IsTrackingViewState)
 						{
-							newRows.RecordChange(CreateCollectionChangeTriplet(0, (uint)newIdx, 0));
+							newRows.RecordChange(CreateCollectionChangeTriplet((ushort)TrackingCollectionChangeOperation.Add, (uint)newIdx, 0));
 							row.SetDirty();
 						}
 						newRows.InternalInsert(newIdx, row);

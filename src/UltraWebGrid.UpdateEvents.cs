@@ -639,8 +639,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// DHTML branch, so an Xml setting wins over it.
 				this.renderer = new Infragistics.WebUI.UltraWebGrid.RenderXmlGrid( lo );
 			}
-			// ((int)DisplayLayout.Browser != 0 added for bug UWG1042
-			else if ((int)DisplayLayout.Browser != 0 && layout.Browser != BrowserTarget.Net4 
+			// A Browser target still at Auto (not detected) does not pick DHTML by itself.
+			else if (DisplayLayout.Browser != BrowserTarget.Auto && layout.Browser != BrowserTarget.Net4 
 				|| this.Browser == BrowserLevel.UpLevel)
 			{
 				// The && part binds tighter than the ||. A non-zero Browser target that is not
