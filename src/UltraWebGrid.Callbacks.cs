@@ -33,8 +33,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		private void RaiseCallbackEventHandler(string eventArgument)
         {
-            string args = eventArgument;
-
             this.Browser = BrowserLevel.Xml;
 
             this.DisplayLayout.LoadOnDemand = LoadOnDemand.Xml;
@@ -42,7 +40,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
             this.EnableViewState = false;
 
-            string line = args;
+            string line = eventArgument;
 
 #region ExecuteRequestDefault
                 UltraGridBand section = null;
