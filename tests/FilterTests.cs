@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Pelvalio.WebUI.UltraWebGrid.Tests
 {
-	/// <summary>Job 7: row filtering through posted state and filter callbacks.</summary>
+	/// <summary>Row filtering through posted state and filter callbacks.</summary>
 	public class FilterTests
 	{
 		static string Post(string previous, string key, string value, string query = null, string agent = null)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Pelvalio.WebUI.UltraWebGrid.Tests
 {
-	/// <summary>Job 6: Outlook group-by through postbacks and posted state.</summary>
+	/// <summary>Outlook group-by through postbacks and posted state.</summary>
 	public class GroupByTests
 	{
 		static string Post(string previous, string key, string value, string query = null)

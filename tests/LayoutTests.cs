@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Pelvalio.WebUI.UltraWebGrid.Tests
 {
-	/// <summary>Job 10: column and row sizes, order, scrolling and fixed headers.</summary>
+	/// <summary>Column and row sizes, order, scrolling and fixed headers.</summary>
 	public class LayoutTests
 	{
 		static string Post(string previous, string changes, string query = null)
