@@ -32,9 +32,7 @@ public virtual bool UpdateDBRow(UltraGridRow row) {
                     keyCount = keyValues.Length;
                 }
                 else {
-                    object[] _temp_keyValues = new object[1];
-                    _temp_keyValues[0] = row.DataKey;
-                    keyValues = _temp_keyValues;
+                    keyValues = new object[] { row.DataKey };
                 }
                 // DataKeyField holds a comma-separated list of key field names. Its order must
                 // match the order of the values in a composite DataKey array.
@@ -113,9 +111,7 @@ public virtual bool DeleteDBRow(UltraGridRow row) {
                     keyCount = keyValues.Length;
                 }
                 else {
-                    object[] _temp_keyValues = new object[1];
-                    _temp_keyValues[0] = row.DataKey;
-                    keyValues = _temp_keyValues;
+                    keyValues = new object[] { row.DataKey };
                 }
                 string[] dataKeys = row.Band.DataKeyField.Split(',');
                 if ((dataKeys.Length == keyCount)) {
