@@ -200,7 +200,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					// Each header is logged as a removal at position 0, as if the list were
 					// emptied from the front.
 					this.Band.Columns.changes.Add( UltraWebGrid.CreateCollectionChangeTriplet( (ushort)UltraWebGrid.TrackingCollectionChangeOperation.Remove,
-										(uint)0 , (ushort)(header is ColumnHeader ? (int)UltraWebGrid.TrackingParticipantType.ColumnHeader :
+										0 , (ushort)(header is ColumnHeader ? (int)UltraWebGrid.TrackingParticipantType.ColumnHeader :
 										(header is ColumnFooter ? (int)UltraWebGrid.TrackingParticipantType.ColumnFooter : 
 										(int)UltraWebGrid.TrackingParticipantType.System))) );
 				}

@@ -93,7 +93,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			((int)this.lo.AllowUpdateDefault).ToString() , GridRendererBase.COMMA ,
 			((int)this.lo.CellClickActionDefault).ToString() , GridRendererBase.COMMA , GridRendererBase.QUOTE ,
 			(!this.lo.HasEditCellStyleDefault ? "" :
-			  this.concat((((Style)this.lo.EditCellStyleDefault).CssClass != null && ((Style)this.lo.EditCellStyleDefault).CssClass.Length != 0 ? this.concat(((Style)this.lo.EditCellStyleDefault).CssClass , " ") : ""),
+			  this.concat((this.lo.EditCellStyleDefault.CssClass != null && this.lo.EditCellStyleDefault.CssClass.Length != 0 ? this.concat(this.lo.EditCellStyleDefault.CssClass , " ") : ""),
 							this.lo.Name , GridRendererBase.DASH , editCellClassStr)),
 			GridRendererBase.QUOTE , GridRendererBase.COMMA , ((int)this.lo.ExpandableDefault).ToString() , GridRendererBase.COMMA , GridRendererBase.QUOTE , 
 			this.GetStyleName(this.lo.FooterStyleMerged, this.concat(this.lo.Name, GridRendererBase.DASH, this.footerClassStr)) +
@@ -235,9 +235,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		    // name. With one, any CSS class on the style comes first, followed by a space and then
 		    // the grid-specific class.
 		    this.resolvedAltClassName = (this.lo.HasRowAlternateStyleDefault == false? string.Empty :
-		        this.concat((((Style)this.lo.RowAlternateStyleMerged).CssClass != null &&
-		            ((Style)this.lo.RowAlternateStyleMerged).CssClass.Length != 0 ?
-		        	this.concat(((Style)this.lo.RowAlternateStyleMerged).CssClass, GridRendererBase.SPACE) : string.Empty),
+		        this.concat((this.lo.RowAlternateStyleMerged.CssClass != null &&
+		            this.lo.RowAlternateStyleMerged.CssClass.Length != 0 ?
+		        	this.concat(this.lo.RowAlternateStyleMerged.CssClass, GridRendererBase.SPACE) : string.Empty),
 		            this.lo.Name , GridRendererBase.DASH,  this.altItemClassStr));
 		}
 		return this.resolvedAltClassName;

@@ -260,9 +260,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			siw("<tr");
 
-			if(((System.Web.UI.WebControls.Style) lo.FrameStyle).Height == Unit.Empty)
+			if(lo.FrameStyle.Height == Unit.Empty)
 			{
-				if(((System.Web.UI.WebControls.Style) lo.AddNewBox.Style).Height != Unit.Empty)
+				if(lo.AddNewBox.Style.Height != Unit.Empty)
 				{
 					w(" style='");
 					writeStyle(
@@ -272,7 +272,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					w("'");
 				}
 			}
-			else if(((System.Web.UI.WebControls.Style) lo.AddNewBox.Style).Height != Unit.Empty)
+			else if(lo.AddNewBox.Style.Height != Unit.Empty)
 			{
 				w(" style='");
 				writeStyle(
@@ -385,8 +385,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				);
 			
 			w("width:100%;padding:5;\"");
-			if(((System.Web.UI.WebControls.Style) lo.AddNewBox.Style).CssClass.Length > 0)
-				w(" class=\"" + ((System.Web.UI.WebControls.Style) lo.AddNewBox.Style).CssClass + "\"");
+			if(lo.AddNewBox.Style.CssClass.Length > 0)
+				w(" class=\"" + lo.AddNewBox.Style.CssClass + "\"");
 			w(">");
 			swl("<table border='0' cellpadding='0' cellspacing='0'" + (lo.Section508Compliant ? " summary=''" : "") + ">");
 			indent();
@@ -405,8 +405,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				"cursor"
 				);
 			w("padding-right:5px;'"); 
-			if(((System.Web.UI.WebControls.Style) lo.AddNewBox.Style).CssClass.Length > 0)
-				w(" class=\""+ ((System.Web.UI.WebControls.Style) lo.AddNewBox.Style).CssClass + "\"");
+			if(lo.AddNewBox.Style.CssClass.Length > 0)
+				w(" class=\""+ lo.AddNewBox.Style.CssClass + "\"");
 			swl(">");
 			indent();
 			if(lo.AddNewBox.Prompt == null || lo.AddNewBox.Prompt.Length == 0)

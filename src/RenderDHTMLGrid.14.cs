@@ -70,17 +70,17 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				if (cell.Row.HasStyle)
 				{
-					if (part == 0 && ((Style)cell.Row.Style).CssClass != null && ((Style)cell.Row.Style).CssClass.Length > 0)
+					if (part == 0 && cell.Row.Style.CssClass != null && cell.Row.Style.CssClass.Length > 0)
 					{
-						cssNames.Append(((Style)cell.Row.Style).CssClass);
+						cssNames.Append(cell.Row.Style.CssClass);
 					}
 					if (part == 1 && !calcError)
 						stylesStr.Append(writeStyles(cell.Row.Style, ""));
 				}
 				if (column.HasCellStyle)
 				{
-					if (part == 0 && ((Style)column.CellStyle).CssClass != null && ((Style)column.CellStyle).CssClass.Length > 0)
-						cssNames.Append((cssNames.Length == 0 ? "" : " ") + ((Style)column.CellStyle).CssClass);
+					if (part == 0 && column.CellStyle.CssClass != null && column.CellStyle.CssClass.Length > 0)
+						cssNames.Append((cssNames.Length == 0 ? "" : " ") + column.CellStyle.CssClass);
 					if (part == 1 && !calcError)
 						stylesStr.Append(writeStyles(column.CellStyle, ""));
 				}
@@ -91,11 +91,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 					{
 						if (part == 0)
 						{
-							if (lo.AddNewRowDefault.HasStyle && ((Style)lo.AddNewRowDefault.Style).CssClass != null && ((Style)lo.AddNewRowDefault.Style).CssClass.Length > 0)
-								cssNames.Append((cssNames.Length == 0 ? "" : " ") + ((Style)lo.AddNewRowDefault.Style).CssClass);
+							if (lo.AddNewRowDefault.HasStyle && lo.AddNewRowDefault.Style.CssClass != null && lo.AddNewRowDefault.Style.CssClass.Length > 0)
+								cssNames.Append((cssNames.Length == 0 ? "" : " ") + lo.AddNewRowDefault.Style.CssClass);
 
-							if (cell.Band.AddNewRow.HasStyle && ((Style)cell.Band.AddNewRow.Style).CssClass != null && ((Style)cell.Band.AddNewRow.Style).CssClass.Length > 0)
-								cssNames.Append((cssNames.Length == 0 ? "" : " ") + ((Style)cell.Band.AddNewRow.Style).CssClass);
+							if (cell.Band.AddNewRow.HasStyle && cell.Band.AddNewRow.Style.CssClass != null && cell.Band.AddNewRow.Style.CssClass.Length > 0)
+								cssNames.Append((cssNames.Length == 0 ? "" : " ") + cell.Band.AddNewRow.Style.CssClass);
 						}
 						if (part == 1)
 						{
@@ -109,8 +109,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 				if (cell.HasStyle)
 				{					
-					if(part==0 && ((Style)cell.Style).CssClass!=null && ((Style)cell.Style).CssClass.Length > 0)
-						cssNames.Append((cssNames.Length == 0 ? "" : " ") + ((Style)cell.Style).CssClass);
+					if(part==0 && cell.Style.CssClass!=null && cell.Style.CssClass.Length > 0)
+						cssNames.Append((cssNames.Length == 0 ? "" : " ") + cell.Style.CssClass);
 					if (part == 1 && !calcError)
 						stylesStr.Append(writeStyles(cell.Style, ""));
 				}
@@ -169,8 +169,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				} 
 				if (column.HasHeaderStyle)
 				{
-					if (part == 0 && ((Style)column.HeaderStyle).CssClass != null && ((Style)column.HeaderStyle).CssClass.Length > 0)
-						res.Append((res.Length > 0 ? " " : "") + ((Style)column.HeaderStyle).CssClass);
+					if (part == 0 && column.HeaderStyle.CssClass != null && column.HeaderStyle.CssClass.Length > 0)
+						res.Append((res.Length > 0 ? " " : "") + column.HeaderStyle.CssClass);
 					if (part == 1)
 						res.Append(writeStyles(column.HeaderStyle, ""));
 				}
@@ -197,9 +197,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					if (row.IsAlternate() && !row.isAddNewRow)
 					{	
-						if ((row.Band.OptSelectRow) && !UltraWebGrid.IsNullOrEmpty(((Style)row.Band.RowAlternateStyleMerged).CssClass))
+						if ((row.Band.OptSelectRow) && !UltraWebGrid.IsNullOrEmpty(row.Band.RowAlternateStyleMerged.CssClass))
 						{
-							resRowCSS.Append(((Style)row.Band.RowAlternateStyleMerged).CssClass);
+							resRowCSS.Append(row.Band.RowAlternateStyleMerged.CssClass);
 							resRowCSS.Append(SPACE);
 						}										
 						resRowCSS.Append(GetStyleName((row.Band.RowAlternateStyleMerged), lo.Name + DASH + row.Band.Index + DASH + altItemClassStr));
@@ -209,9 +209,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (resRowCSS.Length == 0 && row.Band.Layout.HasRowAlternateStyleDefault)
 				if (row.IsAlternate() && !row.isAddNewRow)
 				{	
-					if ((row.Band.OptSelectRow) && !UltraWebGrid.IsNullOrEmpty(((Style)row.Band.Layout.RowAlternateStyleMerged).CssClass))
+					if ((row.Band.OptSelectRow) && !UltraWebGrid.IsNullOrEmpty(row.Band.Layout.RowAlternateStyleMerged.CssClass))
 					{
-						resRowCSS.Append(((Style)row.Band.Layout.RowAlternateStyleMerged).CssClass);
+						resRowCSS.Append(row.Band.Layout.RowAlternateStyleMerged.CssClass);
 						resRowCSS.Append(SPACE);
 					}										
 					resRowCSS.Append(GetStyleName((row.Band.Layout.RowAlternateStyleMerged), lo.Name + DASH + altItemClassStr));				
@@ -220,9 +220,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				if (row.Band.HasRowStyle || !row.Band.Layout.RowStyleMerged.IsEmpty(true) && (row.Band.GridLines != UltraGridLines.None))
 				{						
-					if ((row.Band.OptSelectRow) && !UltraWebGrid.IsNullOrEmpty(((Style)row.Band.RowStyleMerged).CssClass))
+					if ((row.Band.OptSelectRow) && !UltraWebGrid.IsNullOrEmpty(row.Band.RowStyleMerged.CssClass))
 					{
-						resRowCSS.Append(((Style)row.Band.RowStyleMerged).CssClass);
+						resRowCSS.Append(row.Band.RowStyleMerged.CssClass);
 						resRowCSS.Append(SPACE);
 					}										
 					resRowCSS.Append(GetStyleName((row.Band.RowStyleMerged), lo.Name + DASH + row.Band.Index + DASH + itemClassStr));										
@@ -230,9 +230,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 			if (resRowCSS.Length == 0 && lo.RowStyleMerged.IsEmpty() == false)
 			{
-				if ((row.Band.OptSelectRow) && !UltraWebGrid.IsNullOrEmpty(((Style)lo.RowStyleMerged).CssClass))
+				if ((row.Band.OptSelectRow) && !UltraWebGrid.IsNullOrEmpty(lo.RowStyleMerged.CssClass))
 				{
-					resRowCSS.Append(((Style)lo.RowStyleMerged).CssClass);
+					resRowCSS.Append(lo.RowStyleMerged.CssClass);
 					resRowCSS.Append(SPACE);
 				}					
 				resRowCSS.Append(GetStyleName(lo.RowStyleMerged, lo.Name + DASH + itemClassStr));
@@ -292,8 +292,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// with it.
 			if (column.Band != null && column.HasFooterStyle)
 			{
-				if (((Style)column.FooterStyleMerged).CssClass.Length > 0 && part == 0)
-					styleStr.Append(((Style)column.FooterStyleMerged).CssClass);
+				if (column.FooterStyleMerged.CssClass.Length > 0 && part == 0)
+					styleStr.Append(column.FooterStyleMerged.CssClass);
 				if (part == 1)
 				{
 					styleStr.Append(writeStyles(column.FooterStyleMerged, ""));
@@ -337,8 +337,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				row.GetRowLevel();
 				if (row.HasRowSelectorStyle)
 				{					
-					if (((Style)row.RowSelectorStyleMerged).CssClass.Length > 0)
-						styleStr.Append(" class='" + ((Style)row.RowSelectorStyleMerged).CssClass + "'");
+					if (row.RowSelectorStyleMerged.CssClass.Length > 0)
+						styleStr.Append(" class='" + row.RowSelectorStyleMerged.CssClass + "'");
 					GridItemStyle itemStyle=row.RowSelectorStyleMerged;
 					// text-align:center is appended only when the style sets no alignment of its own.
 					styleStr.Append(" style='" + writeStyles(itemStyle, "") + (itemStyle.HorizontalAlign == HorizontalAlign.NotSet? "text-align:center;" : string.Empty) + "'");
@@ -469,8 +469,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				if (!lo.Bands[0].RowStyleMerged.BorderDetails.WidthTop.IsEmpty && 
 					lo.Bands[0].RowStyleMerged.BorderDetails.WidthTop.Value == 0 &&
-					(!((Style)lo.Bands[0].RowStyleMerged).BorderWidth.IsEmpty || (!lo.Bands[0].RowStyleMerged.BorderDetails.WidthBottom.IsEmpty))) 
-					r.Style.BorderDetails.WidthTop = Unit.Pixel((int)(((Style)lo.Bands[0].RowStyleMerged).BorderWidth.IsEmpty ? lo.Bands[0].RowStyleMerged.BorderDetails.WidthBottom.Value : ((Style)lo.Bands[0].RowStyleMerged).BorderWidth.Value));
+					(!lo.Bands[0].RowStyleMerged.BorderWidth.IsEmpty || (!lo.Bands[0].RowStyleMerged.BorderDetails.WidthBottom.IsEmpty))) 
+					r.Style.BorderDetails.WidthTop = Unit.Pixel((int)(lo.Bands[0].RowStyleMerged.BorderWidth.IsEmpty ? lo.Bands[0].RowStyleMerged.BorderDetails.WidthBottom.Value : lo.Bands[0].RowStyleMerged.BorderWidth.Value));
 			}				
 
 			RenderRowPreArea(r);

@@ -29,11 +29,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if (column.WidthResolved != Unit.Empty)
 					res.Append(" width='" + column.WidthResolved.ToString() + "'");
 
-			Unit height = ((Style)column.Band.HeaderStyleMerged).Height;
+			Unit height = column.Band.HeaderStyleMerged.Height;
 
 			// When the band header style has no height, the band's row height is used. When it has
 			// one, the height is read from currentBand rather than from the column's own band.
-			Unit headerHeight = height.IsEmpty ? column.Band.RowHeightResolved : ((Style)currentBand.HeaderStyleMerged).Height;
+			Unit headerHeight = height.IsEmpty ? column.Band.RowHeightResolved : currentBand.HeaderStyleMerged.Height;
 
 			// A header that spans several layout rows gets its height multiplied by the span. For
 			// example, 20px with SpanY 3 gives 60px.
@@ -45,7 +45,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					default:
 						if (headerHeight.Type != UnitType.Percentage)
 							break;
-						headerHeight = Unit.Percentage(headerHeight.Value * ((double)column.Header.RowLayoutColumnInfo.SpanY));
+						headerHeight = Unit.Percentage(headerHeight.Value * column.Header.RowLayoutColumnInfo.SpanY);
 						break;
 					case UnitType.Pixel:
 						// The value is cast to int before multiplying, so a fractional pixel
@@ -193,8 +193,8 @@ namespace Infragistics.WebUI.UltraWebGrid
             {
 				this.ws(res, "<tfoot", indent);
 
-				if (((Style)band.FooterStyleMerged).Height != Unit.Empty)
-					res.Append(" style='height:" + ((Style)band.FooterStyleMerged).Height.ToString() + ";'");
+				if (band.FooterStyleMerged.Height != Unit.Empty)
+					res.Append(" style='height:" + band.FooterStyleMerged.Height.ToString() + ";'");
 
 				// Full grids get the igtbl_ handlers and read-only LevelOne and LevelTwo get the
 				// lighter igtblro_ handlers. Any other mode gets no handlers.
@@ -249,9 +249,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 						&&	footerRowsCount > 1)
 						res.Append(" rowspan='" + footerRowsCount.ToString() + "'");
 
-					Unit footerRowHeight =  ((Style)band.FooterStyleMerged).Height;
+					Unit footerRowHeight =  band.FooterStyleMerged.Height;
 					
-					footerHeight = footerRowHeight.IsEmpty ? band.RowHeightResolved : ((Style)band.FooterStyleMerged).Height;
+					footerHeight = footerRowHeight.IsEmpty ? band.RowHeightResolved : band.FooterStyleMerged.Height;
 
 					// The same scaling as the header applies here. For example, a 22px footer row
 					// with 3 layout rows gives 66px.
@@ -262,7 +262,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							default:
 								if (footerHeight.Type != UnitType.Percentage)
 									break;
-								footerHeight = Unit.Percentage(footerHeight.Value * ((double)footerRowsCount));
+								footerHeight = Unit.Percentage(footerHeight.Value * footerRowsCount);
 								break;
 							case UnitType.Pixel:
 								footerHeight = Unit.Pixel((int)footerHeight.Value * footerRowsCount);
@@ -297,8 +297,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 						&&	footerRowsCount > 1)
 						res.Append(" rowspan='" + footerRowsCount.ToString() + "'");
 
-                    Unit footerRowHeight = ((Style)band.FooterStyleMerged).Height;
-                    footerHeight = footerRowHeight.IsEmpty ? band.RowHeightResolved : ((Style)band.FooterStyleMerged).Height;
+                    Unit footerRowHeight = band.FooterStyleMerged.Height;
+                    footerHeight = footerRowHeight.IsEmpty ? band.RowHeightResolved : band.FooterStyleMerged.Height;
 
 					if (footerRowsCount > 1)
 					{
@@ -307,7 +307,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							default:
 								if (footerHeight.Type != UnitType.Percentage)
 									break;
-								footerHeight = Unit.Percentage(footerHeight.Value * ((double)footerRowsCount));
+								footerHeight = Unit.Percentage(footerHeight.Value * footerRowsCount);
 								break;
 							case UnitType.Pixel:
 								footerHeight = Unit.Pixel((int)footerHeight.Value * footerRowsCount);

@@ -101,14 +101,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 						
 						case "System.Decimal":
 							
-							decimal tdecimal = (decimal)0;
+							decimal tdecimal = 0;
 							
 							for (int r = 0;	r < nrows;	r++)
 							{
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									decimal sum = (decimal)0;
+									decimal sum = 0;
 									try
 									{
 										sum = Convert.ToDecimal(row.GetCellValue(column), culture);
@@ -131,14 +131,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 						case "System.Single":
 							
-							float tfloat = (float)0;
+							float tfloat = 0;
 							
 							for (int r = 0;	r < nrows;	r++)
 							{
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									float sum = (float)0;
+									float sum = 0;
 									try
 									{
 										sum = Convert.ToSingle(row.GetCellValue(column), culture);
@@ -164,14 +164,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 						// number adds 0.
 						case "System.String":
 
-							double tdouble = (double)0;
+							double tdouble = 0;
 
 							for (int r = 0;	r < nrows;	r++)
 							{
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									double sum = (double)0;
+									double sum = 0;
 									try
 									{
 										sum = Convert.ToDouble(row.GetCellValue(column), culture);
@@ -259,14 +259,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 						case "System.Decimal":
 							
-							decimal tdecimal = (decimal)0;
+							decimal tdecimal = 0;
 					
 							for (int r = 0;	r < nrows;	r++)
 							{
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									decimal sum = (decimal)0;
+									decimal sum = 0;
 									try
 									{
 										sum = Convert.ToDecimal(row.GetCellValue(column), culture);
@@ -291,14 +291,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 						
 						case "System.Single":
 					
-							float tfloat = (float)0;
+							float tfloat = 0;
 					
 							for (int r = 0;	r < nrows;	r++)
 							{
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									float sum = (float)0;
+									float sum = 0;
 									try
 									{
 										sum = Convert.ToSingle(row.GetCellValue(column), culture);
@@ -324,14 +324,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 						case "System.Double":
 						case "System.String":
 
-							double tdouble = (double)0;
+							double tdouble = 0;
 
 							for (int r = 0;	r < nrows;	r++)
 							{
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									double sum = (double)0;
+									double sum = 0;
 									try
 									{
 										sum = Convert.ToDouble(row.GetCellValue(column), culture);
@@ -359,7 +359,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						// up in a decimal, so many large tick counts cannot overflow a long.
 						case "System.DateTime":
 							
-							decimal ticks = (decimal)0;
+							decimal ticks = 0;
 							int nhitc = 0;
 
 							for (int r = 0;	r < nrows;	r++)
@@ -452,7 +452,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									decimal t = (decimal)0;
+									decimal t = 0;
 									try
 									{
 										t = Convert.ToDecimal(row.GetCellValue(column), culture);
@@ -484,7 +484,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									float t = (float)0;
+									float t = 0;
 									try
 									{
 										t = Convert.ToSingle(row.GetCellValue(column), culture);
@@ -512,14 +512,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 						case "System.String":
 						case "System.Double":
 							
-							double tdouble = (double)Double.MaxValue;
+							double tdouble = Double.MaxValue;
 					
 							for (int r = 0;	r < nrows;	r++)
 							{
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									double t = (double)0;
+									double t = 0;
 									try
 									{
 										t = Convert.ToDouble(row.GetCellValue(column), culture);
@@ -636,7 +636,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									decimal t = (decimal)0;
+									decimal t = 0;
 									try
 									{
 										t = Convert.ToDecimal(row.GetCellValue(column), culture);
@@ -668,7 +668,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									float t = (float)0;
+									float t = 0;
 									try
 									{
 										t = Convert.ToSingle(row.GetCellValue(column), culture);
@@ -694,14 +694,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 						case "System.String":
 						case "System.Double":
 							
-							double tdouble = (double)Double.MinValue;
+							double tdouble = Double.MinValue;
 					
 							for (int r = 0;	r < nrows;	r++)
 							{
 								UltraGridRow row = GetNGRow(rows, r);
 								if (row != null && row.GetCellValue(column) != null)
 								{
-									double t = (double)0;
+									double t = 0;
 									try
 									{
 										t = Convert.ToDouble(row.GetCellValue(column), culture);
@@ -959,7 +959,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						// price holds this style attribute, or stays empty when link colouring is
 						// off.
 						if (column.ChangeLinksColor) 
-							price = " style='color:#" + tohex(((System.Web.UI.WebControls.Style)ResolveStyle(cell)).ForeColor.ToArgb()) + ";'";
+							price = " style='color:#" + tohex(ResolveStyle(cell).ForeColor.ToArgb()) + ";'";
 
 						// Null text yields a link with an empty href that shows the column's null
 						// text, or &nbsp; when that is empty.

@@ -28,7 +28,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			// On IE5, when the button style sets an explicit width or height, no style attribute
 			// is written at all. Sizing is then left entirely to the CSS class.
-			if (this.lo.Browser == BrowserTarget.IE5 && ugc.HasCellButtonStyle == true && ((!((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).Width.IsEmpty) || !((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).Height.IsEmpty))
+			if (this.lo.Browser == BrowserTarget.IE5 && ugc.HasCellButtonStyle == true && ((!ugc.CellButtonStyle.Width.IsEmpty) || !ugc.CellButtonStyle.Height.IsEmpty))
 			{
 				cellButtonRenderer.Append("");
 			}
@@ -45,10 +45,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				// The button fills the cell only in a dimension the button style leaves empty, so
 				// an explicit style width or height is never overridden inline.
-				if (((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).Width.IsEmpty)						
+				if (ugc.CellButtonStyle.Width.IsEmpty)						
 					cellButtonRenderer.Append("width:100%;");
 				
-				if (((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).Height.IsEmpty)						
+				if (ugc.CellButtonStyle.Height.IsEmpty)						
 					cellButtonRenderer.Append("height:100%;");
 				
 				cellButtonRenderer.Append("\"");
@@ -69,8 +69,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// band 0, column 3 gives "G1-0-3-" followed by cellButtonClassStr.
 				cellButtonRenderer.Append(" class=\"");
 
-				if (((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).CssClass.Length > 0)
-					cellButtonRenderer.Append(((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).CssClass + " ");
+				if (ugc.CellButtonStyle.CssClass.Length > 0)
+					cellButtonRenderer.Append(ugc.CellButtonStyle.CssClass + " ");
 
 				cellButtonRenderer.Append(this.lo.Name);
 				cellButtonRenderer.Append(DASH);				
@@ -120,7 +120,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				"\");'",																							//	");'
 				cellValue ? " checked" : "",																		//	checked
 				bCssClass ? concat(" class='",																		//	class='
-											((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).CssClass.Length > 0 ? concat(((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).CssClass, " ") : "", 
+											ugc.CellButtonStyle.CssClass.Length > 0 ? concat(ugc.CellButtonStyle.CssClass, " ") : "", 
 																													//	class-del
 											this.lo.Name,															//	GridName
 											DASH,																	//	-

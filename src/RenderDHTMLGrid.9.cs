@@ -100,16 +100,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ QUOTE + COMMA + QUOTE
 					+ ((!band.HasEditCellStyle) 
 					? "" 
-					: ((((Style)band.EditCellStyle).CssClass != null && ((Style)band.EditCellStyle).CssClass.Length!=0)
-					? ((Style)band.EditCellStyle).CssClass + " " 
+					: ((band.EditCellStyle.CssClass != null && band.EditCellStyle.CssClass.Length!=0)
+					? band.EditCellStyle.CssClass + " " 
 					: "") + this.lo.Name + DASH + band.Index + DASH + this.editCellClassStr)
 					+ QUOTE
 					+ COMMA + (int) band.Expandable
 					+ COMMA + QUOTE + band.ExpandImageResolved + QUOTE
 					+ COMMA + QUOTE + ((!band.HasFooterStyle && !band.HasHeaderStyle ) 
 					? "" 
-					: (((Style)band.FooterStyleMerged).CssClass != null && ((Style)band.FooterStyleMerged).CssClass.Length != 0
-					? ((Style)band.FooterStyleMerged).CssClass + " " 
+					: (band.FooterStyleMerged.CssClass != null && band.FooterStyleMerged.CssClass.Length != 0
+					? band.FooterStyleMerged.CssClass + " " 
 					: "") + this.lo.Name + DASH + band.Index + DASH + this.footerClassStr)
 					+ QUOTE 
 					+ COMMA + QUOTE + GetBandGroupClassName(band) + QUOTE 
@@ -117,8 +117,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ COMMA + QUOTE 
 					+ (!band.HasHeaderStyle 
 					? "" 
-					: ((((Style)band.HeaderStyleMerged).CssClass != null && ((Style)band.HeaderStyleMerged).CssClass.Length != 0)
-					? ((Style)band.HeaderStyleMerged).CssClass + " " 
+					: ((band.HeaderStyleMerged.CssClass != null && band.HeaderStyleMerged.CssClass.Length != 0)
+					? band.HeaderStyleMerged.CssClass + " " 
 					: "") + this.lo.Name + DASH + band.Index + DASH 
 					+ this.headerClassStr)
 					+ QUOTE
@@ -127,31 +127,31 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ COMMA + (band.IsGrouped()).ToString().ToLower(CultureInfo.CurrentCulture)
 					+ COMMA + QUOTE + GetBandRowExpAreaClassName(band) + QUOTE
 					+ COMMA + QUOTE + ((!band.HasHeaderStyle
-					? ((((Style)this.lo.HeaderStyleMerged).CssClass.Length != 0) ? ((Style)this.lo.HeaderStyleMerged).CssClass + " " : "" ) + this.lo.Name + DASH + this.headerClassStr
-					: ((((Style)band.HeaderStyleMerged).CssClass != null && ((Style)band.HeaderStyleMerged).CssClass.Length != 0)
-					? ((Style)band.HeaderStyleMerged).CssClass + " " 
+					? ((this.lo.HeaderStyleMerged.CssClass.Length != 0) ? this.lo.HeaderStyleMerged.CssClass + " " : "" ) + this.lo.Name + DASH + this.headerClassStr
+					: ((band.HeaderStyleMerged.CssClass != null && band.HeaderStyleMerged.CssClass.Length != 0)
+					? band.HeaderStyleMerged.CssClass + " " 
 					: "") + this.lo.Name + DASH + band.Index + DASH 
 					+ this.headerClassStr))
 					+ QUOTE
 					+ COMMA + QUOTE + GetBandRowLabelClassName(band) + QUOTE 
 					+ COMMA + QUOTE + ((!band.HasSelectedGroupByRowStyle) 
 					? "" 
-					: ((((Style)band.SelectedGroupByRowStyleMerged).CssClass != null && ((Style)band.SelectedGroupByRowStyleMerged).CssClass.Length != 0)
-					? ((Style)band.SelectedGroupByRowStyleMerged).CssClass + " " 
+					: ((band.SelectedGroupByRowStyleMerged.CssClass != null && band.SelectedGroupByRowStyleMerged.CssClass.Length != 0)
+					? band.SelectedGroupByRowStyleMerged.CssClass + " " 
 					: "") + this.lo.Name + DASH + band.Index + DASH 
 					+ this.selectedGroupByRowClassStr)
 					+ QUOTE 
 					+ COMMA + QUOTE + ((!band.HasSelectedHeaderStyle) 
 					? "" 
-					: ((((Style)band.SelectedHeaderStyleMerged).CssClass != null && ((Style)band.SelectedHeaderStyleMerged).CssClass.Length != 0)
-					? ((Style)band.SelectedHeaderStyleMerged).CssClass + " " 
+					: ((band.SelectedHeaderStyleMerged.CssClass != null && band.SelectedHeaderStyleMerged.CssClass.Length != 0)
+					? band.SelectedHeaderStyleMerged.CssClass + " " 
 					: "") + this.lo.Name + DASH + band.Index + DASH 
 					+ this.selectedHeaderClassStr)
 					+ QUOTE 
 					+ COMMA + QUOTE + ((!band.HasSelectedRowStyle) 
 					? "" 
-					: ((((Style)band.SelectedRowStyleMerged).CssClass != null && ((Style)band.SelectedRowStyleMerged).CssClass.Length != 0)
-					? ((Style)band.SelectedRowStyleMerged).CssClass + " " 
+					: ((band.SelectedRowStyleMerged.CssClass != null && band.SelectedRowStyleMerged.CssClass.Length != 0)
+					? band.SelectedRowStyleMerged.CssClass + " " 
 					: "") + this.lo.Name + DASH + band.Index + DASH 
 					+ this.selectedItemClassStr)
 					+ QUOTE
@@ -175,7 +175,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ COMMA + (int) ( band.HasHeaderLayout || band.HasFooterLayout ? AllowColumnMoving.None : band.AllowColumnMovingResolved)
 					+ COMMA + (( band.AllowSortingResolved == AllowSorting.OnClient && this.allowClientSort) ).ToString().ToLower(CultureInfo.CurrentCulture)
 					+ COMMA + band.IndentationResolved
-					+ COMMA + QUOTE + ((Style)band.RowSelectorStyleMerged).Width + QUOTE
+					+ COMMA + QUOTE + band.RowSelectorStyleMerged.Width + QUOTE
 					+ COMMA + QUOTE + (band.DataKeyField == null ? "" : band.DataKeyField ) + QUOTE
 					+ COMMA + QUOTE + headerStr + QUOTE
 					+ COMMA + QUOTE + footerStr + QUOTE
@@ -228,8 +228,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (band.ResolvedBandItemClassName == null)
 				band.ResolvedBandItemClassName =
 					(band.HasRowStyle || (!band.Layout.RowStyleDefault.IsEmpty(true) && band.GridLines != 0) 
-					? (((Style)band.RowStyleMerged).CssClass.Length != 0
-					? ((Style)band.RowStyleMerged).CssClass + SPACE 
+					? (band.RowStyleMerged.CssClass.Length != 0
+					? band.RowStyleMerged.CssClass + SPACE 
 					: string.Empty )
 					+ this.lo.Name + DASH
 					+ band.Index + DASH + this.itemClassStr										
@@ -247,8 +247,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (band.ResolvedBandAltClassName == null)
 				band.ResolvedBandAltClassName =
 					(band.HasRowAlternateStyle || (band.Layout.HasRowAlternateStyleDefault && band.GridLines != 0)? 
-					(((Style)band.RowAlternateStyleMerged).CssClass != null && ((Style)band.RowAlternateStyleMerged).CssClass.Length != 0
-					? ((Style)band.RowAlternateStyleMerged).CssClass + SPACE 
+					(band.RowAlternateStyleMerged.CssClass != null && band.RowAlternateStyleMerged.CssClass.Length != 0
+					? band.RowAlternateStyleMerged.CssClass + SPACE 
 					: string.Empty )
 					+ this.lo.Name + DASH
 					+ band.Index + DASH + this.altItemClassStr										
@@ -266,8 +266,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (band.ResolvedBandRowLabelClassName == null)
 				band.ResolvedBandRowLabelClassName =
 					(band.HasRowSelectorStyle || band.HasHeaderStyle
-					? (((Style)band.RowSelectorStyleMerged).CssClass != null && ((Style)band.RowSelectorStyleMerged).CssClass.Length != 0
-					? ((Style)band.RowSelectorStyleMerged).CssClass + SPACE 
+					? (band.RowSelectorStyleMerged.CssClass != null && band.RowSelectorStyleMerged.CssClass.Length != 0
+					? band.RowSelectorStyleMerged.CssClass + SPACE 
 					: string.Empty )
 					+ this.lo.Name + DASH
 					+ band.Index + DASH + this.rowLabelClassStr										
@@ -285,8 +285,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (band.ResolvedBandRowExpAreaClassName == null)
 				band.ResolvedBandRowExpAreaClassName =
 					(band.HasHeaderStyle || band.HasRowExpAreaStyle
-					? (((Style)band.RowExpAreaStyleMerged).CssClass != null && ((Style)band.RowExpAreaStyleMerged).CssClass.Length != 0
-					? ((Style)band.RowExpAreaStyleMerged).CssClass + SPACE 
+					? (band.RowExpAreaStyleMerged.CssClass != null && band.RowExpAreaStyleMerged.CssClass.Length != 0
+					? band.RowExpAreaStyleMerged.CssClass + SPACE 
 					: string.Empty )
 					+ this.lo.Name + DASH
 					+ band.Index + DASH + this.expAreaClassStr										
@@ -304,8 +304,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (band.ResolvedBandGroupClassName == null)
 				band.ResolvedBandGroupClassName =
 					(band.HasGroupByRowStyle 
-					? (((Style)band.GroupByRowStyleMerged).CssClass != null && ((Style)band.GroupByRowStyleMerged).CssClass.Length != 0
-					? ((Style)band.GroupByRowStyleMerged).CssClass + " " 
+					? (band.GroupByRowStyleMerged.CssClass != null && band.GroupByRowStyleMerged.CssClass.Length != 0
+					? band.GroupByRowStyleMerged.CssClass + " " 
 					: "") + this.lo.Name + DASH
 					+ band.Index + DASH + this.groupByRowClassStr										
 					: "");

@@ -216,13 +216,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					if (currentBand.HeaderStyleMerged.HasPadding)
 					{
-						if (!((Rectangle)currentBand.HeaderStyleMerged.Padding).Left.IsEmpty)
-							add += (int)((Rectangle)currentBand.HeaderStyleMerged.Padding).Left.Value;
+						if (!currentBand.HeaderStyleMerged.Padding.Left.IsEmpty)
+							add += (int)currentBand.HeaderStyleMerged.Padding.Left.Value;
 					} 
 					if (currentBand.HeaderStyleMerged.HasPadding)
 					{
-						if (!((Rectangle)currentBand.HeaderStyleMerged.Padding).Right.IsEmpty)
-							add += (int)((Rectangle)currentBand.HeaderStyleMerged.Padding).Right.Value;
+						if (!currentBand.HeaderStyleMerged.Padding.Right.IsEmpty)
+							add += (int)currentBand.HeaderStyleMerged.Padding.Right.Value;
 					}
 					if (currentBand.HeaderStyleMerged.HasBorderDetails)
 					{
@@ -230,14 +230,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 							add += (int)currentBand.HeaderStyleMerged.BorderDetails.WidthLeft.Value;
 						else 
 						{
-							if (!((Style)currentBand.HeaderStyleMerged).BorderWidth.IsEmpty)
-								add += (int)((Style)currentBand.HeaderStyleMerged).BorderWidth.Value;
+							if (!currentBand.HeaderStyleMerged.BorderWidth.IsEmpty)
+								add += (int)currentBand.HeaderStyleMerged.BorderWidth.Value;
 						}
 					}
 					else 
 					{
-						if (!((Style)currentBand.HeaderStyleMerged).BorderWidth.IsEmpty)
-							add += (int)((Style)currentBand.HeaderStyleMerged).BorderWidth.Value;
+						if (!currentBand.HeaderStyleMerged.BorderWidth.IsEmpty)
+							add += (int)currentBand.HeaderStyleMerged.BorderWidth.Value;
 					}
 
 					if (currentBand.HeaderStyleMerged.HasBorderDetails)
@@ -246,14 +246,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 							add += (int)currentBand.HeaderStyleMerged.BorderDetails.WidthRight.Value;
 						else 
 						{
-							if (!((Style)currentBand.HeaderStyleMerged).BorderWidth.IsEmpty)
-								add += (int)((Style)currentBand.HeaderStyleMerged).BorderWidth.Value;
+							if (!currentBand.HeaderStyleMerged.BorderWidth.IsEmpty)
+								add += (int)currentBand.HeaderStyleMerged.BorderWidth.Value;
 						}
 					}
 					else 
 					{
-						if (!((Style)currentBand.HeaderStyleMerged).BorderWidth.IsEmpty)
-							add += (int)((Style)currentBand.HeaderStyleMerged).BorderWidth.Value;
+						if (!currentBand.HeaderStyleMerged.BorderWidth.IsEmpty)
+							add += (int)currentBand.HeaderStyleMerged.BorderWidth.Value;
 					}
 				}
 
@@ -307,13 +307,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					if (currentBand.HeaderStyleMerged.HasPadding)
 					{
-						if (!((Rectangle)currentBand.HeaderStyleMerged.Padding).Left.IsEmpty)
-							add += (int)((Rectangle)currentBand.HeaderStyleMerged.Padding).Left.Value;
+						if (!currentBand.HeaderStyleMerged.Padding.Left.IsEmpty)
+							add += (int)currentBand.HeaderStyleMerged.Padding.Left.Value;
 					} 
 					if (currentBand.HeaderStyleMerged.HasPadding)
 					{
-						if (!((Rectangle)currentBand.HeaderStyleMerged.Padding).Right.IsEmpty)
-							add += (int)((Rectangle)currentBand.HeaderStyleMerged.Padding).Right.Value;
+						if (!currentBand.HeaderStyleMerged.Padding.Right.IsEmpty)
+							add += (int)currentBand.HeaderStyleMerged.Padding.Right.Value;
 					}
 					if (currentBand.HeaderStyleMerged.HasBorderDetails)
 					{
@@ -321,14 +321,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 							add += (int)currentBand.HeaderStyleMerged.BorderDetails.WidthLeft.Value;
 						else 
 						{
-							if (!((Style)currentBand.HeaderStyleMerged).BorderWidth.IsEmpty)
-								add += (int)((Style)currentBand.HeaderStyleMerged).BorderWidth.Value;
+							if (!currentBand.HeaderStyleMerged.BorderWidth.IsEmpty)
+								add += (int)currentBand.HeaderStyleMerged.BorderWidth.Value;
 						}
 					}
 					else 
 					{
-						if (!((Style)currentBand.HeaderStyleMerged).BorderWidth.IsEmpty)
-							add += (int)((Style)currentBand.HeaderStyleMerged).BorderWidth.Value;
+						if (!currentBand.HeaderStyleMerged.BorderWidth.IsEmpty)
+							add += (int)currentBand.HeaderStyleMerged.BorderWidth.Value;
 					}
 
 					if (currentBand.HeaderStyleMerged.HasBorderDetails)
@@ -337,21 +337,21 @@ namespace Infragistics.WebUI.UltraWebGrid
 							add += (int)currentBand.HeaderStyleMerged.BorderDetails.WidthRight.Value;
 						else 
 						{
-							if (!((Style)currentBand.HeaderStyleMerged).BorderWidth.IsEmpty)
-								add += (int)((Style)currentBand.HeaderStyleMerged).BorderWidth.Value;
+							if (!currentBand.HeaderStyleMerged.BorderWidth.IsEmpty)
+								add += (int)currentBand.HeaderStyleMerged.BorderWidth.Value;
 						}
 					}
 					else 
 					{
-						if (!((Style)currentBand.HeaderStyleMerged).BorderWidth.IsEmpty)
-							add += (int)((Style)currentBand.HeaderStyleMerged).BorderWidth.Value;
+						if (!currentBand.HeaderStyleMerged.BorderWidth.IsEmpty)
+							add += (int)currentBand.HeaderStyleMerged.BorderWidth.Value;
 					}
 				}
 				// With a pixel row-selector width larger than add, the spacer is width minus add
 				// (30 - 4 = 26px). Otherwise it is 22 - add, or 22 when add exceeds 22.
 				swl ( "><img src='" + lo.ImageUrls.BlankImageResolved + "' border='0'" +
 					(lo.Section508Compliant ? " alt=''" : "") + " imgType='blank'" +
-					(add > 0 ? " width='" + (!((Style)currentBand.RowSelectorStyleMerged).Width.IsEmpty && ((Style)currentBand.RowSelectorStyleMerged).Width.Type == UnitType.Pixel && ((Style)currentBand.RowSelectorStyleMerged).Width.Value > add ? ((int)((Style)currentBand.RowSelectorStyleMerged).Width.Value - add) : (add>22?22:22-add)) + "px'" : String.Empty) + 
+					(add > 0 ? " width='" + (!currentBand.RowSelectorStyleMerged.Width.IsEmpty && currentBand.RowSelectorStyleMerged.Width.Type == UnitType.Pixel && currentBand.RowSelectorStyleMerged.Width.Value > add ? ((int)currentBand.RowSelectorStyleMerged.Width.Value - add) : (add>22?22:22-add)) + "px'" : String.Empty) + 
 					" style='visibility:hidden;' /></th>" );
 			
 			}	
