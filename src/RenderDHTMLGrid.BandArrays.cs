@@ -14,7 +14,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// Writes the client-side script arrays for a grid's bands; column arrays are delegated to
 	/// RenderColumnArray per band.
 	/// </summary>
-	internal partial class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 
 		internal override void RenderBandsArray()

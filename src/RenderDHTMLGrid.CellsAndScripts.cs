@@ -12,7 +12,7 @@ using Infragistics.WebUI.Shared;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
-	internal partial class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 	    internal virtual string RenderCellButton(UltraGridCell cell)
 		{

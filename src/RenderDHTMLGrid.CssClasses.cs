@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
-	internal partial class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 		#region CSS Rendering
 

@@ -6,7 +6,7 @@ namespace Infragistics.WebUI.UltraWebGrid
     using System.Web.UI;
     using System.Web.UI.WebControls;
 
-    internal partial class RenderDHTMLGrid : GridRendererBase
+    internal partial class RenderDHTMLGrid
     {
 
 	internal override void RenderGridPropertiesArray()

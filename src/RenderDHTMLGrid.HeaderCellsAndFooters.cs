@@ -11,7 +11,7 @@ using Infragistics.WebUI.UltraWebGrid.WebDataInput;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
-	internal partial class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 		internal override void RenderColumnHeaderPreArea(StringBuilder res, UltraGridColumn column)
 		{

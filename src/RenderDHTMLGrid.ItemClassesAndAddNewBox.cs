@@ -10,7 +10,7 @@ using System.Text;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
-    internal partial class RenderDHTMLGrid : GridRendererBase
+    internal partial class RenderDHTMLGrid
     {
 		private bool UseCompactRendering()
 		{

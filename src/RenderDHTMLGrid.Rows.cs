@@ -15,7 +15,7 @@ namespace Infragistics.WebUI.UltraWebGrid
     /// <summary>
     /// Summary description for RenderDHTMLGrid.
     /// </summary>
-	internal partial class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 
 		internal override void RenderRowData(UltraGridRow row)

@@ -8,7 +8,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// Summary description for RenderDHTMLGrid.
 	/// </summary>
-	internal partial class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 		#region Private Methods
 		#region RenderClientSideEventsArray

@@ -15,7 +15,7 @@ using Style = System.Web.UI.WebControls.Style;
 using Infragistics.WebUI.UltraWebGrid.ClientSideRendering;   
 namespace Infragistics.WebUI.UltraWebGrid
 {
-	internal partial class RenderDHTMLGrid:GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 		#region Render for FooterStationary
 		internal override void RenderFooterStationary()

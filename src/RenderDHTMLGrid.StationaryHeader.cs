@@ -8,7 +8,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	using System.Web.UI.WebControls;
 	using Infragistics.WebUI.Shared;
 
-	internal partial class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 		#region RenderHeader methods
 		internal override void RenderHeaderStationary()

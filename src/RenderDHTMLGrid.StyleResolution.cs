@@ -23,7 +23,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// The Class RenderDHTMLGrid.
 	/// </summary>
 
-	internal partial class RenderDHTMLGrid:GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 		#region ResolveStyleString
 

@@ -12,7 +12,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	using	Infragistics.WebUI.UltraWebGrid;
 
 
-	internal partial class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 		
 		#region Rendering Footer methods
