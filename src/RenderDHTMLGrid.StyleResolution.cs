@@ -395,7 +395,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// Leading and trailing spaces become &amp;nbsp; so the browser keeps them. For example, "
 		/// ab " becomes "&amp;nbsp;&amp;nbsp;ab&amp;nbsp;". A null input returns null.
 		/// </summary>
-		internal string ReplaceLeadTrialSpaces(string s, bool translateLineBreaks)
+		internal string ReplaceLeadTrailSpaces(string s, bool translateLineBreaks)
 		{
 			if (s==null) 
 				return null;

@@ -931,7 +931,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						if (column.CellButtonDisplay == CellButtonDisplay.Always && lo.ReadOnly == ReadOnly.NotSet)
 							cellContent = RenderCellButton(cell);
 						else
-							cellContent = ReplaceLeadTrialSpaces(column.ConvertToBrowserFriendly(cellValue), (column.CellMultiline == CellMultiline.Yes));
+							cellContent = ReplaceLeadTrailSpaces(column.ConvertToBrowserFriendly(cellValue), (column.CellMultiline == CellMultiline.Yes));
 					}
 					else
 					{
@@ -1016,7 +1016,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								(column.NullTextResolved == null || column.NullTextResolved.Length == 0)?"&nbsp;":"");
 					}
 					else
-						cellContent = ReplaceLeadTrialSpaces(column.ConvertToBrowserFriendly(cellValue), (column.CellMultiline == CellMultiline.Yes));
+						cellContent = ReplaceLeadTrailSpaces(column.ConvertToBrowserFriendly(cellValue), (column.CellMultiline == CellMultiline.Yes));
 
 					break;
 			}
