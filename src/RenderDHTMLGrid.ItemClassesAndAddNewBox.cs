@@ -22,16 +22,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (lo.FilterOptionsDefault.HasFilterDropDownStyle) 
 			{
 			
-				string str1 = ".{0}-{1}";
-				swl(string.Format(str1, lo.Name, filterDropDownClassString));
+				string selector = ".{0}-{1}";
+				swl(string.Format(selector, lo.Name, filterDropDownClassString));
 			
 				swl("{");
 				w(writeStyles(lo.FilterOptionsDefault.FilterDropDownStyle, UseCompactRendering() ? "" : newLine));
 				swl("}");
 			}
 			if (lo.FilterOptionsDefault.HasFilterHighlightRowStyle) {
-				string str1 = ".{0}-{1}";
-				swl(string.Format(str1, lo.Name, filterHighlightRowClassString));
+				string selector = ".{0}-{1}";
+				swl(string.Format(selector, lo.Name, filterHighlightRowClassString));
 			
 				swl("{");
 				w(writeStyles(lo.FilterOptionsDefault.FilterHighlightRowStyle, UseCompactRendering() ? "" : newLine));
@@ -62,12 +62,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 
 
-			string str1 = ".{0}-{1}";
+			string selector = ".{0}-{1}";
 			if(lo.OptSelectRow && lo.Bands[0].OptSelectRow)
-				str1 = "TR.{0}-{1} TD";
+				selector = "TR.{0}-{1} TD";
 
 
-			swl(string.Format(str1, lo.Name, itemClassStr));
+			swl(string.Format(selector, lo.Name, itemClassStr));
 			swl("{");
 			w(writeStyles(lo.RowStyleMerged, UseCompactRendering() ? "" : newLine));
 			w(stExtraStyle);
@@ -111,12 +111,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 			}
 
-			string str1 = ".{0}-{1}";
+			string selector = ".{0}-{1}";
 			if(lo.OptSelectRow && lo.Bands[0].OptSelectRow)
-				str1 = "TR.{0}-{1} TD";
+				selector = "TR.{0}-{1} TD";
 
 
-			swl(string.Format(str1, lo.Name, altItemClassStr));
+			swl(string.Format(selector, lo.Name, altItemClassStr));
 			
             swl("{");
 			w(writeStyles(lo.RowAlternateStyleMerged, bCompact ? "" : newLine));
@@ -147,12 +147,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 						break;
 				}
 			}
-			string str1 = ".{0}-{1}";
+			string selector = ".{0}-{1}";
 			if(lo.OptSelectRow && lo.Bands[0].OptSelectRow)
-				str1 = "TR.{0}-{1} TD, .{0}-{1}";
+				selector = "TR.{0}-{1} TD, .{0}-{1}";
 
 
-			swl(string.Format(str1, lo.Name, selectedItemClassStr));
+			swl(string.Format(selector, lo.Name, selectedItemClassStr));
 			swl("{");
 			w(writeStyles(lo.SelectedRowStyleDefault, bCompact ? "" : newLine));
 			w(stExtraStyle);
@@ -168,11 +168,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 				return;
 
             
-            string str1 = ".{0}-{1}";
+            string selector = ".{0}-{1}";
 			if(lo.OptSelectRow && lo.Bands[0].OptSelectRow)
-				str1 = "TR.{0}-" + itemClassStr + " TD.{0}-{1}, TR.{0}-" + altItemClassStr + " TD.{0}-{1}, TR.{0}-" + selectedItemClassStr + " TD.{0}-{1}, .{0}-{1}";
+				selector = "TR.{0}-" + itemClassStr + " TD.{0}-{1}, TR.{0}-" + altItemClassStr + " TD.{0}-{1}, TR.{0}-" + selectedItemClassStr + " TD.{0}-{1}, .{0}-{1}";
 
-			swl(string.Format(str1, lo.Name, expAreaClassStr));
+			swl(string.Format(selector, lo.Name, expAreaClassStr));
 			swl("{");
 			w(writeStyles(lo.RowExpAreaStyleMerged, UseCompactRendering() ? "" : "\n"));
 			if(lo.OptSelectRow && lo.Bands[0].OptSelectRow)
@@ -202,7 +202,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				return;
 
 			
-			string str1 = ".{0}-{1}-{2}";
+			string selector = ".{0}-{1}-{2}";
 			if(! (band.HasRowExpAreaStyle || band.HasHeaderStyle) )
 				return;
 			if(band.OptSelectRow)
@@ -229,10 +229,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 				else 
 					stTrSel = stTrTemplateWoBand;
 							
-				str1 = stTrItem + itemClassStr + " TD" + str1 + ", " + stTrAlt + altItemClassStr + " TD" + str1 + ", " + stTrSel + selectedItemClassStr + " TD" + str1 + ", " + str1 + "";
+				selector = stTrItem + itemClassStr + " TD" + selector + ", " + stTrAlt + altItemClassStr + " TD" + selector + ", " + stTrSel + selectedItemClassStr + " TD" + selector + ", " + selector + "";
 			}
 
-			swl(string.Format(str1, lo.Name, band.Index.ToString(), expAreaClassStr));
+			swl(string.Format(selector, lo.Name, band.Index.ToString(), expAreaClassStr));
 			swl("{");
 			w(writeStyles(band.RowExpAreaStyleMerged, UseCompactRendering() ? "" : "\n"));
 			if(band.OptSelectRow)
