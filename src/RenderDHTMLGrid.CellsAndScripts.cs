@@ -223,19 +223,19 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// view, it stops after a row that has children.
 			if (column.MergeCells == true)
 			{
-				int num = 1;
+				int rowSpan = 1;
 				for (int j = row.Index + 1; row.ParentCollection[j] != null && 
 					(!this.lo.EnableInternalRowsManagement || !this.lo.Pager.AllowPaging || j < this.lo.Pager.CurrentPageIndex * this.lo.Pager.PageSize) &&
 					(this.lo.ViewType == ViewType.Flat || !row.ParentCollection[j].PrevRow.HasChildRows) && 
 					((row.ParentCollection[j].Cells[column.Index].Value == null && cell.Value == null) || 
 					(cell.Value != null && cell.Value.Equals(row.ParentCollection[j].Cells[column.Index].Value))); j++ )
 				{
-					num++;
+					rowSpan++;
 				}
 				
 				// A span of 1 is left implicit, so no attribute is written.
-				if (num > 1)
-					wf(" rowspan='{0}'", num);
+				if (rowSpan > 1)
+					wf(" rowspan='{0}'", rowSpan);
 			}
 			else if (cell.ColSpan > 1 || cell.RowSpan > 1)
 			{
@@ -244,15 +244,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 				
 				if (cell.RowSpan > 1)
 				{
-					int num = 1;
+					int rowSpan = 1;
 					// The requested RowSpan is clipped by the same boundaries. For example,
 					// RowSpan 4 with only two rows remaining gives rowspan 3.
 					for (int j = row.Index + 1; row.ParentCollection[j] != null && 
 						(!this.lo.EnableInternalRowsManagement || !this.lo.Pager.AllowPaging || j < this.lo.Pager.CurrentPageIndex * this.lo.Pager.PageSize) && 
-						(this.lo.ViewType == ViewType.Flat || !row.ParentCollection[j].PrevRow.HasChildRows) && num < cell.RowSpan; j++, num++ );
+						(this.lo.ViewType == ViewType.Flat || !row.ParentCollection[j].PrevRow.HasChildRows) && rowSpan < cell.RowSpan; j++, rowSpan++ );
 					
-					if (num > 1) 
-						wf(" rowspan='{0}'", num);
+					if (rowSpan > 1) 
+						wf(" rowspan='{0}'", rowSpan);
 				}
 			}
 			
