@@ -350,11 +350,11 @@ namespace Infragistics.WebUI.UltraWebGrid
             
             int height = this.GetHeight();
 
-            for (int i1 = 0; i1 < width; i1++)
+            for (int x = 0; x < width; x++)
             {
-                rm[i1] = new int[height];
+                rm[x] = new int[height];
                 for (int j = 0; j < height; j++)
-                    rm[i1][j] = -1;
+                    rm[x][j] = -1;
             }
 
             for (int i = 0; i < Count; i++)
@@ -387,8 +387,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         internal void Render(GridRendererBase r)
         {
             r.newLine = "\r\n";
-            RenderDHTMLGrid r2 = (RenderDHTMLGrid)r;
-            System.Text.StringBuilder renderer = r2.sbRender;
+            System.Text.StringBuilder renderer = ((RenderDHTMLGrid)r).sbRender;
             // The shared builder is emptied first, so this output never mixes with earlier
             // content.
             renderer.Remove(0, renderer.Length);
