@@ -18,9 +18,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (lo.Grid.IsXmlHttpRequest) return;
 
 			BandsCollection bands = lo.Grid.Bands;
-			UltraGridBand band1 = bands[0];
+			UltraGridBand firstBand = bands[0];
 			// A grid whose first band has no columns gets no style block at all.
-			if (bands.Count == 0 || band1.Columns == null || band1.Columns.Count == 0)
+			if (bands.Count == 0 || firstBand.Columns == null || firstBand.Columns.Count == 0)
 				return;
 
 			// The rules are wrapped in HTML comment markers inside the style element.
@@ -47,14 +47,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 			bool hasFixedCellStyle = false;
 			bool hasCalcReference = lo.HasCalcReference;
 
-			int barIndex = 0;
+			int bandIndex = 0;
 			// Flat view renders classes for band 0 only.
-			for (; barIndex < ((lo.ViewType == ViewType.Flat)?1:lo.Bands.Count); barIndex++)
+			for (; bandIndex < ((lo.ViewType == ViewType.Flat)?1:lo.Bands.Count); bandIndex++)
 			{
-				UltraGridBand band = lo.Bands[barIndex];
+				UltraGridBand band = lo.Bands[bandIndex];
 				// The band index prefixes every per-band class name, for example band 2 gives "2"
 				// + DASH + itemClassStr.
-				String bend = barIndex.ToString();
+				String bandIndexStr = bandIndex.ToString();
 				GridItemStyle rowStyle = band.RowStyleMerged;
 				GridItemStyle rAltStyle = band.RowAlternateStyleMerged;
 				GridItemStyle sStyle = band.SelectedRowStyleMerged;
@@ -104,39 +104,39 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 
 				// Render row style
-				if (barIndex == 0)
+				if (bandIndex == 0)
 					RenderItemCSSClass();
 				// The grid-level item class is written once, during the first band.
 				if (band.HasRowStyle)
 				{
-					RenderCSSClass(band.RowStyleMerged, bend + DASH + itemClassStr, commonProp.ToString(), band.OptSelectRow?"TR.{0} TD":null);
+					RenderCSSClass(band.RowStyleMerged, bandIndexStr + DASH + itemClassStr, commonProp.ToString(), band.OptSelectRow?"TR.{0} TD":null);
 				}
 				else if (!lo.RowStyleMerged.IsEmpty(true) && commonProp.Length > 0)
 				{
-					RenderCSSClass(lo.RowStyleMerged, bend + DASH + itemClassStr, commonProp.ToString(), lo.OptSelectRow?"TR.{0} TD":null);
+					RenderCSSClass(lo.RowStyleMerged, bandIndexStr + DASH + itemClassStr, commonProp.ToString(), lo.OptSelectRow?"TR.{0} TD":null);
 				}
 
 				// Render alternate row style
-				if (barIndex == 0)
+				if (bandIndex == 0)
 					RenderAlternativeItemCSSClass();
 				if (band.HasRowAlternateStyle)
 				{
-					RenderCSSClass(band.RowAlternateStyleMerged, bend + DASH + altItemClassStr, commonProp.ToString(), band.OptSelectRow?"TR.{0} TD":null);
+					RenderCSSClass(band.RowAlternateStyleMerged, bandIndexStr + DASH + altItemClassStr, commonProp.ToString(), band.OptSelectRow?"TR.{0} TD":null);
 				}
 				else if (lo.HasRowAlternateStyleDefault && commonProp.Length > 0)
 				{
-					RenderCSSClass(lo.RowAlternateStyleMerged, bend + DASH + altItemClassStr, commonProp.ToString(), lo.OptSelectRow?"TR.{0} TD":null);
+					RenderCSSClass(lo.RowAlternateStyleMerged, bandIndexStr + DASH + altItemClassStr, commonProp.ToString(), lo.OptSelectRow?"TR.{0} TD":null);
 				}
 
 				// Render selected row style
-				if (barIndex == 0)
+				if (bandIndex == 0)
 					RenderSelectedItemCSSClass();
 
 				if (lo.HasRowAlternateStyleDefault || lo.HasRowStyleDefault)
 				{
-					String rnString = band.HasRowStyle ? lo.Name + DASH + bend + DASH + itemClassStr : lo.Name + DASH + itemClassStr;
-					String raString = band.HasRowAlternateStyle ? lo.Name + DASH + bend + DASH + altItemClassStr : lo.Name + DASH + altItemClassStr;
-					String sString = band.HasSelectedRowStyle ? lo.Name + DASH + bend + DASH + selectedItemClassStr : lo.Name + DASH + selectedItemClassStr;
+					String rnString = band.HasRowStyle ? lo.Name + DASH + bandIndexStr + DASH + itemClassStr : lo.Name + DASH + itemClassStr;
+					String raString = band.HasRowAlternateStyle ? lo.Name + DASH + bandIndexStr + DASH + altItemClassStr : lo.Name + DASH + altItemClassStr;
+					String sString = band.HasSelectedRowStyle ? lo.Name + DASH + bandIndexStr + DASH + selectedItemClassStr : lo.Name + DASH + selectedItemClassStr;
 					// Each part of the selector uses the band-prefixed class when the band has
 					// that style, else the grid-level class. The resulting class name has no band
 					// prefix.
@@ -145,12 +145,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				if (band.HasRowSelectorStyle || band.HasHeaderStyle)
 				{
-					String rnString = band.HasRowStyle ? lo.Name + DASH + bend + DASH + itemClassStr : lo.Name + DASH + itemClassStr;
-					String raString = band.HasRowAlternateStyle ? lo.Name + DASH + bend + DASH + altItemClassStr : lo.Name + DASH + altItemClassStr;
-					String sString = band.HasSelectedRowStyle ? lo.Name + DASH + bend + DASH + selectedItemClassStr : lo.Name + DASH + selectedItemClassStr;
+					String rnString = band.HasRowStyle ? lo.Name + DASH + bandIndexStr + DASH + itemClassStr : lo.Name + DASH + itemClassStr;
+					String raString = band.HasRowAlternateStyle ? lo.Name + DASH + bandIndexStr + DASH + altItemClassStr : lo.Name + DASH + altItemClassStr;
+					String sString = band.HasSelectedRowStyle ? lo.Name + DASH + bandIndexStr + DASH + selectedItemClassStr : lo.Name + DASH + selectedItemClassStr;
 
 					// Render row selector style
-					RenderCSSClass(band.RowSelectorStyleMerged, bend + DASH + rowLabelClassStr, "text-align:center;", (!band.OptSelectRow?null:"TR." + rnString + " TD.{0}, TR." + raString + " TD.{0}, TR."+sString+" TD.{0}, .{0}"));
+					RenderCSSClass(band.RowSelectorStyleMerged, bandIndexStr + DASH + rowLabelClassStr, "text-align:center;", (!band.OptSelectRow?null:"TR." + rnString + " TD.{0}, TR." + raString + " TD.{0}, TR."+sString+" TD.{0}, .{0}"));
 				}
 				else if (band.RowSelectors == RowSelectors.Yes)
 				{
@@ -162,7 +162,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// Render header style
 				if (band.HasHeaderStyle)
 				{
-					RenderCSSClass(band.HeaderStyleMerged, bend + DASH + headerClassStr);
+					RenderCSSClass(band.HeaderStyleMerged, bandIndexStr + DASH + headerClassStr);
 				}
 				else if (band.ColHeadersVisible != ShowMarginInfo.No)
 					hasHeader = true;
@@ -170,7 +170,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// Render footer style
 				if (band.HasFooterStyle || band.HasHeaderStyle)
 				{
-					RenderCSSClass(band.FooterStyleMerged, bend + DASH + footerClassStr);
+					RenderCSSClass(band.FooterStyleMerged, bandIndexStr + DASH + footerClassStr);
 				}
 				else if (band.ColFootersVisible == ShowMarginInfo.Yes)
 					hasFooter = true;
@@ -178,7 +178,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// Render cell style
 				if (band.HasEditCellStyle)
 				{
-					RenderCSSClass(band.EditCellStyleMerged, bend + DASH + editCellClassStr);
+					RenderCSSClass(band.EditCellStyleMerged, bandIndexStr + DASH + editCellClassStr);
 				}
 				else if (band.AllowUpdate == AllowUpdate.Yes)
 					hasCell = true;
@@ -186,23 +186,23 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// Render selected row style
 				if (band.HasSelectedRowStyle)
 				{
-					RenderCSSClass(band.SelectedRowStyle, bend + DASH + selectedItemClassStr);
+					RenderCSSClass(band.SelectedRowStyle, bandIndexStr + DASH + selectedItemClassStr);
 				}
 
 				// Render selected header style
 				if (band.HasSelectedHeaderStyle)
 				{
-					RenderCSSClass(band.SelectedHeaderStyle, bend+ DASH + selectedHeaderClassStr);
+					RenderCSSClass(band.SelectedHeaderStyle, bandIndexStr+ DASH + selectedHeaderClassStr);
 				}
 
 				// Render expansion area style
-				if (barIndex == 0)
+				if (bandIndex == 0)
 					RenderExpAreaCSSClass();
 				RenderExpAreaBandCSSClass(band);
 
 				// The GroupByRow styles are not inherited. 
 				// We need to render the same styles below for the Outlook band.
-				if (barIndex == 0 && lo.ViewType == ViewType.OutlookGroupBy)
+				if (bandIndex == 0 && lo.ViewType == ViewType.OutlookGroupBy)
 				{
 					RenderCSSClass(lo.GroupByRowStyleMerged, groupByRowClassStr);
 					RenderCSSClass(lo.GroupByBox.BandLabelStyleMerged, groupByBoxBandLabelClassStr);
@@ -213,12 +213,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					if (band.HasGroupByRowStyle)
 					{
-						RenderCSSClass(band.GroupByRowStyleMerged, bend + DASH + groupByRowClassStr);
+						RenderCSSClass(band.GroupByRowStyleMerged, bandIndexStr + DASH + groupByRowClassStr);
 					}
 
 					if (band.HasSelectedGroupByRowStyle)
 					{
-						RenderCSSClass(band.SelectedGroupByRowStyle, bend + DASH + selectedGroupByRowClassStr);
+						RenderCSSClass(band.SelectedGroupByRowStyle, bandIndexStr + DASH + selectedGroupByRowClassStr);
 					}
 				}
 
@@ -239,16 +239,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 					// A value list gets a class only when it has a style and at least one item.
 					if (col.HasValueList && col.ValueList.HasStyle && col.ValueList.ValueListItems.Count > 0)
-						RenderCSSClass(col.ValueList.Style, valueListClassStr + DASH + bend + DASH + colIndex);
+						RenderCSSClass(col.ValueList.Style, valueListClassStr + DASH + bandIndexStr + DASH + colIndex);
 
 					if (col.HasCellButtonStyle && col.Type == ColumnType.Button)
-						RenderCSSClass(col.CellButtonStyle, bend + DASH+ colIndex + DASH + cellButtonClassStr);
+						RenderCSSClass(col.CellButtonStyle, bandIndexStr + DASH+ colIndex + DASH + cellButtonClassStr);
 					
 					if (col.HasSelectedCellStyle)
-						RenderCSSClass(col.SelectedCellStyle, bend + DASH+ colIndex+ DASH + selectedColumnItemClassStr);
+						RenderCSSClass(col.SelectedCellStyle, bandIndexStr + DASH+ colIndex+ DASH + selectedColumnItemClassStr);
 
 					if (col.HasSelectedHeaderStyle)
-						RenderCSSClass(col.SelectedHeaderStyle, bend+ DASH + colIndex+ DASH + selectedColumnHeaderClassStr);
+						RenderCSSClass(col.SelectedHeaderStyle, bandIndexStr+ DASH + colIndex+ DASH + selectedColumnHeaderClassStr);
 
 					// Error classes are written only when the grid has a calc reference; a footer
 					// also needs its own calc reference and an active formula.
@@ -256,7 +256,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					{
 						if (col.HasFormulaErrorStyle && col.FormulaHolder.HasActiveFormula)
 						{
-							RenderCSSClass(col.FormulaErrorStyleMerged, bend+ DASH + colIndex + DASH + calcErrorClassStr);
+							RenderCSSClass(col.FormulaErrorStyleMerged, bandIndexStr+ DASH + colIndex + DASH + calcErrorClassStr);
 						}
 
 						if (col.HasFooter)
@@ -264,7 +264,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							ColumnFooter footer = col.Footer;
 							if (footer.HasFormulaErrorStyle && footer.HasCalcReference && footer.FormulaHolder.HasActiveFormula)
 							{
-								RenderCSSClass(footer.FormulaErrorStyleMerged, bend+ DASH + colIndex + DASH + footerErrorClassStr);
+								RenderCSSClass(footer.FormulaErrorStyleMerged, bandIndexStr+ DASH + colIndex + DASH + footerErrorClassStr);
 							}
 						}
 					}
@@ -280,20 +280,20 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					// The row-based selector here depends on the grid's OptSelectRow, not the
 					// band's.
-					if (lo.Bands[barIndex].HasFixedCellStyle)
-						RenderCSSClass(lo.Bands[barIndex].FixedCellStyleMerged, barIndex.ToString() + DASH + fixedCellClassStr, commonProp.ToString(), (!lo.OptSelectRow?null:"TR." + lo.Name + DASH + barIndex.ToString() + DASH + itemClassStr + " TD.{0}, TR." + lo.Name + DASH + barIndex.ToString() + DASH + altItemClassStr + " TD.{0}, TR." + lo.Name + DASH + barIndex.ToString() + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
+					if (lo.Bands[bandIndex].HasFixedCellStyle)
+						RenderCSSClass(lo.Bands[bandIndex].FixedCellStyleMerged, bandIndex.ToString() + DASH + fixedCellClassStr, commonProp.ToString(), (!lo.OptSelectRow?null:"TR." + lo.Name + DASH + bandIndex.ToString() + DASH + itemClassStr + " TD.{0}, TR." + lo.Name + DASH + bandIndex.ToString() + DASH + altItemClassStr + " TD.{0}, TR." + lo.Name + DASH + bandIndex.ToString() + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
 					else if (lo.HasFixedCellStyleDefault && commonProp.Length > 0)
-						RenderCSSClass(lo.FixedCellStyleMerged, barIndex.ToString() + DASH + fixedCellClassStr, commonProp.ToString(), (!lo.OptSelectRow?null:"TR." + lo.Name + DASH + barIndex.ToString() + DASH + itemClassStr + " TD.{0}, TR." + lo.Name + DASH + barIndex.ToString() + DASH + altItemClassStr + " TD.{0}, TR." + lo.Name + DASH + barIndex.ToString() + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
+						RenderCSSClass(lo.FixedCellStyleMerged, bandIndex.ToString() + DASH + fixedCellClassStr, commonProp.ToString(), (!lo.OptSelectRow?null:"TR." + lo.Name + DASH + bandIndex.ToString() + DASH + itemClassStr + " TD.{0}, TR." + lo.Name + DASH + bandIndex.ToString() + DASH + altItemClassStr + " TD.{0}, TR." + lo.Name + DASH + bandIndex.ToString() + DASH + selectedItemClassStr + " TD.{0}, .{0}"));
 
-					if (lo.Bands[barIndex].HasFixedHeaderStyle)
-						RenderCSSClass(lo.Bands[barIndex].FixedHeaderStyleMerged, barIndex.ToString()+ DASH + fixedHeaderClassStr, commonProp.ToString());
+					if (lo.Bands[bandIndex].HasFixedHeaderStyle)
+						RenderCSSClass(lo.Bands[bandIndex].FixedHeaderStyleMerged, bandIndex.ToString()+ DASH + fixedHeaderClassStr, commonProp.ToString());
 					else if (lo.HasFixedHeaderStyleDefault && commonProp.Length > 0)
-						RenderCSSClass(lo.FixedHeaderStyleMerged, barIndex.ToString()+ DASH + fixedHeaderClassStr, commonProp.ToString());
+						RenderCSSClass(lo.FixedHeaderStyleMerged, bandIndex.ToString()+ DASH + fixedHeaderClassStr, commonProp.ToString());
 
-					if (lo.Bands[barIndex].HasFixedFooterStyle)
-						RenderCSSClass(lo.Bands[barIndex].FixedFooterStyleMerged, barIndex.ToString() + DASH + fixedFooterClassStr, commonProp.ToString());
+					if (lo.Bands[bandIndex].HasFixedFooterStyle)
+						RenderCSSClass(lo.Bands[bandIndex].FixedFooterStyleMerged, bandIndex.ToString() + DASH + fixedFooterClassStr, commonProp.ToString());
 					else if (lo.HasFixedFooterStyleDefault && commonProp.Length > 0)
-						RenderCSSClass(lo.FixedFooterStyleMerged, barIndex.ToString() + DASH + fixedFooterClassStr, commonProp.ToString());
+						RenderCSSClass(lo.FixedFooterStyleMerged, bandIndex.ToString() + DASH + fixedFooterClassStr, commonProp.ToString());
 				}
 
 				// Accumulated across bands so the grid-level fixed classes after the loop are
