@@ -360,7 +360,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						case "System.DateTime":
 							
 							decimal ticks = 0;
-							int nhitc = 0;
+							int dateCount = 0;
 
 							for (int r = 0;	r < nrows;	r++)
 							{
@@ -384,13 +384,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 									if (!dt.Equals(DateTime.MinValue))
 									{
 										ticks += dt.Ticks;
-										nhitc += 1;
+										dateCount += 1;
 									}
 								}
 							}
 
-							if (nhitc != 0)
-								return FormatValueByColumn(column, new DateTime((long)(ticks/nhitc)));
+							if (dateCount != 0)
+								return FormatValueByColumn(column, new DateTime((long)(ticks/dateCount)));
 							break;
 					}
 					break;
@@ -954,12 +954,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 				default:
 					if( (cell.TargetURL != null && cell.TargetURL.Length > 0) || column.Type == ColumnType.HyperLink)
 					{
-						string price = "";
+						string linkStyle = "";
 
-						// price holds this style attribute, or stays empty when link colouring is
+						// linkStyle holds this style attribute, or stays empty when link colouring is
 						// off.
 						if (column.ChangeLinksColor) 
-							price = " style='color:#" + tohex(ResolveStyle(cell).ForeColor.ToArgb()) + ";'";
+							linkStyle = " style='color:#" + tohex(ResolveStyle(cell).ForeColor.ToArgb()) + ";'";
 
 						// Null text yields a link with an empty href that shows the column's null
 						// text, or &nbsp; when that is empty.
@@ -979,11 +979,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 								if (addr.StartsWith("["))
 								{
-									int nP = addr.IndexOf("]");
-									if (nP > 0)
+									int closeBracket = addr.IndexOf("]");
+									if (closeBracket > 0)
 									{
-										target = addr.Substring(1, nP - 1);
-										addr = addr.Substring(nP + 1);
+										target = addr.Substring(1, closeBracket - 1);
+										addr = addr.Substring(closeBracket + 1);
 									}
 									else
 										addr = addr.Substring(1);
@@ -1006,12 +1006,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 							cellContent = concat("<a href=\"",((addr.IndexOf('@') < 0)?"":"mailto:"),column.ConvertToBrowserFriendly(addr, true),"\"",
 								((target.Length <= 0)?"":concat(" target=\"",HttpUtility.HtmlAttributeEncode(target),"\"")),
 								" tabindex=\"-1\"",
-								price,">",
+								linkStyle,">",
 								(cellValue.Length == 0)?"":column.ConvertToBrowserFriendly(cellValue),"</a>",
 								(cellValue.Length == 0)?"&nbsp;":"");
 						}
 						else
-							cellContent = concat("<a href=",QUOTE,QUOTE," tabindex=-1",price,">",
+							cellContent = concat("<a href=",QUOTE,QUOTE," tabindex=-1",linkStyle,">",
 								(column.NullTextResolved == null || column.NullTextResolved.Length == 0)?"":column.ConvertToBrowserFriendly(column.NullTextResolved, true),"</a>",
 								(column.NullTextResolved == null || column.NullTextResolved.Length == 0)?"&nbsp;":"");
 					}
