@@ -231,16 +231,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 		internal override void RenderHiddenRow(UltraGridRow row) 
 		{
 			this.siw("<tr");
-			bool swap;
-			int b;
+			bool filteredOut;
+			int colSpan;
 			this.w(" id='" + this.lo.Name + "_rh" + row.GetRowLevel(true) + "'");
 			if (!this.lo.Grid.IsDesign)  
 			{
-				swap = row.IsFilteredOut();
-				if (!row.Expanded || this.lo.ReadOnly != ReadOnly.PrintingFriendly || swap) 
+				filteredOut = row.IsFilteredOut();
+				if (!row.Expanded || this.lo.ReadOnly != ReadOnly.PrintingFriendly || filteredOut) 
 				{
 					this.w(" style='");
-					if (!row.Expanded || swap )
+					if (!row.Expanded || filteredOut )
 						this.w("display:none;");
 					if (this.lo.ReadOnly != ReadOnly.PrintingFriendly && this.lo.Grid.DocumentType != RenderDtdType.Xhtml11Strict)
 						this.w("position:relative;");
@@ -257,7 +257,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.siw("<td");
 			if(!(row is GroupByRow))
 			{
-				b = 0;
+				colSpan = 0;
 				if (currentBand.IndentationTypeResolved != IndentationType.Flat) 
 				{
 				
@@ -288,16 +288,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 				} 
 				else 
 				{
-					b++;
+					colSpan++;
 					if (row.Band.RowSelectorsResolved != RowSelectors.No) 
-						b++;
+						colSpan++;
 				}
 				foreach (UltraGridColumn col in row.Band.Columns)
 				{
 					if (!col.IsGroupByColumn || col.Band.GroupByColumnsHiddenResolved == GroupByColumnsHidden.No)
-						b++;
+						colSpan++;
 				}
-				this.swl(" colspan='" + b.ToString() + "' style=\"width:100%;overflow:auto;border:0;\">");
+				this.swl(" colspan='" + colSpan.ToString() + "' style=\"width:100%;overflow:auto;border:0;\">");
 				this.currentBand = this.lo.Bands[currentBand.Index + 1];
 			} 
             else
