@@ -18,7 +18,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			UltraGridColumn ugc = cell.Column;
 
-			string tWrite = ugc.ConvertToBrowserFriendly(cell.GetText());
+			string buttonText = ugc.ConvertToBrowserFriendly(cell.GetText());
 
 			// The builder is shared across calls, so it is cleared first or the previous cell's
 			// markup would be prefixed. A new string is returned, so the builder can be reused for
@@ -55,7 +55,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}			
 			
 			cellButtonRenderer.Append(" value=\"");
-			cellButtonRenderer.Append(tWrite);
+			cellButtonRenderer.Append(buttonText);
 			// The grid name is passed to the client handler so it can locate the owning grid.
 			cellButtonRenderer.Append("\" onclick=\"igtbl_colButtonClick(event,'");			
 			cellButtonRenderer.Append(this.lo.Name);
@@ -92,7 +92,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 cellButtonRenderer.Append(" title=\"");
                 cellButtonRenderer.Append(ugc.ConvertToBrowserFriendly(ugc.HeaderText, true));
                 cellButtonRenderer.Append(": ");
-                cellButtonRenderer.Append(tWrite);
+                cellButtonRenderer.Append(buttonText);
                 cellButtonRenderer.Append("\"");
             }
 
