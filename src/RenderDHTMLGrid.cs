@@ -452,12 +452,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if(lo.ReadOnly == ReadOnly.NotSet)
 			{
 				bool hasEditableCols = false;
-				bool hasMultlineCols = false;
+				bool hasMultilineCols = false;
 				bool hasDropDownCols = false;
 				bool hasButtonCols = false;
 				for(int c=0; c < (this.lo.ViewType==ViewType.Flat? 1:this.lo.Bands.Count) && (!hasDropDownCols || !hasEditableCols || !hasButtonCols); c++)
 				{
-					for(int i=0; i< this.lo.Bands[c].Columns.Count && (!hasDropDownCols || !hasEditableCols || !hasMultlineCols || !hasButtonCols); i++)
+					for(int i=0; i< this.lo.Bands[c].Columns.Count && (!hasDropDownCols || !hasEditableCols || !hasMultilineCols || !hasButtonCols); i++)
 					{
 						UltraGridColumn currColumn = this.lo.Bands[c].Columns[i];
 
@@ -470,7 +470,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						if(currColumn.IsEditable())
 						{
 							if(currColumn.CellMultiline == CellMultiline.Yes)
-								hasMultlineCols = true;
+								hasMultilineCols = true;
 							else
 								hasEditableCols = true;
 						}
