@@ -311,9 +311,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			writeStyle(style, "border-width");
 			writeStyle(style, "border-style");
 			if(style.BackColor != Color.Empty && style.BackColor != Color.Transparent){
-				string c;
-			 c = tohex(style.BackColor.ToArgb());
-			 wl("border-color:"+c+";");
+			 wl("border-color:"+tohex(style.BackColor.ToArgb())+";");
 			}
 			if(style.HasPadding)
 				wl(writePadding(style.Padding));
@@ -328,9 +326,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			writeStyle(res, style, "border-width");
 			writeStyle(res, style, "border-style");
 			if(style.BackColor != Color.Empty && style.BackColor != Color.Transparent){
-				string c;
-				c = tohex(style.BackColor.ToArgb());
-				res.Append("border-color:"+c+";");
+				res.Append("border-color:"+tohex(style.BackColor.ToArgb())+";");
 			}
 			if(style.HasPadding)
 				res.Append(writePadding(style.Padding));
@@ -347,9 +343,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			writeStyle(res, style, "border-width");
 			writeStyle(res, style, "border-style");
 			if(style.BackColor != Color.Empty && style.BackColor != Color.Transparent){
-				string c;
-				c = tohex(style.BackColor.ToArgb());
-				res.Append("border-color:"+c+";");
+				res.Append("border-color:"+tohex(style.BackColor.ToArgb())+";");
 			}
 			if(style.HasPadding)
 				res.Append(writePadding(style.Padding));
