@@ -180,19 +180,19 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 			}
 
-			StringBuilder selColl_build = null;
+			StringBuilder selectedColumnsInfo = null;
 			if (lo.SelectedColumns.Count > 0)
 			{
-				selColl_build = new StringBuilder();
+				selectedColumnsInfo = new StringBuilder();
 				for (i = 0; i < lo.SelectedColumns.Count; i++)
 				{
 					UltraGridColumn column = lo.SelectedColumns[i];
 					// ServerOnly columns are never sent, since the client has no element for them.
 					if (!column.ServerOnly)
 					{
-						if (selColl_build.Length > 0)
-							selColl_build.Append(COMMA);
-						selColl_build.Append(QUOTE + lo.Name + "_c_" + column.Band.Index + "_" + column.Index + QUOTE);
+						if (selectedColumnsInfo.Length > 0)
+							selectedColumnsInfo.Append(COMMA);
+						selectedColumnsInfo.Append(QUOTE + lo.Name + "_c_" + column.Band.Index + "_" + column.Index + QUOTE);
 					}
 				}
 			}
@@ -248,7 +248,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				lo.ScrollTop, COMMA,
 				QUOTE, cssFile, QUOTE, COMMA,		// main stylesheet
 				QUOTE, readyStateFunc, QUOTE, COMMA,
-				"[", selColl_build == null ? "" : selColl_build.ToString(), "]", COMMA,
+				"[", selectedColumnsInfo == null ? "" : selectedColumnsInfo.ToString(), "]", COMMA,
 				FilteredRowsInfo == null ? "" : FilteredRowsInfo.ToString(), "];");
 			#endregion
 		}
