@@ -18,12 +18,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if( !lo.FrameStyle.Height.IsEmpty )
 				w( " style='height:1%;'" );
 
-			int ind = 0;
+			int groupIndent = 0;
 			int i = 0;
 			// just for Outlook group by stationary header because here start index of bands is 0, not 1
-			while( i < lo.Bands[0].SortedColumns.Count && lo.Bands[0].SortedColumns[i++].IsGroupByColumn )ind += lo.Bands[0].IndentationResolved;
+			while( i < lo.Bands[0].SortedColumns.Count && lo.Bands[0].SortedColumns[i++].IsGroupByColumn )groupIndent += lo.Bands[0].IndentationResolved;
 
-			swl( "><td align='left' style='overflow:hidden;width:100%;" + (lo.IsNetscapeUpLevelBrowser() ?  "height:100%;" : "") + (lo.Bands[0].IsGrouped() && lo.StationaryMarginsOutlookGroupBy && ind > 0 ? "padding-left:" + ind + "px;" : string.Empty) + "'><div id='" + lo.Name + "_hdiv' style='overflow:hidden;width:100%;" + ( lo.Grid.IsDesign ? string.Empty : "position:relative;")  + "'>");
+			swl( "><td align='left' style='overflow:hidden;width:100%;" + (lo.IsNetscapeUpLevelBrowser() ?  "height:100%;" : "") + (lo.Bands[0].IsGrouped() && lo.StationaryMarginsOutlookGroupBy && groupIndent > 0 ? "padding-left:" + groupIndent + "px;" : string.Empty) + "'><div id='" + lo.Name + "_hdiv' style='overflow:hidden;width:100%;" + ( lo.Grid.IsDesign ? string.Empty : "position:relative;")  + "'>");
 			indent();
 
 			int width = TopTableWidth();
