@@ -1,5 +1,5 @@
 // The grid's client script: the startup of each grid, the posted state, postbacks, expanding rows,
-// scrolling, activation, selection, header clicks and the client-side events (CLIENT.md §3, §4, §6, §9).
+// scrolling, activation, selection, header clicks and the client-side events.
 // The feature files (ig_WebGrid_*.js) load before this one; where a feature is on, the functions here
 // call the ones they define.
 
@@ -8,7 +8,7 @@ var igtbl_grids = {};
 
 // #region Startup
 
-// Reads the grid's client arrays, seeds its state from them and returns the grid object (B1).
+// Reads the grid's client arrays, seeds its state from them and returns the grid object.
 function igtbl_initGrid(gn)
 {
 	var g = {
@@ -79,7 +79,7 @@ function igtbl_bandProp(g, band, bandIndex, gridIndex)
 
 // #region Posted state and postbacks
 
-// Encodes text the way the server decodes it (UrlDecode with UTF-7): '+' as "%2B-", other non-ASCII as %uXXXX (B2).
+// Encodes text the way the server decodes it (UrlDecode with UTF-7): '+' as "%2B-", other non-ASCII as %uXXXX.
 function igtbl_encode(s)
 {
 	return encodeURIComponent(s).replace(/%2B/g, "%2B-").replace(/(%[C-F][0-9A-F](%[89AB][0-9A-F])+)+/g, function (m)
@@ -157,7 +157,7 @@ function igtbl_needPostBack(g, arg)
 		g.PostBackArg = arg;
 }
 
-// Submits the grid when the action asked for it (B3).
+// Submits the grid when the action asked for it.
 function igtbl_postBackIfNeeded(g)
 {
 	if (!g.PostBack)
@@ -169,7 +169,7 @@ function igtbl_postBackIfNeeded(g)
 	__doPostBack(g.UniqueID, arg);
 }
 
-// Submits the grid named by its UniqueID with an argument: the group-by links (B3).
+// Submits the grid named by its UniqueID with an argument: the group-by links.
 function igtbl_doPostBack(uniqueId, arg)
 {
 	var g = igtbl_grids[uniqueId];
@@ -182,7 +182,7 @@ function igtbl_doPostBack(uniqueId, arg)
 
 // #region Client-side events
 
-// Calls the handler named in the event's slot with the grid name and the given arguments; true when it returned true (B24).
+// Calls the handler named in the event's slot with the grid name and the given arguments; true when it returned true.
 function igtbl_fireEvent(g, slot)
 {
 	var ev = g.Events[slot];
@@ -208,7 +208,7 @@ function igtbl_eventFlag(g, slot)
 
 // #region Expanding rows
 
-// Shows or hides a row's child rows and records it; a row whose children are not in the page loads them (B4).
+// Shows or hides a row's child rows and records it; a row whose children are not in the page loads them.
 function igtbl_toggleRow(gn, rowId)
 {
 	var g = igtbl_grids[gn], row = document.getElementById(rowId);
@@ -259,7 +259,7 @@ function igtbl_setExpandImage(g, row, expanded)
 
 // #region Scrolling
 
-// Keeps the scroll position in the state and the stationary header and footer in line (B5).
+// Keeps the scroll position in the state and the stationary header and footer in line.
 function igtbl_onScroll(evt, gn)
 {
 	var g = igtbl_grids[gn], div = igtbl_srcElement(evt);
@@ -352,7 +352,7 @@ function igtbl_setRowImage(g, row, current)
 	img.style.visibility = current ? "visible" : "hidden";
 }
 
-// Makes a cell, or a row when cell is null, the active one (B8); false when a Before* handler stopped it.
+// Makes a cell, or a row when cell is null, the active one; false when a Before* handler stopped it.
 function igtbl_activate(g, row, cell)
 {
 	if (!g.GridProps[42][0])
@@ -454,7 +454,7 @@ function igtbl_renewPaths(g, renumber)
 }
 
 // Selects an item by a click per the select type (1 none, 2 single, 3 extended: Ctrl adds or removes, Shift adds
-// the range from the last one) (B9, B10); kind is 1 cells, 2 rows, 4 columns, as in the AfterSelectChange flag.
+// the range from the last one); kind is 1 cells, 2 rows, 4 columns, as in the AfterSelectChange flag.
 function igtbl_select(g, kind, el, level, evt, selectType)
 {
 	if (selectType != 2 && selectType != 3)
@@ -535,7 +535,7 @@ function igtbl_cellClickDown(evt, gn)
 		igtbl_fireEvent(g, 43, igtbl_hitId(g, hit), evt.button);
 }
 
-// A click on a cell or a row selector: activation, the cell click action, the click events (B8, B9, B12).
+// A click on a cell or a row selector: activation, the cell click action, the click events.
 function igtbl_cellClickUp(evt, gn)
 {
 	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
@@ -580,7 +580,7 @@ function igtbl_cellClickUp(evt, gn)
 	igtbl_postBackIfNeeded(g);
 }
 
-// A double click: editing where the cell allows it, the DblClick event and its postback (B12).
+// A double click: editing where the cell allows it, the DblClick event and its postback.
 function igtbl_cellDblClick(evt, gn)
 {
 	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
@@ -666,7 +666,7 @@ function igtbl_headerClickDown(evt, gn)
 		igtbl_headerDragStart(g, evt, th);
 }
 
-// A click on a column header: select or sort by the header click action, then the ColumnHeaderClick event (B10, B11, B12).
+// A click on a column header: select or sort by the header click action, then the ColumnHeaderClick event.
 function igtbl_headerClickUp(evt, gn)
 {
 	var g = igtbl_grids[gn], el = igtbl_srcElement(evt);
@@ -724,7 +724,7 @@ function igtbl_headerContextMenu(evt, gn)
 
 // #endregion
 
-// #region Editing in place, check boxes and cell buttons (B13-B15)
+// #region Editing in place, check boxes and cell buttons
 
 // The text a cell shows; an empty cell shows a lone &nbsp;, and leading or trailing spaces are written as &nbsp;.
 function igtbl_cellText(td)
@@ -742,7 +742,7 @@ function igtbl_cellEditable(g, td)
 	return allow == "yes" || props[3] == 1;
 }
 
-// Opens an editor in a cell that may be edited (B13): a select for drop-down columns, a textarea for multiline ones,
+// Opens an editor in a cell that may be edited: a select for drop-down columns, a textarea for multiline ones,
 // else an input, holding the raw value (uV) or the shown text. A cell of the add-new row first adds a row to edit.
 function igtbl_editCell(g, td)
 {
@@ -893,7 +893,7 @@ function igtbl_setCellText(td, text)
 	}
 }
 
-// Records a cell's new data value (B13, B14): ChangedCells (%01 for empty), or the callback under LoadOnDemand.Xml; then
+// Records a cell's new data value: ChangedCells (%01 for empty), or the callback under LoadOnDemand.Xml; then
 // AfterCellUpdate and a submit when the server handles UpdateCell. A row being added submits when it is left instead.
 function igtbl_cellChanged(g, td, value)
 {
@@ -919,8 +919,8 @@ function igtbl_activeChanged(g, oldRowId, oldCellId)
 		igtbl_enableAddNew(g);
 }
 
-// Ends the update of a row that is left (B13): BeforeRowUpdate, the callback under LoadOnDemand.Xml, else AfterRowUpdate
-// and a submit when the server handles UpdateRow. A row added in the page ends its add instead (B16).
+// Ends the update of a row that is left: BeforeRowUpdate, the callback under LoadOnDemand.Xml, else AfterRowUpdate
+// and a submit when the server handles UpdateRow. A row added in the page ends its add instead.
 function igtbl_rowLeft(g, rowId)
 {
 	var row = document.getElementById(rowId);
@@ -941,7 +941,7 @@ function igtbl_rowLeft(g, rowId)
 		igtbl_needPostBack(g);
 }
 
-// A check box cell changed (B14): the cell becomes active and ChangedCells records true or false.
+// A check box cell changed: the cell becomes active and ChangedCells records true or false.
 function igtbl_chkBoxChange(evt, gn)
 {
 	var g = igtbl_grids[gn];
@@ -966,7 +966,7 @@ function igtbl_chkBoxChange(evt, gn)
 	igtbl_postBackIfNeeded(g);
 }
 
-// A cell button was clicked (B15): a button in a cell (el) makes its cell active, the floating button G_bt stands for the
+// A cell button was clicked: a button in a cell (el) makes its cell active, the floating button G_bt stands for the
 // active cell; ClickCellButton is called and, when the server handles it, CellButtonClick is posted with the cell.
 function igtbl_colButtonClick(evt, gn, unused, el)
 {
@@ -1004,7 +1004,7 @@ function igtbl_placeButton(g)
 
 // #endregion
 
-// #region Resizing (B18)
+// #region Resizing
 
 // Makes a drag the grid's current one (g.Drag), and follows the mouse outside the grid's frame until the button is released.
 function igtbl_startDrag(g, evt, drag)
@@ -1175,7 +1175,7 @@ function igtbl_resizeCursor(g, evt)
 
 // #endregion
 
-// #region Filtering (B20)
+// #region Filtering
 
 // A cell's value: its raw value (uV) where the server wrote one, a check box's state as the server writes a bool, else
 // its text.
@@ -1257,7 +1257,7 @@ function igtbl_filterScope(g, band, img)
 }
 
 // Opens the filter list under a column's filter image: the All, Empty and NonEmpty entries the band shows, then the
-// distinct values of the column in the rows the filter applies to (B20). Under LoadOnDemand.Xml the server fills it
+// distinct values of the column in the rows the filter applies to. Under LoadOnDemand.Xml the server fills it
 // (FilterDropFill, with the parent row for a SiblingRowsOnly child band) where its answer holds values.
 function igtbl_showFilterOptions(colId, evt)
 {
@@ -1404,9 +1404,9 @@ function igtbl_filterChoice(g, colId, img, scope, rows, entry)
 
 // #endregion
 
-// #region Fixed headers and the fixed and virtual layout (B6, B21)
+// #region Fixed headers and the fixed and virtual layout
 
-// The pin image of a column header: posts Unfix for a pinned column (the image GridProps[55]), else Fix (B21).
+// The pin image of a column header: posts Unfix for a pinned column (the image GridProps[55]), else Fix.
 function igtbl_fixedClick(evt)
 {
 	var img = igtbl_srcElement(evt), th = img;
@@ -1479,7 +1479,7 @@ function igtbl_fixedColumnWidths(g, drs)
 // the content's size (placed absolutely, so that it does not widen the grid), the scroll area the grid's size (the
 // content's where the grid sets none), and G_div covers the scroll area's client part. Each G_drs is as wide as what it
 // shows of the non-fixed columns and, where its percent height left it lower than its table (the header's, in a page
-// without a doctype), as high as its table (B6).
+// without a doctype), as high as its table.
 function igtbl_layoutFixed(g)
 {
 	var scr = document.getElementById(g.Id + "_divscr"), div = document.getElementById(g.Id + "_div");
@@ -1518,7 +1518,7 @@ function igtbl_layoutFixed(g)
 	igtbl_scrollFixed(g, scr);
 }
 
-// Lays out the fixed or virtual grid at startup, again when the window is resized, and restores its scroll position (B6).
+// Lays out the fixed or virtual grid at startup, again when the window is resized, and restores its scroll position.
 function igtbl_initFixed(g)
 {
 	var scr = document.getElementById(g.Id + "_divscr");

@@ -1,4 +1,4 @@
-// ig_WebGrid_an.js: adding rows (CLIENT.md §6 "Add-new", B16). A click on a band's entry of the add-new box, or editing a
+// ig_WebGrid_an.js: adding rows. A click on a band's entry of the add-new box, or editing a
 // cell of a band's add-new row, adds an empty row shaped like the band's other rows. The row is recorded as AddedRows
 // (parentPath_n), its edits as ChangedCells after it, and the add ends when the row is left.
 

@@ -1,13 +1,13 @@
-// The grid's XML callbacks (CLIENT.md §5, B23): with LoadOnDemand.Xml, child rows and the rows of a Virtual grid
-// load by callback, and edits go to the server by callback. Firefox-type agents get the grid frame as HTML (§5.4),
-// others the XML of §5.3. Loaded for every editable grid, before ig_WebGrid.js.
+// The grid's XML callbacks: with LoadOnDemand.Xml, child rows and the rows of a Virtual grid
+// load by callback, and edits go to the server by callback. Firefox-type agents get the grid frame as HTML,
+// others XML. Loaded for every editable grid, before ig_WebGrid.js.
 
 // #region Sending and answers
 
 // The server's XmlHTTPRequestType of each command, for BeforeXmlHttpRequest.
 var igtbl_xmlTypes = { LODXml: 0, NeedMoreRows: 2, UpdateCell: 4, UpdateRow: 5, AddNewRow: 6, DeleteRow: 7, FilterDropFill: 9 };
 
-// Queues a command for the server (§5.2); apply(g, answer) gets the answer (null when the request failed).
+// Queues a command for the server; apply(g, answer) gets the answer (null when the request failed).
 // False when BeforeXmlHttpRequest stopped it. One request is out at a time, so answers come in order.
 function igtbl_sendXml(g, command, rowId, apply)
 {
@@ -30,8 +30,8 @@ function igtbl_xmlPending(g, name, rowId)
 	return false;
 }
 
-// Sends the first queued command (encoded as §4.1 says): through WebForm_DoCallback where XmlGridProps[12] holds
-// the call, else as a POST of the form's fields with __CALLBACKID and __CALLBACKPARAM (§5.1).
+// Sends the first queued command (encoded by igtbl_encode): through WebForm_DoCallback where XmlGridProps[12] holds
+// the call, else as a POST of the form's fields with __CALLBACKID and __CALLBACKPARAM.
 function igtbl_postXml(g)
 {
 	var arg = igtbl_encode(g.XmlQueue[0].command);
@@ -91,7 +91,7 @@ function igtbl_onReadyStateChange(body, gn)
 		igtbl_postXml(g);
 }
 
-// Reads an answer: { xml } for the XML of §5.3, or { html } for the frame of §5.4 (in a detached div), each with
+// Reads an answer: { xml } for an XML answer, or { html } for the HTML frame (in a detached div), each with
 // response = { StatusMessage, Tag, ResponseStatus, Cancel, ServerRowsLength } (Cancel is "true" or "false").
 function igtbl_readAnswer(g, body)
 {
@@ -142,7 +142,7 @@ function igtbl_answerElement(answer, tag, id)
 
 // #region Child rows and virtual scrolling
 
-// Fetches the children of a row that has none in the page (LODXml) and shows them under it (B4, B23).
+// Fetches the children of a row that has none in the page (LODXml) and shows them under it.
 function igtbl_requestChildRows(g, row)
 {
 	var path = igtbl_idPath(g, row.id);
@@ -212,7 +212,7 @@ function igtbl_virtualScroll(g, div)
 
 // #endregion
 
-// #region Rows from the XML answer (§5.3)
+// #region Rows from the XML answer
 
 // The row of child rows for a LoadChildRows answer, built from its Rows element.
 function igtbl_xmlChildRows(g, row, xml)
@@ -224,7 +224,7 @@ function igtbl_xmlChildRows(g, row, xml)
 	return null;
 }
 
-// Builds "tr G_rh<path>" holding "table G_t<path>" with a header and the rows of a Rows element, in the §2 shape.
+// Builds "tr G_rh<path>" holding "table G_t<path>" with a header and the rows of a Rows element, as the server writes it.
 function igtbl_xmlHiddenRow(g, row, rowsEl)
 {
 	var path = igtbl_idPath(g, row.id), band = parseInt(rowsEl.getAttribute("band"), 10);

@@ -1,5 +1,5 @@
 // The grid's DOM helpers: event targets, and finding the rows, cells and headers of the rendered
-// grid (CLIENT.md §2 and §6). Ids are the grid's Name, '_', a type and a path; Name holds no '_'.
+// grid. Ids are the grid's Name, '_', a type and a path; Name holds no '_'.
 
 // Returns the element an event happened on.
 function igtbl_srcElement(evt)

@@ -1,4 +1,4 @@
-// Column formats on the client (CLIENT.md §3, Columns[10]): loaded when a column has a Format. The editing code shows an
+// Column formats on the client (Columns[10]): loaded when a column has a Format. The editing code shows an
 // edited value in such a column through igtbl_formatValue, as the server's String.Format would write it.
 
 // The text of a value in a column with a Format: the date and time patterns that the server sends formatted (MM/dd/yyyy,

@@ -1,4 +1,4 @@
-// Header drags (CLIENT.md §6 "Headers", B19): loaded with OutlookGroupBy or column moving. A header dropped on another
+// Header drags: loaded with OutlookGroupBy or column moving. A header dropped on another
 // moves its column; dropped on the group-by box it groups by its column; a group-by box item dragged out ungroups.
 
 // Prepares a drag from a column header or a group-by box item. It begins only once the mouse moved a few pixels, so that a

@@ -1,4 +1,4 @@
-// ig_WebGrid_kb.js: the keyboard (B17, registered with AllowActivation). The grid's frame takes the focus on a click and
+// ig_WebGrid_kb.js: the keyboard (registered with AllowActivation). The grid's frame takes the focus on a click and
 // its keys: the arrow keys move the active cell, F2 and Enter edit it, Delete removes the selected rows; the KeyDown and
 // KeyUp events are called. The editor's own keys (Enter, Escape, EditKeyDown/Up) are handled in ig_WebGrid.js.
 
@@ -99,7 +99,7 @@ function igtbl_moveActive(g, row, cell, key)
 	igtbl_activate(g, to, target);
 }
 
-// Removes the selected rows of bands that allow deleting (B17): BeforeRowDeleted, then DeletedRows, or the callback under
+// Removes the selected rows of bands that allow deleting: BeforeRowDeleted, then DeletedRows, or the callback under
 // LoadOnDemand.Xml, then AfterRowDeleted and a submit when the server handles DeleteRow. The rows are hidden, not taken
 // out, so that the paths of the rows around them keep matching the server's, which applies the deletes last.
 function igtbl_deleteRows(g)

@@ -1,4 +1,4 @@
-// The script of the read-only levels LevelOne and LevelTwo (CLIENT.md §7, B27): expanding rows, sorting on the
+// The script of the read-only levels LevelOne and LevelTwo: expanding rows, sorting on the
 // server by a header click and sizing columns in the page. Only this file (and ig_WebGrid_ro2.js at LevelTwo)
 // loads at these levels, so it stands alone. The server writes igtblro_initGrid inline.
 

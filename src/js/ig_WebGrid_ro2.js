@@ -1,4 +1,4 @@
-// The script of the read-only LevelTwo (CLIENT.md §7, B27): the stationary header and footer follow the rows.
+// The script of the read-only LevelTwo: the stationary header and footer follow the rows.
 
 // Keeps the stationary header and footer (G_hdiv, G_fdiv) in line with the rows: the same horizontal scroll and
 // the width of the rows' table and the column widths of its first row.

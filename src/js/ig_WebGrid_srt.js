@@ -1,4 +1,4 @@
-// Sorting on the client (CLIENT.md §6 "Headers", B11): loaded when a band sorts OnClient. A header click reorders the
+// Sorting on the client: loaded when a band sorts OnClient. A header click reorders the
 // rows of the band in the page; the next submit tells the server, which sorts its rows the same way.
 
 // Sorts the rows of each table of a band by a column (added to the band's sort with add), numbers them by their new
