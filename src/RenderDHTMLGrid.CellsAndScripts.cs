@@ -12,13 +12,13 @@ using Infragistics.WebUI.Shared;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
-	internal partial class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid
 	{
 	    internal virtual string RenderCellButton(UltraGridCell cell)
 		{
 			UltraGridColumn ugc = cell.Column;
 
-			string tWrite = ugc.ConvertToBrowserFriendly(cell.GetText());
+			string buttonText = ugc.ConvertToBrowserFriendly(cell.GetText());
 
 			// The builder is shared across calls, so it is cleared first or the previous cell's
 			// markup would be prefixed. A new string is returned, so the builder can be reused for
@@ -28,7 +28,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			// On IE5, when the button style sets an explicit width or height, no style attribute
 			// is written at all. Sizing is then left entirely to the CSS class.
-			if (this.lo.Browser == BrowserTarget.IE5 && ugc.HasCellButtonStyle == true && ((!((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).Width.IsEmpty) || !((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).Height.IsEmpty))
+			if (this.lo.Browser == BrowserTarget.IE5 && ugc.HasCellButtonStyle == true && ((!ugc.CellButtonStyle.Width.IsEmpty) || !ugc.CellButtonStyle.Height.IsEmpty))
 			{
 				cellButtonRenderer.Append("");
 			}
@@ -45,17 +45,17 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				// The button fills the cell only in a dimension the button style leaves empty, so
 				// an explicit style width or height is never overridden inline.
-				if (((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).Width.IsEmpty)						
+				if (ugc.CellButtonStyle.Width.IsEmpty)						
 					cellButtonRenderer.Append("width:100%;");
 				
-				if (((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).Height.IsEmpty)						
+				if (ugc.CellButtonStyle.Height.IsEmpty)						
 					cellButtonRenderer.Append("height:100%;");
 				
 				cellButtonRenderer.Append("\"");
 			}			
 			
 			cellButtonRenderer.Append(" value=\"");
-			cellButtonRenderer.Append(tWrite);
+			cellButtonRenderer.Append(buttonText);
 			// The grid name is passed to the client handler so it can locate the owning grid.
 			cellButtonRenderer.Append("\" onclick=\"igtbl_colButtonClick(event,'");			
 			cellButtonRenderer.Append(this.lo.Name);
@@ -69,8 +69,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// band 0, column 3 gives "G1-0-3-" followed by cellButtonClassStr.
 				cellButtonRenderer.Append(" class=\"");
 
-				if (((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).CssClass.Length > 0)
-					cellButtonRenderer.Append(((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).CssClass + " ");
+				if (ugc.CellButtonStyle.CssClass.Length > 0)
+					cellButtonRenderer.Append(ugc.CellButtonStyle.CssClass + " ");
 
 				cellButtonRenderer.Append(this.lo.Name);
 				cellButtonRenderer.Append(DASH);				
@@ -92,7 +92,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 cellButtonRenderer.Append(" title=\"");
                 cellButtonRenderer.Append(ugc.ConvertToBrowserFriendly(ugc.HeaderText, true));
                 cellButtonRenderer.Append(": ");
-                cellButtonRenderer.Append(tWrite);
+                cellButtonRenderer.Append(buttonText);
                 cellButtonRenderer.Append("\"");
             }
 
@@ -120,7 +120,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				"\");'",																							//	");'
 				cellValue ? " checked" : "",																		//	checked
 				bCssClass ? concat(" class='",																		//	class='
-											((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).CssClass.Length > 0 ? concat(((System.Web.UI.WebControls.Style)(ugc.CellButtonStyle)).CssClass, " ") : "", 
+											ugc.CellButtonStyle.CssClass.Length > 0 ? concat(ugc.CellButtonStyle.CssClass, " ") : "", 
 																													//	class-del
 											this.lo.Name,															//	GridName
 											DASH,																	//	-
@@ -223,19 +223,19 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// view, it stops after a row that has children.
 			if (column.MergeCells == true)
 			{
-				int num = 1;
+				int rowSpan = 1;
 				for (int j = row.Index + 1; row.ParentCollection[j] != null && 
 					(!this.lo.EnableInternalRowsManagement || !this.lo.Pager.AllowPaging || j < this.lo.Pager.CurrentPageIndex * this.lo.Pager.PageSize) &&
 					(this.lo.ViewType == ViewType.Flat || !row.ParentCollection[j].PrevRow.HasChildRows) && 
 					((row.ParentCollection[j].Cells[column.Index].Value == null && cell.Value == null) || 
 					(cell.Value != null && cell.Value.Equals(row.ParentCollection[j].Cells[column.Index].Value))); j++ )
 				{
-					num++;
+					rowSpan++;
 				}
 				
 				// A span of 1 is left implicit, so no attribute is written.
-				if (num > 1)
-					wf(" rowspan='{0}'", num);
+				if (rowSpan > 1)
+					wf(" rowspan='{0}'", rowSpan);
 			}
 			else if (cell.ColSpan > 1 || cell.RowSpan > 1)
 			{
@@ -244,15 +244,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 				
 				if (cell.RowSpan > 1)
 				{
-					int num = 1;
+					int rowSpan = 1;
 					// The requested RowSpan is clipped by the same boundaries. For example,
 					// RowSpan 4 with only two rows remaining gives rowspan 3.
 					for (int j = row.Index + 1; row.ParentCollection[j] != null && 
 						(!this.lo.EnableInternalRowsManagement || !this.lo.Pager.AllowPaging || j < this.lo.Pager.CurrentPageIndex * this.lo.Pager.PageSize) && 
-						(this.lo.ViewType == ViewType.Flat || !row.ParentCollection[j].PrevRow.HasChildRows) && num < cell.RowSpan; j++, num++ );
+						(this.lo.ViewType == ViewType.Flat || !row.ParentCollection[j].PrevRow.HasChildRows) && rowSpan < cell.RowSpan; j++, rowSpan++ );
 					
-					if (num > 1) 
-						wf(" rowspan='{0}'", num);
+					if (rowSpan > 1) 
+						wf(" rowspan='{0}'", rowSpan);
 				}
 			}
 			
