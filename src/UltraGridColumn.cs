@@ -111,7 +111,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if(columnKey != null) return (string)columnKey;
 				return "";
 			}
-			set	{ViewState["Key"] = (object)value;}
+			set	{ViewState["Key"] = value;}
 		}
 
 		private UltraGridLayout Layout
@@ -136,7 +136,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				object columnIsBound = ViewState["IsBound"];
 				return (columnIsBound != null && (bool)columnIsBound);
 			}
-			set	{ViewState["IsBound"] = (object)value;}
+			set	{ViewState["IsBound"] = value;}
 		}
 		
 		internal Type internalDataType {
@@ -178,7 +178,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				return "System.String";
 			}
-			set {ViewState["DataType"] = (object)value;}
+			set {ViewState["DataType"] = value;}
 		}
 
 		/// <summary>
@@ -226,7 +226,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if(wrap != null) return (CellMultiline)wrap;
 				return CellMultiline.NotSet;
 			}
-			set	{ViewState["CellMultiline"] = (object)value;}
+			set	{ViewState["CellMultiline"] = value;}
 		}
 
 		/// <summary>
@@ -244,7 +244,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if(allowGroupBy != null) return (AllowGroupBy)allowGroupBy;
 				return AllowGroupBy.Yes;
 			}
-			set	{ViewState["AllowGroupBy"] = (object)value;}
+			set	{ViewState["AllowGroupBy"] = value;}
 		}
 
 		/// <summary>
@@ -275,7 +275,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				object allowResize = ViewState["AllowResize"];
 				return allowResize == null ? AllowSizing.NotSet : (AllowSizing)allowResize;
 			}
-			set	{ViewState["AllowResize"] = (object)value;}
+			set	{ViewState["AllowResize"] = value;}
 		}
 		/// <summary>
 		/// Returns the value defined by the <see cref="AllowResize"/> property for the column, or if the <see cref="AllowResize"/> property
@@ -334,7 +334,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if(colCase != null) return (Case)colCase;
 				return Case.Unchanged;
 			}
-			set {ViewState["Case"] = (object)value;}
+			set {ViewState["Case"] = value;}
 		}
 
 		/// <summary>
@@ -357,11 +357,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// value is assigned.
 				if(this.HasValueList == true && this.ValueList.WebCombo != null && value != ColumnType.Custom)
 				{
-					ViewState["ColumnType"] = (object)ColumnType.Custom;
+					ViewState["ColumnType"] = ColumnType.Custom;
 				}
 				else
 				{
-					ViewState["ColumnType"] = (object)value;
+					ViewState["ColumnType"] = value;
 				}
 			}
 		}
@@ -382,7 +382,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if(baseColName != null) return (string)baseColName;
 				return string.Empty;
 			}
-			set	{ViewState["BaseColumnName"] = (object)value;}
+			set	{ViewState["BaseColumnName"] = value;}
 		}
 
 		/// <summary>
@@ -400,7 +400,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if(fieldLength != null) return (int)fieldLength;
 				return 0;
 			}
-			set	{ViewState["FieldLen"] = (object)value;}
+			set	{ViewState["FieldLen"] = value;}
 		}
 
 		/// <summary>
@@ -502,7 +502,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if(cellBtnDisplay != null) return (CellButtonDisplay)cellBtnDisplay;
 				return CellButtonDisplay.OnMouseEnter;
 			}
-			set	{ViewState["CellButtonDisplay"] = (object)value;}
+			set	{ViewState["CellButtonDisplay"] = value;}
 		}
 
 		/// <summary>
@@ -618,12 +618,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					// Clearing stores null rather than false, so the Hidden entry leaves view
 					// state and the "not set" check above still works the next time.
-					ViewState["Hidden"] = (object)null;
+					ViewState["Hidden"] = null;
 					
 				}
 				else 
 				{
-					ViewState["Hidden"] = (object)value;
+					ViewState["Hidden"] = value;
 				}
 
 				// A hidden column is removed from group by
@@ -686,12 +686,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				if(!value) 
 				{
-					ViewState["ServerOnly"] = (object)null;
+					ViewState["ServerOnly"] = null;
 					
 				}
 				else 
 				{
-					ViewState["ServerOnly"] = (object)value;
+					ViewState["ServerOnly"] = value;
 				}
 
 				if(this.Band != null)
@@ -756,7 +756,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				object colAllowFilter = ViewState["AllowRowFiltering"];
 				return (colAllowFilter == null || (bool)colAllowFilter);
 			}
-			set {ViewState["AllowRowFiltering"] = (object)value;}
+			set {ViewState["AllowRowFiltering"] = value;}
 		}
 
 		/// <summary>
@@ -852,9 +852,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			set 
 			{
 				if ( DefaultableBoolean.Default == value )
-					ViewState["GatherFilterData"] = (object)null;
+					ViewState["GatherFilterData"] = null;
 				else
-					ViewState["GatherFilterData"] = (object)value;
+					ViewState["GatherFilterData"] = value;
 			}
 		}
 
@@ -890,7 +890,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool IsGroupByColumnInternal
 		{
-			set	{this.ViewState["IsGroupByColumn"] = (object)value;}
+			set	{this.ViewState["IsGroupByColumn"] = value;}
 		}
 		/// <summary>
 		/// Determines whether to show column headers in GroupBy mode.
@@ -966,7 +966,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 				// The flag is only stored after the sort list has been changed. An early return
 				// above leaves IsGroupByColumn unchanged.
-				ViewState["IsGroupByColumn"] = (object)value;
+				ViewState["IsGroupByColumn"] = value;
 
 				// The grid is told to regroup its rows on the next pass.
 				this.Band.Layout.Grid.NeedPerformGroupRows = true;
@@ -989,7 +989,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if(colFormat != null) return (string)colFormat;
 				return null;
 			}
-			set	{ViewState["Format"] = (object)value;}
+			set	{ViewState["Format"] = value;}
 		}
 
 		/// <summary>
@@ -1039,7 +1039,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				Object colSortIndicator = ViewState["SortIndicator"];
 				return colSortIndicator == null ? SortIndicator.None : (SortIndicator)colSortIndicator;
 			}
-			set	{ViewState["SortIndicator"] = (object)value;}
+			set	{ViewState["SortIndicator"] = value;}
 		}
 
 		// Returns the appropriate Html text to add the Sort Indicator if a
@@ -1165,7 +1165,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				Object nullText = ViewState["NullText"];
 				return nullText == null ? "" : (string)nullText;
 			}
-			set{ViewState["NullText"] = (object) value;}
+			set{ViewState["NullText"] = value;}
 		}
 
 		/// <summary>
@@ -1202,7 +1202,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				Object width = ViewState["Width"];
 				return width == null ? Unit.Empty : (Unit)width;
 			}
-			set	{ViewState["Width"] = (object)value;}
+			set	{ViewState["Width"] = value;}
 		}
 
 		/// <summary>
@@ -1359,11 +1359,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 					// old value stays. Any other value is stored.
 					if (!(Band.Layout.ReadOnly != ReadOnly.NotSet && value == AllowUpdate.Yes))
 					{
-						ViewState["AllowUpdate"] = (object)value;
+						ViewState["AllowUpdate"] = value;
 					}
 				}
 				else
-					ViewState["AllowUpdate"] = (object)value;
+					ViewState["AllowUpdate"] = value;
 			}
 		}
 
@@ -1456,7 +1456,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				Object colMergeCells = ViewState["MergeCells"];
 				return (colMergeCells != null && (bool)colMergeCells);
 			}
-			set	{ViewState["MergeCells"] = (object)value;}
+			set	{ViewState["MergeCells"] = value;}
 		}
 
 
@@ -1508,7 +1508,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				Object colAllowNull = ViewState["AllowNull"];
 				return (colAllowNull == null || (bool)colAllowNull);
 			}
-			set	{ViewState["AllowNull"] = (object)value;}
+			set	{ViewState["AllowNull"] = value;}
 		}
 
 		/// <summary>
@@ -1526,7 +1526,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				Object colHTMLEncodeContent = ViewState["HTMLEncodeContent"];
 				return (colHTMLEncodeContent != null && (bool)colHTMLEncodeContent);
 			}
-			set	{ViewState["HTMLEncodeContent"] = (object)value;}
+			set	{ViewState["HTMLEncodeContent"] = value;}
 		}
 
 		/// <summary>
@@ -1565,7 +1565,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 			set 
 			{ 
-				ViewState["EditorControlID"] = (object)value;
+				ViewState["EditorControlID"] = value;
 
 				if( null != value && value.Length > 0 && null != this.Band )
 				{
@@ -1589,7 +1589,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							if ( null != c )
 							{
 								value = c.ID;
-								ViewState["EditorControlID"] = (object)value;
+								ViewState["EditorControlID"] = value;
 							}
 						}
 					}
@@ -1628,7 +1628,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		internal string EditorClientID
 		{
 			get	{object eID = ViewState["EditorClientID"];return eID == null ? null : (string)eID;}
-			set	{ViewState["EditorClientID"] = (object)value;}
+			set	{ViewState["EditorClientID"] = value;}
 		}
 
 		/// <summary>
@@ -1646,7 +1646,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				object clink = ViewState["ChangeLinksColor"];
 				return (null != clink && ((bool)clink));
 			}
-			set {ViewState["ChangeLinksColor"] = (object)value;}
+			set {ViewState["ChangeLinksColor"] = value;}
 		}
 
 		// .Net compliance
@@ -1747,7 +1747,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				return SR.GetString("Column") + " (" + colNo  + ")";
 			}
 
-			return this.HeaderText as string;
+			return this.HeaderText;
 		}
 
 		/// <summary>
@@ -1976,7 +1976,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// The group-by flag is written straight to view state. Going through IsGroupByColumn
 			// would change the band's sort list.
 			if( source.IsGroupByColumn )
-				ViewState["IsGroupByColumn"] = (object)source.IsGroupByColumn;
+				ViewState["IsGroupByColumn"] = source.IsGroupByColumn;
 
 			return this;
 		}
