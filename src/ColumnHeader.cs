@@ -540,7 +540,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns></returns>
 		protected override IXPathDataNavigable GetFirstHeaderSibling()
 		{
-			return (IXPathDataNavigable)this;
+			return this;
 		}
 
 		#endregion //GetFirstHeaderSibling
@@ -557,7 +557,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (Column == null || Column.Footer == null)
 				return null;
 
-			return (IXPathDataNavigable)Column.Footer;
+			return Column.Footer;
 		}		
 		#endregion //GetNextHeaderSibling
 

@@ -272,7 +272,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// Determines whether to apply as soon as filter condition is added or to wait for apply button press
 		/// </summary>
 		[
-		DefaultValue( (Infragistics.WebUI.Shared.DefaultableBoolean)Infragistics.WebUI.Shared.DefaultableBoolean.Default ),
+		DefaultValue( Infragistics.WebUI.Shared.DefaultableBoolean.Default ),
 		LocalizedDescription("LD_FilterOptions_P_ApplyOnAdd"),
 		NotifyParentProperty(true)]
 		public Infragistics.WebUI.Shared.DefaultableBoolean ApplyOnAdd 

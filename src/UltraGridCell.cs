@@ -202,7 +202,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (this.Column.HasActiveFormula)
 			{
 				bool hasError;
-				UltraCalc.RefUtils.GetFormulaCalcValue((UltraCalc.FormulaTargetRefBase)this.CalcReference, out hasError, out errorInfoText, null);
+				UltraCalc.RefUtils.GetFormulaCalcValue(this.CalcReference, out hasError, out errorInfoText, null);
 				return hasError;
 			}
 			
@@ -382,7 +382,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 				if ( null != row && null != column )
 				{
-					RowsCollection rowsCollection = row.PrimaryCollection as RowsCollection;
+					RowsCollection rowsCollection = row.PrimaryCollection;
 
 					// The add-new row does not notify the calc manager.
 					if ( null != rowsCollection && false == row.isAddNewRow )

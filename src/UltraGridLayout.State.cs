@@ -371,7 +371,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 			for (int i = 0; this.bands != null && i < this.bands.Count; i++)
 			{
-				IStateManager band = this.bands[i] as IStateManager;
+				IStateManager band = this.bands[i];
 				if (band != null)
 					band.TrackViewState();
 			}
@@ -410,7 +410,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				object[] bandStates = new object[this.bands.Count];
 				for (int i = 0; i < bandStates.Length; i++)
 				{
-					IStateManager band = this.bands[i] as IStateManager;
+					IStateManager band = this.bands[i];
 					if (band != null)
 						bandStates[i] = band.SaveViewState();
 				}
@@ -487,7 +487,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					this.Bands.Add(new UltraGridBand(this.isTrackingViewState));
 				UltraGridBand band = this.Bands[i];
 				band.Layout = this;
-				IStateManager bandState = band as IStateManager;
+				IStateManager bandState = band;
 				if (bandState != null && bandStates[i] != null)
 					bandState.LoadViewState(bandStates[i]);
 			}
@@ -626,7 +626,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		IXPathDataNavigable IXPathDataNavigable.GetFirstChild()
 		{
 			if (this.Bands.Count > 0)
-				return this.Bands[0] as IXPathDataNavigable;
+				return this.Bands[0];
 			return this.Rows.Count > 0 ? this.Rows as IXPathDataNavigable : null;
 		}
 
