@@ -204,7 +204,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				if(this.PrimaryCollection != null)
 				{
-					ColumnsCollection cols = (ColumnsCollection)(object)this.PrimaryCollection;
+					ColumnsCollection cols = (ColumnsCollection)this.PrimaryCollection;
 					return cols.Band;
 				}
 				return null;
@@ -735,10 +735,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				if(this.PrimaryCollection == null) return -1;
 
-				ColumnsCollection cols = (ColumnsCollection)(object)this.PrimaryCollection;
-				int ind  =cols.IndexOf(this);
-
-				return ind;
+				ColumnsCollection cols = (ColumnsCollection)this.PrimaryCollection;
+				return cols.IndexOf(this);
 			}
 		}
 
@@ -2001,7 +1999,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             }
 
 			int colPos = this.Index;			
-			ColumnsCollection cols = (ColumnsCollection)(object)PrimaryCollection;
+			ColumnsCollection cols = (ColumnsCollection)PrimaryCollection;
 
             //add tracking triplet
             if(((IStateManager)cols).IsTrackingViewState)cols.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(2, 0, 0));
@@ -2050,13 +2048,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (null != this.ValueList )
 			{
 				// Display text is only looked up for drop-down lists, or for custom columns that
-				// use a WebCombo, when the display style is 0 or DisplayText. The first item with
+				// use a WebCombo, when the display style is DisplayText. The first item with
 				// an equal DataValue wins. An empty DisplayText falls back to the plain value
 				// text.
 				if ( ( ColumnType.DropDownList == this.Type || 
 					ColumnType.Custom == this.Type && null != this.ValueList.WebCombo )
-					&& ( 0 == this.ValueList.DisplayStyle || 
-						 ValueListDisplayStyle.DisplayText == this.ValueList.DisplayStyle ) )
+					&& ValueListDisplayStyle.DisplayText == this.ValueList.DisplayStyle )
 				{
 					if ( this.ValueList.ValueListItems.Count > 0 )
 					{
@@ -2318,7 +2315,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			else 
 			{
 				UltraGridRowsEnumerator rows = Band.GetRowsEnumerator();
-				this.FindRowsBck(rows);
+				this.FindRowsBackward(rows);
 			}
 			return grid.lastSearchedCell;
 		}
@@ -2394,7 +2391,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			else 
 			{
 				UltraGridRowsEnumerator rows = Band.GetRowsEnumerator();
-				this.FindRowsBck(rows);
+				this.FindRowsBackward(rows);
 			}
 			return grid.lastSearchedCell;
 		}
@@ -2426,7 +2423,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// before it are checked (all of them once its row has left the band). The depth of the
 		/// recursion grows with the row count.
 		/// </summary>
-		private bool FindRowsBck(UltraGridRowsEnumerator rowsEnum)
+		private bool FindRowsBackward(UltraGridRowsEnumerator rowsEnum)
 		{
 			UltraGridRow row = null;
 			
@@ -2441,7 +2438,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					return false;
 				}
 				row = rowsEnum.Current;
-				foundOnHigherLevel = FindRowsBck(rowsEnum);
+				foundOnHigherLevel = FindRowsBackward(rowsEnum);
 			} 
 			else if (rowsEnum.Current != Band.Layout.Grid.lastSearchedCell.Row) 
 			{
@@ -2449,7 +2446,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				row = rowsEnum.Current;
 				if (rowsEnum.Current != null && rowsEnum.Current != Band.Layout.Grid.lastSearchedCell.Row) 
 				{
-					foundOnHigherLevel = FindRowsBck(rowsEnum);
+					foundOnHigherLevel = FindRowsBackward(rowsEnum);
 				} 
 				else 
 				{
@@ -2742,11 +2739,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// is updated below to make sure that the formula remains sync'ed
 			// with the view state.
 			//
-			string newForm = (string)this.ViewState[ "Formula" ];
+			string newFormula = (string)this.ViewState[ "Formula" ];
 			// The formula holder is synced after the load, because the view state was filled in
 			// directly without going through the Formula setter.
-			if ( null != newForm )
-				this.FormulaHolder.Formula = newForm;
+			if ( null != newFormula )
+				this.FormulaHolder.Formula = newFormula;
 		}
 
 
@@ -3499,8 +3496,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if( this.PrimaryCollection.Count == 0 )
 				return null;
 			
-			UltraGridColumn col = (UltraGridColumn)this.PrimaryCollection.GetItem(0);
-			return col;
+			return (UltraGridColumn)this.PrimaryCollection.GetItem(0);
 		}
 
 		IXPathDataNavigable IXPathDataNavigable.GetNextSibling()
@@ -3509,8 +3505,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if( this.Index == this.PrimaryCollection.Count - 1 )
 				return null;
 
-			UltraGridColumn col = (UltraGridColumn)this.PrimaryCollection.GetItem(this.Index + 1);
-			return col;
+			return (UltraGridColumn)this.PrimaryCollection.GetItem(this.Index + 1);
 		}
 
 		IXPathDataNavigable IXPathDataNavigable.GetPreviousSibling()
@@ -3519,13 +3514,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if( this.Index == 0 )
 				return null;
 
-			UltraGridColumn col = (UltraGridColumn)this.PrimaryCollection.GetItem(this.Index - 1);
-			return col;
+			return (UltraGridColumn)this.PrimaryCollection.GetItem(this.Index - 1);
 		}
 
 		IXPathDataNavigable IXPathDataNavigable.GetParent()
 		{
-			return (ColumnsCollection)(object)this.PrimaryCollection;
+			return (ColumnsCollection)this.PrimaryCollection;
 		}
 
 		IXPathDataNavigable IXPathDataNavigable.GetFirstChild()
