@@ -174,17 +174,17 @@ namespace Infragistics.WebUI.UltraWebGrid
                     string[] parts = columnKey.Split('_');
 
                     // Test to see if the key was an index (if possible).
-                    int id = -1;
+                    int index = -1;
                     // Only an id with exactly four underscore-separated parts is read as an index;
                     // its last part is the column position.
                     if (parts.Length == 4)
                     {
-                        // A non-numeric last part leaves id at -1, so the column stays unresolved.
-                        try{ id = int.Parse(parts[parts.Length - 1]); }catch(Exception){}
+                        // A non-numeric last part leaves index at -1, so the column stays unresolved.
+                        try{ index = int.Parse(parts[parts.Length - 1]); }catch(Exception){}
                     }
 
-                    if (-1 != id)
-                        this.column = this.Band.Columns[id];
+                    if (-1 != index)
+                        this.column = this.Band.Columns[index];
                 }
             }
         }
