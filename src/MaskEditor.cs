@@ -99,8 +99,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		internal string GetInputMask(int defaultMaskNo) 
 		{
 			string inputMask = null;
-			int index = defaultMaskNo;
-			switch (index) 
+			switch (defaultMaskNo) 
 			{
 				case 0:		//Currency				
 					inputMask = CalcDefaultCurrencyMask();
