@@ -409,32 +409,31 @@ namespace Infragistics.WebUI.UltraWebGrid
 					// goes to the slot matching the column.
 					if ( null != band && null != band.DataKeyField && band.DataKeyField.Length > 0 )
 					{
-						string dkfs = band.DataKeyField;
-						string[] dkfs_splitted = dkfs.Split( new char[] { ',' } );
+						string[] keyFields = band.DataKeyField.Split( new char[] { ',' } );
 						
-						for ( int i = 0; i < dkfs_splitted.Length; i++ )
-							dkfs_splitted[i] = dkfs_splitted[i].Trim( );
+						for ( int i = 0; i < keyFields.Length; i++ )
+							keyFields[i] = keyFields[i].Trim( );
 
 						// The single-field match compares against the untrimmed DataKeyField.
-						if ( 1 == dkfs_splitted.Length && column.BaseColumnName == band.DataKeyField )
+						if ( 1 == keyFields.Length && column.BaseColumnName == band.DataKeyField )
 							row.DataKey = value;
 						else
 						{
-							// Get the index within the splitted DataKeyFields.
+							// Get the index within the split DataKeyField list.
 							// 
-							int dkfIndex;
-							for ( dkfIndex = 0; dkfIndex < dkfs_splitted.Length; dkfIndex++ )
+							int keyFieldIndex;
+							for ( keyFieldIndex = 0; keyFieldIndex < keyFields.Length; keyFieldIndex++ )
 							{
-								if ( dkfs_splitted[dkfIndex] == column.BaseColumnName )
+								if ( keyFields[keyFieldIndex] == column.BaseColumnName )
 									break;
 							}
 							
-							if ( dkfIndex < dkfs_splitted.Length ) 
+							if ( keyFieldIndex < keyFields.Length ) 
 							{
 								if ( null == row.DataKey || ! ( row.DataKey is object[] ) )
-									row.DataKey = new object[ dkfs_splitted.Length ];
+									row.DataKey = new object[ keyFields.Length ];
 
-								( (object[])row.DataKey )[dkfIndex] = value;
+								( (object[])row.DataKey )[keyFieldIndex] = value;
 							}
 						}
 					}
@@ -1573,12 +1572,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 						if ( this.ColSpan > 1 )
 						{
-							int theReaminingColumns		= this.ColSpan;
+							int remainingColumns		= this.ColSpan;
 
 							// Each step absorbs one following cell; a cell in a merging column
 							// stops the span. Example: ColSpan 3 over cells 2, 3, 4 gives
 							// ColCellSpan 3 and marks cells 3 and 4 merged.
-							for ( UltraGridCell nextCell = (UltraGridCell)((IXPathDataNavigable)this).GetNextSibling(); null != nextCell && theReaminingColumns > 1; theReaminingColumns-- )
+							for ( UltraGridCell nextCell = (UltraGridCell)((IXPathDataNavigable)this).GetNextSibling(); null != nextCell && remainingColumns > 1; remainingColumns-- )
 							{
 								if ( nextCell.Column.MergeCells )
 									break;
@@ -1607,9 +1606,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 						if ( this.RowSpan > 1 )
 						{
-							int theReaminingRows			= this.RowSpan;
+							int remainingRows			= this.RowSpan;
 
-							for ( UltraGridRow nextRow = (UltraGridRow)((IXPathDataNavigable)myRow).GetNextSibling(); null != nextRow && theReaminingRows > 1; theReaminingRows-- )
+							for ( UltraGridRow nextRow = (UltraGridRow)((IXPathDataNavigable)myRow).GetNextSibling(); null != nextRow && remainingRows > 1; remainingRows-- )
 							{
 								// don't merge cross page rows
 								if ( (ViewType.Flat != layout.ViewType && nextRow.HasChildRows && myBand.ExpandableResolved != Expandable.No)
@@ -1744,13 +1743,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if ( this.RenderIndex == 0 )
 				return null;
 
-			UltraGridCell prcell				= (UltraGridCell)this.PrimaryCollection.GetItem( this.RenderIndex - 1 );
-			prcell.RenderIndex					= this.RenderIndex - 1;
+			UltraGridCell previousCell			= (UltraGridCell)this.PrimaryCollection.GetItem( this.RenderIndex - 1 );
+			previousCell.RenderIndex			= this.RenderIndex - 1;
 
-			if ( prcell.Column.ServerOnly )
-				prcell							= ((IXPathDataNavigable)prcell).GetPreviousSibling() as UltraGridCell;
+			if ( previousCell.Column.ServerOnly )
+				previousCell					= ((IXPathDataNavigable)previousCell).GetPreviousSibling() as UltraGridCell;
 			
-			return prcell;
+			return previousCell;
 		}
 
 		IXPathDataNavigable IXPathDataNavigable.GetParent()
