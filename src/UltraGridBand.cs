@@ -809,7 +809,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			UltraGridBand next = this.layout.Bands[this.Index + 1];
 			if (next != null)
 				return next;
-			return this.layout.Rows.Count > 0 ? this.layout.Rows as IXPathDataNavigable : null;
+			return this.layout.Rows.Count > 0 ? this.layout.Rows : null;
 		}
 
 		IXPathDataNavigable IXPathDataNavigable.GetPreviousSibling()

@@ -627,7 +627,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			if (this.Bands.Count > 0)
 				return this.Bands[0];
-			return this.Rows.Count > 0 ? this.Rows as IXPathDataNavigable : null;
+			return this.Rows.Count > 0 ? this.Rows : null;
 		}
 
 		#endregion //IXPathDataNavigable
