@@ -3385,8 +3385,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			xpathAttributes = new Hashtable();
 
 			string colIdStr;
-			string csa;
-			string cs;
+			string cssClass;
+			string styleText;
 
 			colIdStr = column.Index.ToString();
 			xpathAttributes[ "index"]		= colIdStr;
@@ -3405,46 +3405,46 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if ( column.Hidden )
 				xpathAttributes[ "hidden"] = "true";
 
-			csa = ( column.HasCellStyle ) ? column.CellStyle.CssClass : string.Empty;
+			cssClass = ( column.HasCellStyle ) ? column.CellStyle.CssClass : string.Empty;
 
 			if ( layout.UseFixedHeaders )
 			{
 				if ( ! column.Header.Fixed )
 				{
 					// The SPACE constant is appended only when a class already exists.
-					csa  = renderer.concat( new string[] { csa, ( csa.Length > 0 ? GridRendererBase.SPACE : string.Empty ) } );
+					cssClass  = renderer.concat( new string[] { cssClass, ( cssClass.Length > 0 ? GridRendererBase.SPACE : string.Empty ) } );
 				}
 				else 
 				{
 					if ( column.Header.IsFixed )
 					{
 						if ( band.HasFixedCellStyle || layout.HasFixedCellStyleDefault )
-							csa = renderer.concat( new string[] { 
+							cssClass = renderer.concat( new string[] { 
 								renderer.GetStyleName(
 									band.FixedCellStyleMerged		, 
 									renderer.concat( new string[] { layout.Name, GridRendererBase.DASH, band.Index.ToString(), GridRendererBase.DASH, "fcc" } ) ), 
-								csa.Length > 0 ? 
+								cssClass.Length > 0 ? 
 									GridRendererBase.SPACE : string.Empty,
-									csa } );
+									cssClass } );
 					}
-					if ( column.Header.IsFixed && csa.Length == 0 && layout.HasFixedCellStyleDefault )
-						csa = renderer.concat( new string[] { 
+					if ( column.Header.IsFixed && cssClass.Length == 0 && layout.HasFixedCellStyleDefault )
+						cssClass = renderer.concat( new string[] { 
 						renderer.GetStyleName ( 
 							layout.FixedCellStyleMerged, 
 							renderer.concat( new string[] { layout.Name, GridRendererBase.DASH, "fcc" } ) ), 
-							csa.Length > 0 ? GridRendererBase.SPACE : string.Empty, 
-							csa } ); 
+							cssClass.Length > 0 ? GridRendererBase.SPACE : string.Empty, 
+							cssClass } ); 
 				}
 			}
 
-			if ( csa.Length > 0 )
-				xpathAttributes[ "class" ] = csa;
+			if ( cssClass.Length > 0 )
+				xpathAttributes[ "class" ] = cssClass;
 
 			if ( column.HasCellStyle ) 
 			{
-				cs= renderer.writeStyles( column.CellStyle , string.Empty );
-				if ( cs.Length > 0 )
-					xpathAttributes[ "style" ] = cs;
+				styleText= renderer.writeStyles( column.CellStyle , string.Empty );
+				if ( styleText.Length > 0 )
+					xpathAttributes[ "style" ] = styleText;
 			}
 
 			// This for consistency with the javascript object
